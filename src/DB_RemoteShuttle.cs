@@ -1,0 +1,256 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine.UI;
+
+using Sfs2X;
+using Sfs2X.Core;
+using Sfs2X.Requests;
+using Sfs2X.Entities;
+using Sfs2X.Entities.Data;
+using Sfs2X.Logging;
+using Sfs2X.Entities.Variables;
+
+/// <summary>
+/// Shows other players' shuttles attached to their avatars and briefly hides the matching local
+/// shuttle.
+/// </summary>
+public class DB_RemoteShuttle : MonoBehaviour {
+
+	public GameObject remoteShuttle;
+	public float hideShuttleTime = 0f;
+	public bool debug = false;
+	private GameObject [] remotePlayersContainer;
+	private GameObject sch1;
+	private GameObject localShuttle;
+	private bool uniqueShuttleCreation = false;
+
+	private NetworkTransformReceiver ntwkTransfReceiverScrpt;
+
+	private SmartFox smartFox;
+
+	void SubscribeEvents()
+	{
+		smartFox.AddEventListener(SFSEvent.USER_EXIT_ROOM, OnUserLeaveRoom);
+		smartFox.AddEventListener(SFSEvent.EXTENSION_RESPONSE, OnExtensionResponse);
+	}
+
+	void UnSubscribeEvents()
+	{
+		smartFox.RemoveEventListener(SFSEvent.USER_EXIT_ROOM, OnUserLeaveRoom);
+		smartFox.RemoveEventListener(SFSEvent.EXTENSION_RESPONSE, OnExtensionResponse);
+	}
+
+	// Use this for initialization
+	void Awake () {
+		smartFox = SFS2X_Connection.Connection;
+	
+	}
+
+	// Use this for initialization
+	void Start () {
+		
+
+
+		
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		
+	}
+
+
+
+
+
+
+// -------------- EXTENSION RESPONSES --------------
+	private void OnExtensionResponse(BaseEvent evt)
+	{
+		
+		
+		string cmd = (string)evt.Params["cmd"];
+		var dataObject = (SFSObject)evt.Params["params"];
+
+		switch(cmd) {
+		case "Sh": // SHUTTLE APPEAR
+			string navNbr = dataObject.GetUtfString("shuttle");
+			int sfsId = dataObject.GetInt("sid");
+			string sName = dataObject.GetUtfString("snme");
+
+
+			if ( sfsId != smartFox.MySelf.Id){
+				// Set only for "Sh" so a live appearance hides the local shuttle; the "ShLi"
+				// listing does not.
+				uniqueShuttleCreation = true;
+				CreateRemoteAvatarShuttle(navNbr, sfsId, sName);
+			}
+		break;
+
+		case "DSh":
+
+		string dnavNbr = dataObject.GetUtfString("shuttle");
+		int dsfsId = dataObject.GetInt("sid");
+		string dsName = dataObject.GetUtfString("snme");
+
+			if ( dsfsId != smartFox.MySelf.Id){
+
+				DeleteRemoteAvatarShuttle(dnavNbr, dsfsId, dsName);
+			}
+		break;
+
+		case "ShLi":
+
+        
+		string lnavNbr = dataObject.GetUtfString("shuttle");
+		int lsfsId = dataObject.GetInt("sid");
+		string lsName = dataObject.GetUtfString("snme");
+
+		if ( lsfsId != smartFox.MySelf.Id){
+
+			CreateRemoteAvatarShuttle(lnavNbr, lsfsId, lsName);
+			}
+		break;
+
+
+		}
+
+}
+
+	private void CreateRemoteAvatarShuttle(string nav, int navOwnerId, string navOwnerName) {
+
+		// Searches only avatars tagged "Humanoid"; an owner without that tag gets no shuttle.
+		remotePlayersContainer = GameObject.FindGameObjectsWithTag("Humanoid");
+
+		if (remotePlayersContainer != null) {
+			
+			foreach (GameObject item in remotePlayersContainer) {
+				string itemName = item.transform.name;
+
+				if (itemName == "remote_" + navOwnerId) {
+
+				float ix = item.transform.position.x;
+				float iy = item.transform.position.y;
+				float iz = item.transform.position.z;
+				float i00 = item.transform.rotation.x;
+				float i01 = item.transform.rotation.y;
+				float i02 = item.transform.rotation.z;
+				float i03 = item.transform.rotation.w;
+
+				sch1 = Instantiate(remoteShuttle, new Vector3(ix, iy, iz), new Quaternion(i00, i01, i02, i03)) as GameObject;
+				// Parented to the avatar so the shuttle follows that player's received movement.
+				sch1.transform.parent = item.transform;
+
+				MA_ShuttleOwner mAsO = sch1.GetComponent<MA_ShuttleOwner>();
+
+				mAsO.ownerCode = navOwnerId;
+				mAsO.ownerName = navOwnerName;
+
+				ntwkTransfReceiverScrpt = item.GetComponent<NetworkTransformReceiver>();
+				// Set after attaching the shuttle so the receiver drops queued transforms rather
+				// than replaying them.
+				ntwkTransfReceiverScrpt.emptyQueue = true;
+
+				}
+
+			}
+
+		}
+
+		
+
+        if (uniqueShuttleCreation) {
+
+			localShuttle = GameObject.FindGameObjectWithTag("vehicle_" + nav);
+
+			if (localShuttle != null) {
+
+				DB_TakeAShuttle singleSh = localShuttle.GetComponentInChildren<DB_TakeAShuttle>();
+
+				// A shuttle someone is sitting in stays visible.
+				if (!singleSh.seatBusy) {
+				localShuttle.SetActive(false);
+				// The same localShuttle field is reused, so a second hide before this ends makes
+				// the first timer reactivate the wrong object.
+				StartCoroutine(HideLocalShuttleLittleTime(hideShuttleTime));
+				}
+			}
+
+          uniqueShuttleCreation = false;
+
+		} 
+
+		
+	}
+
+	IEnumerator HideLocalShuttleLittleTime(float waitTime)
+	{
+		yield return new WaitForSeconds(waitTime);
+		
+		localShuttle.SetActive(true);
+	}
+
+
+
+
+
+	private void DeleteRemoteAvatarShuttle(string delNav, int delNavOwnerId, string delNavOwnerName) {
+		
+
+		GameObject [] remoteShuttles = GameObject.FindGameObjectsWithTag("RemoteShuttle");
+
+		if (remoteShuttles != null) {
+			
+			foreach (GameObject item in remoteShuttles) {
+				MA_ShuttleOwner celula = item.GetComponent<MA_ShuttleOwner>();
+
+				string sfsName = celula.ownerName;
+				int code = celula.ownerCode;
+
+				if (item.tag == "RemoteShuttle") {
+
+					// Matches on id or name, so a shuttle still goes after its owner reconnects
+					// with a new id.
+					if (delNavOwnerId == code || sfsName == delNavOwnerName) {
+
+						Destroy(item);
+					}
+
+				}
+
+			}
+		}
+
+
+
+
+
+	}
+
+
+
+
+// -------------- USER MANAGEMENT --------------
+
+	private void OnUserLeaveRoom(BaseEvent evt)
+	{
+
+		string cmd = (string)evt.Params["cmd"];
+		var dataObject = (SFSObject)evt.Params["params"];
+
+		SFSUser mUser = (SFSUser)evt.Params["user"];
+
+		var tmp = mUser.Id.ToString();
+		var tmp2 = "remote_" + tmp;
+
+
+	}
+
+
+void OnApplicationQuit()
+	{
+		UnSubscribeEvents();
+	}
+
+}

@@ -1,0 +1,31 @@
+using UnityEngine ;
+
+
+public class DynamicOwnerLabel : MonoBehaviour {
+
+	public string label = string.Empty;
+	
+	public Transform parentObject;
+
+	
+	private MA_SpellOwner OwnerNameScrpt;
+
+
+
+	// Use this for initialization
+	void Start () {
+	
+		// Assumes parentObject is assigned and that this object has a TextMesh; without an owner
+		// component the label keeps its inspector value.
+		OwnerNameScrpt = parentObject.GetComponent<MA_SpellOwner> ();
+
+		if (OwnerNameScrpt != null){
+
+			label = OwnerNameScrpt.ownerName + "'s Shuttle";
+
+			TextMesh _textMesh = transform.GetComponent<TextMesh>();
+			_textMesh.text = label;
+		}
+	}
+
+}
