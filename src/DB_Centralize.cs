@@ -94,7 +94,7 @@ public class DB_Centralize : MonoBehaviour
 		int posY = (int)System.Math.Ceiling (pos.y );
 		int posZ = (int)(System.Math.Ceiling (pos.z + rnd.Next (3)));
 		
-		// roomNr is never assigned in the shown code, so 0 is sent.
+		roomNr = smartFox.LastJoinedRoom.Id;
 		int roomNumber = roomNr;
         // sfs_id comes from the integer id_p in the "Cent" reply, so Parse accepts it.
         int sfs_id_int = System.Int32.Parse(sfs_id);

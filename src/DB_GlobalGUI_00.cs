@@ -26,7 +26,7 @@ public class DB_GlobalGUI_00 : MonoBehaviour {
 	private bool typingMessage;
 	private bool display = true;
 	public bool enter;
-	public bool chatOnOff = false;
+	public bool chatOnOff { get { return StaticSwitches.chatOnOff; } set { StaticSwitches.chatOnOff = value; } }
 	
 	private SmartFox sfs;
 	

@@ -6,6 +6,7 @@ using Sfs2X.Requests;
 using Sfs2X.Entities.Data;
 using Sfs2X.Entities;
 using Hashtable = System.Collections.Hashtable;
+using MA_SpellOwner = MA_ShuttleOwner;
 
 
 /// <summary>

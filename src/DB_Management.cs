@@ -6,7 +6,6 @@ using Sfs2X.Logging;
 using Sfs2X.Entities;
 using Sfs2X.Entities.Data;
 using Sfs2X.Requests;
-using EZObjectPools;
 
 /// <summary>
 /// Each F1 to F5 press while holding right Alt and Insert sends one table-clearing request; nothing

@@ -9,6 +9,7 @@ using Sfs2X.Util;
 using Sfs2X.Requests;
 using Sfs2X.Entities.Variables;
 using System.Collections.Generic;
+using MA_SpellOwner = MA_ShuttleOwner;
 
 [ExecuteInEditMode]
 

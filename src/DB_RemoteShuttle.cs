@@ -10,6 +10,7 @@ using Sfs2X.Entities;
 using Sfs2X.Entities.Data;
 using Sfs2X.Logging;
 using Sfs2X.Entities.Variables;
+using DB_TakeAShuttle = DB_SeatOnMyOwnShuttle;
 
 /// <summary>
 /// Shows other players' shuttles attached to their avatars and briefly hides the matching local

@@ -5,6 +5,7 @@ using Sfs2X.Entities.Data;
 using Sfs2X.Requests;
 using Sfs2X.Util;
 using Sfs2X.Entities;
+using MA_SpellOwner = MA_ShuttleOwner;
 
 /// <summary>
 /// Seating lets the owner of a robot climb into it, drive it with its own controller, and see

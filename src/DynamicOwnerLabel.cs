@@ -1,4 +1,5 @@
 using UnityEngine ;
+using MA_SpellOwner = MA_ShuttleOwner;
 
 
 public class DynamicOwnerLabel : MonoBehaviour {

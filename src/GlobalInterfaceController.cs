@@ -21,13 +21,14 @@ public class GlobalInterfaceController : MonoBehaviour {
     const string scene_login_Android = "Login_Android";
 
     /// <summary>
-    /// The PC/WebGL interface is always the one selected here, and Interface_Android is never set
-    /// in this class.
+    /// Application.platform picks the interface: Android gets the Android panel, any other
+    /// platform the PC/WebGL one.
     /// </summary>
     void Awake() {
-        Panel_interface_PC_WebGL.SetActive(true);
-        Panel_interface_Android.SetActive(false);
-        Interface_PC_WebGL = true;
+        Interface_Android = Application.platform == RuntimePlatform.Android;
+        Panel_interface_PC_WebGL.SetActive(!Interface_Android);
+        Panel_interface_Android.SetActive(Interface_Android);
+        Interface_PC_WebGL = !Interface_Android;
     }
 
     // Use this for initialization
@@ -41,8 +42,7 @@ public class GlobalInterfaceController : MonoBehaviour {
 	}
 
     /// <summary>
-    /// Returns the login scene that matches the active interface. With the flags as set in Awake,
-    /// this is always "login".
+    /// Returns the login scene that matches the active interface.
     /// </summary>
     public string get_nom_scene_login()
     {

@@ -14,7 +14,7 @@ public class InterfaceMenuController : MonoBehaviour
 	/// Button list for one menu. Each entry is looked up by its Name, so names must be unique
 	/// within a menu or only the first match is found.
 	/// </summary>
-	private class List_bt_menu:List<Button_menu>
+	public class List_bt_menu:List<Button_menu>
 	{
 		/// <summary>
 		/// Menu type codes. Display_Menu and Add_button_to_menu switch on them, and any other value
@@ -22,6 +22,7 @@ public class InterfaceMenuController : MonoBehaviour
 		/// </summary>
 		public const int type_Menu_main = 1;
 		public const int type_Menu_anims = 2;
+		public const int type_Menu_quit = 3;
 		public const int type_Menu_centralize = 4;
 
 		private int type_menu;

@@ -1,4 +1,5 @@
 using UnityEngine;
+using WowCamera_232 = WowCamera_003;
 
 /// <summary>
 /// Clicking this object seats the local player on it and swaps in the seated movement, controller

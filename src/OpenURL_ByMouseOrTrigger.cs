@@ -28,8 +28,8 @@ public class OpenURL_ByMouseOrTrigger : MonoBehaviour {
 					if (destination != null) {
 						other.transform.position = destination.transform.position;
 					}
-					// This branch is empty, so URL_ToOpen is never opened here.
-					if (URL_ToOpen != null) {
+					if (!string.IsNullOrEmpty(URL_ToOpen)) {
+						Application.OpenURL(URL_ToOpen);
 					}
 					yield return new WaitForSeconds(0.05f);
 				}
@@ -52,7 +52,8 @@ public class OpenURL_ByMouseOrTrigger : MonoBehaviour {
 					if (destination != null) {
 						player.transform.position = destination.transform.position;
 					}
-					if (URL_ToOpen != null) {
+					if (!string.IsNullOrEmpty(URL_ToOpen)) {
+						Application.OpenURL(URL_ToOpen);
 					}
 					yield return new WaitForSeconds(0.05f);
 				}
