@@ -1,6 +1,5 @@
 // The assets of the scene "FairiesIsland" that the scripts instantiate: the avatars, the spells,
 // the effect emitters and the remote shuttle, laid out as their Unity prefabs would be.
-using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 

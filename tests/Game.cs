@@ -72,6 +72,13 @@ public sealed class Game : IDisposable
 		}
 	}
 
+	/// <summary>Sends a command that ends the game, waiting for no answer.</summary>
+	public void Send(string command)
+	{
+		process.StandardInput.WriteLine(command);
+		process.StandardInput.Flush();
+	}
+
 	/// <summary>Everything the game printed so far.</summary>
 	public string Output
 	{

@@ -73,7 +73,7 @@ public class LoginTests
 		string o = game.Do("click CreateInstant", "wait 1", "click Back_0", "wait 1", "list Menu");
 		Assert.Contains("Canvas_UI_Log_Reg/LoginMenu", o);
 		Assert.DoesNotContain("Canvas_UI_Log_Reg/InstantMenu", o);
-		game.Do("click Exit");
+		game.Send("click Exit");
 		Assert.True(game.HasExited);
 	}
 
