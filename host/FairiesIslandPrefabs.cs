@@ -131,7 +131,7 @@ static class FairiesIslandPrefabs
 /// the host's commands reach it; Unity leaves every clone "&lt;template&gt;(Clone)".</summary>
 class MenuButtonName : MonoBehaviour
 {
-	static readonly FieldInfo androidEntry = typeof(ButtonMenuController_Android).GetField("my_button", BindingFlags.Instance | BindingFlags.NonPublic);
+	static readonly FieldInfo androidField = typeof(ButtonMenuController_Android).GetField("my_button", BindingFlags.Instance | BindingFlags.NonPublic);
 
 	void LateUpdate()
 	{
@@ -139,8 +139,8 @@ class MenuButtonName : MonoBehaviour
 		ButtonMenuController pc = GetComponent<ButtonMenuController>();
 		ButtonMenuController_Android android = GetComponent<ButtonMenuController_Android>();
 		Button_menu pcEntry = pc != null ? pc.get_My_Button_menu() : null;
-		Button_menu_Android androidEntry2 = android != null ? (Button_menu_Android)androidEntry.GetValue(android) : null;
-		string entry = pcEntry != null ? pcEntry.Name : androidEntry2 != null ? androidEntry2.Name : null;
-		if (entry != null) name = entry;
+		Button_menu_Android androidEntry = android != null ? (Button_menu_Android)androidField.GetValue(android) : null;
+		if (pcEntry != null) name = pcEntry.Name;
+		else if (androidEntry != null) name = androidEntry.Name;
 	}
 }

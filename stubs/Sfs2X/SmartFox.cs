@@ -26,6 +26,7 @@ namespace Sfs2X
 		readonly object sync = new object();
 		readonly object writeLock = new object();
 		readonly Queue<object> queue = new Queue<object>(); // a JsonObject from the server or a ready event
+		readonly Queue<object> ready = new Queue<object>(); // what arrived before the last ProcessEvents began
 		readonly Dictionary<string, List<EventListenerDelegate>> listeners = new Dictionary<string, List<EventListenerDelegate>>();
 		readonly Dictionary<int, User> users = new Dictionary<int, User>();
 		readonly Dictionary<int, Room> rooms = new Dictionary<int, Room>();
@@ -138,17 +139,20 @@ namespace Sfs2X
 			t.Start();
 		}
 
-		/// <summary>Dispatches every queued event to its listeners, on the calling thread.</summary>
+		/// <summary>Dispatches, on the calling thread, the events that had arrived before the previous
+		/// call began: as over a real network, no answer to a request sent from a handler comes back
+		/// within the same round of calls (a frame of the game).</summary>
 		public void ProcessEvents()
 		{
-			while (true)
+			object[] items;
+			lock (sync)
 			{
-				object item;
-				lock (sync)
-				{
-					if (queue.Count == 0) return;
-					item = queue.Dequeue();
-				}
+				items = ready.ToArray();
+				ready.Clear();
+				while (queue.Count > 0) ready.Enqueue(queue.Dequeue());
+			}
+			foreach (object item in items)
+			{
 				BaseEvent evt = item as BaseEvent ?? Apply((JsonObject)item);
 				if (evt != null) Dispatch(evt);
 			}
