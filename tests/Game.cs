@@ -32,7 +32,7 @@ public sealed class Game : IDisposable
 	readonly List<string> lines = new List<string>();
 	int sent;
 
-	public Game(bool android = false)
+	public Game(bool android = false, string server = "127.0.0.1")
 	{
 		ProcessStartInfo info = new ProcessStartInfo("dotnet")
 		{
@@ -42,7 +42,7 @@ public sealed class Game : IDisposable
 		};
 		info.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "host.dll"));
 		info.ArgumentList.Add("--server");
-		info.ArgumentList.Add("127.0.0.1");
+		info.ArgumentList.Add(server);
 		if (android) info.ArgumentList.Add("--android");
 		process = Process.Start(info);
 		process.OutputDataReceived += (s, e) => { if (e.Data != null) lock (lines) { lines.Add(e.Data); Monitor.PulseAll(lines); } };

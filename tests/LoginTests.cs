@@ -128,6 +128,25 @@ public class LoginTests
 	}
 
 	[Fact]
+	public void NoServerKeepsTheConnectScreens()
+	{
+		// Nothing listens on 127.0.0.2: the connection is refused.
+		using (Game pc = new Game(server: "127.0.0.2"))
+		{
+			string o = pc.Do("click Connect", "wait 1", "show ConnectInfo", "list ipField", "list usernameField");
+			Assert.Contains("Click on \"Connect\"", o);
+			Assert.Contains("Canvas_UI_Log_Reg/ipField", o);
+			Assert.DoesNotContain("LoginMenu/usernameField", o);
+		}
+		using (Game mobile = new Game(android: true, server: "127.0.0.2"))
+		{
+			string o = mobile.Do("type nameInput gm", "type psswdInput gm", "click Login", "wait 1", "show errorText", "show nameInput");
+			Assert.Contains("The connection with the server failed ...", o);
+			Assert.Contains("interactable True", o);
+		}
+	}
+
+	[Fact]
 	public void TabMovesToThePasswordField()
 	{
 		using Game game = new Game(android: true);
