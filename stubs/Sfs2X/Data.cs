@@ -49,44 +49,12 @@ namespace Sfs2X.Entities.Data
 
 		public override string ToString() { return ToJson().ToJsonString(); }
 
-		internal JsonObject ToJson()
-		{
-			JsonObject o = new JsonObject();
-			foreach (KeyValuePair<string, object> kv in values)
-			{
-				object v = kv.Value;
-				if (v is int) o[kv.Key] = new JsonArray("i", (int)v);
-				else if (v is bool) o[kv.Key] = new JsonArray("b", (bool)v);
-				else if (v is float)
-				{
-					float f = (float)v;
-					// JSON has no NaN or Infinity, so those travel as text.
-					o[kv.Key] = float.IsFinite(f) ? new JsonArray("f", f) : new JsonArray("f", f.ToString(CultureInfo.InvariantCulture));
-				}
-				else o[kv.Key] = new JsonArray("s", (string)v);
-			}
-			return o;
-		}
+		internal JsonObject ToJson() { return Wire.ToJson(values); }
 
 		internal static SFSObject FromJson(JsonNode node)
 		{
 			SFSObject obj = new SFSObject();
-			if (node == null) return obj;
-			foreach (KeyValuePair<string, JsonNode> kv in node.AsObject())
-			{
-				JsonArray pair = kv.Value.AsArray();
-				JsonNode v = pair[1];
-				switch ((string)pair[0])
-				{
-					case "i": obj.values[kv.Key] = v.GetValue<int>(); break;
-					case "b": obj.values[kv.Key] = v.GetValue<bool>(); break;
-					case "f":
-						obj.values[kv.Key] = v.GetValueKind() == JsonValueKind.String
-							? float.Parse(v.GetValue<string>(), CultureInfo.InvariantCulture) : v.GetValue<float>();
-						break;
-					default: obj.values[kv.Key] = v == null ? null : v.GetValue<string>(); break;
-				}
-			}
+			Wire.FromJson(node, obj.values);
 			return obj;
 		}
 	}

@@ -70,43 +70,12 @@ namespace SfsServer
 			return d;
 		}
 
-		public JsonObject ToJson()
-		{
-			JsonObject o = new JsonObject();
-			foreach (KeyValuePair<string, object> kv in values)
-			{
-				object v = kv.Value;
-				if (v is int) o[kv.Key] = new JsonArray("i", (int)v);
-				else if (v is bool) o[kv.Key] = new JsonArray("b", (bool)v);
-				else if (v is float)
-				{
-					float f = (float)v;
-					o[kv.Key] = float.IsFinite(f) ? new JsonArray("f", f) : new JsonArray("f", f.ToString(CultureInfo.InvariantCulture));
-				}
-				else o[kv.Key] = new JsonArray("s", (string)v);
-			}
-			return o;
-		}
+		public JsonObject ToJson() { return Sfs2X.Wire.ToJson(values); }
 
 		public static Data FromJson(JsonNode node)
 		{
 			Data d = new Data();
-			if (node == null) return d;
-			foreach (KeyValuePair<string, JsonNode> kv in node.AsObject())
-			{
-				JsonArray pair = kv.Value.AsArray();
-				JsonNode v = pair[1];
-				switch ((string)pair[0])
-				{
-					case "i": d.values[kv.Key] = v.GetValue<int>(); break;
-					case "b": d.values[kv.Key] = v.GetValue<bool>(); break;
-					case "f":
-						d.values[kv.Key] = v.GetValueKind() == JsonValueKind.String
-							? float.Parse(v.GetValue<string>(), CultureInfo.InvariantCulture) : v.GetValue<float>();
-						break;
-					default: d.values[kv.Key] = v == null ? null : v.GetValue<string>(); break;
-				}
-			}
+			Sfs2X.Wire.FromJson(node, d.values);
 			return d;
 		}
 
