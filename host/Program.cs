@@ -13,6 +13,8 @@ static class HostProgram
 	static int Main(string[] args)
 	{
 		bool android = false;
+		// Never the address written in the game: this machine unless --server says otherwise.
+		SFS_Login.serverIP = "127.0.0.1";
 		for (int i = 0; i < args.Length; i++)
 		{
 			if (args[i] == "--server" && i + 1 < args.Length) SFS_Login.serverIP = args[++i];
