@@ -49,7 +49,7 @@ static class FairiesIslandPrefabs
 		Animated(av);
 		av.AddComponent<NetworkTransformReceiver>();
 		RemotePlayerLabel label = av.AddComponent<RemotePlayerLabel>();
-		Build.Go("Body", av);
+		Build.Go(av.name.Replace("_Remote", "_Mesh"), Build.Go("Body", av)); // the model's mesh, named after it
 		GameObject name = Build.Go("NameLabel", av);
 		name.transform.localPosition = new Vector3(0, 2.2f, 0);
 		label.nameText = name.AddComponent<TextMesh>();

@@ -19,6 +19,8 @@ static class HostProgram
 			else if (args[i] == "--android") android = true;
 		}
 		Application.platform = android ? RuntimePlatform.Android : RuntimePlatform.WindowsPlayer;
+		// As over a real network, no answer comes back within the frame that sent its request.
+		Sfs2X.SmartFox.Clock = () => Time.time;
 		EngineHost.RegisterScene("login", 0, LoginScenes.BuildLogin);
 		EngineHost.RegisterScene("FairiesIsland", 1, FairiesIslandScene.Build);
 		EngineHost.RegisterScene("Login_Android", 2, LoginScenes.BuildLoginAndroid);
@@ -141,6 +143,7 @@ static class HostProgram
 		Console.WriteLine("  position " + F(t.position) + ", rotation " + F(t.eulerAngles));
 		Text text = go.GetComponent<Text>();
 		if (text != null) Console.WriteLine("  text \"" + text.text + "\"");
+		if (text != null) Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "  color ({0:0.##}, {1:0.##}, {2:0.##})", text.color.r, text.color.g, text.color.b));
 		InputField field = go.GetComponent<InputField>();
 		if (field != null) Console.WriteLine("  input \"" + field.text + "\", interactable " + field.interactable);
 		TextMesh mesh = go.GetComponent<TextMesh>();

@@ -27,6 +27,10 @@ namespace Sfs2X
 		readonly object writeLock = new object();
 		readonly Queue<object> queue = new Queue<object>(); // a JsonObject from the server or a ready event
 		readonly Queue<object> ready = new Queue<object>(); // what arrived before the last ProcessEvents began
+		readonly Queue<float> arrivals = new Queue<float>(); // the Clock when each item of queue arrived
+		/// <summary>Set by the host to the game time of the frame: what arrives during a frame waits for a
+		/// later frame, however many scripts of that frame call ProcessEvents.</summary>
+		public static Func<float> Clock;
 		readonly Dictionary<string, List<EventListenerDelegate>> listeners = new Dictionary<string, List<EventListenerDelegate>>();
 		readonly Dictionary<int, User> users = new Dictionary<int, User>();
 		readonly Dictionary<int, Room> rooms = new Dictionary<int, Room>();
@@ -149,7 +153,11 @@ namespace Sfs2X
 			{
 				items = ready.ToArray();
 				ready.Clear();
-				while (queue.Count > 0) ready.Enqueue(queue.Dequeue());
+				while (queue.Count > 0 && (Clock == null || arrivals.Peek() < Clock()))
+				{
+					arrivals.Dequeue();
+					ready.Enqueue(queue.Dequeue());
+				}
 			}
 			foreach (object item in items)
 			{
@@ -252,7 +260,11 @@ namespace Sfs2X
 
 		void Enqueue(object item)
 		{
-			lock (sync) queue.Enqueue(item);
+			lock (sync)
+			{
+				queue.Enqueue(item);
+				arrivals.Enqueue(Clock != null ? Clock() : 0f);
+			}
 		}
 
 		// The reader thread: connects, waits for the server's hello, then queues every line.
