@@ -73,7 +73,7 @@ static class HostProgram
 			case "key": Input.SetKey(rest, true); EngineHost.Frame(); Input.SetKey(rest, false); break;
 			case "hold": Input.SetKey(rest, true); break;
 			case "release": Input.SetKey(rest, false); break;
-			case "axis": Input.SetAxis(words[0], float.Parse(arg, CultureInfo.InvariantCulture)); break;
+			case "axis": Input.SetAxis(rest.Substring(0, rest.LastIndexOf(' ')), float.Parse(rest.Substring(rest.LastIndexOf(' ') + 1), CultureInfo.InvariantCulture)); break;
 			case "mouse": Input.SetMouseButton(int.Parse(words[0]), arg == "1"); break;
 			case "show": Show(Find(rest)); return;
 			case "list":
