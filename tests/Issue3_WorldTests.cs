@@ -204,9 +204,12 @@ public class Issue3_WorldTests
 		string o = game.Do("gui Chat On", "wait 0.1", "gui?");
 		Assert.Contains("window: Chat", o);
 		Assert.Contains("button: Chat Off", o);
-		o = game.Do("key return", "guitype hi there", "wait 0.1", "key return", "wait 1", "gui?", "show ChatText");
+		float[] at = Pos(game.Do("key return", "wait 0.1", "show LocalPlayer"));
+		Assert.Equal(at, Pos(game.Do("hold up", "wait 0.1", "release up", "show LocalPlayer")));
+		o = game.Do("guitype hi there", "wait 0.1", "key return", "wait 1", "gui?", "show ChatText");
 		Assert.Contains("label: reg: hi there", o);
 		Assert.Contains("You : </color></b> hi there", o);
+		Assert.Contains("button: Chat Off", game.Do("key left alt", "wait 0.1", "gui?"));
 		Assert.DoesNotContain("button: Chat", game.Do("hold left ctrl", "key left alt", "release left ctrl", "wait 0.1", "gui?"));
 		Assert.Contains("button: Chat Off", game.Do("hold left ctrl", "key left alt", "release left ctrl", "wait 0.1", "gui?"));
 	}
