@@ -21,6 +21,8 @@ static class HostProgram
 			else if (args[i] == "--android") android = true;
 		}
 		Application.platform = android ? RuntimePlatform.Android : RuntimePlatform.WindowsPlayer;
+		// As over a real network, no answer comes back within the frame that sent its request.
+		Sfs2X.SmartFox.Clock = () => Time.time;
 		EngineHost.RegisterScene("login", 0, LoginScenes.BuildLogin);
 		EngineHost.RegisterScene("FairiesIsland", 1, FairiesIslandScene.Build);
 		EngineHost.RegisterScene("Login_Android", 2, LoginScenes.BuildLoginAndroid);
@@ -73,7 +75,7 @@ static class HostProgram
 			case "key": Input.SetKey(rest, true); EngineHost.Frame(); Input.SetKey(rest, false); break;
 			case "hold": Input.SetKey(rest, true); break;
 			case "release": Input.SetKey(rest, false); break;
-			case "axis": Input.SetAxis(words[0], float.Parse(arg, CultureInfo.InvariantCulture)); break;
+			case "axis": Input.SetAxis(rest.Substring(0, rest.LastIndexOf(' ')), float.Parse(rest.Substring(rest.LastIndexOf(' ') + 1), CultureInfo.InvariantCulture)); break;
 			case "mouse": Input.SetMouseButton(int.Parse(words[0]), arg == "1"); break;
 			case "show": Show(Find(rest)); return;
 			case "list":
@@ -143,6 +145,7 @@ static class HostProgram
 		Console.WriteLine("  position " + F(t.position) + ", rotation " + F(t.eulerAngles));
 		Text text = go.GetComponent<Text>();
 		if (text != null) Console.WriteLine("  text \"" + text.text + "\"");
+		if (text != null) Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "  color ({0:0.##}, {1:0.##}, {2:0.##})", text.color.r, text.color.g, text.color.b));
 		InputField field = go.GetComponent<InputField>();
 		if (field != null) Console.WriteLine("  input \"" + field.text + "\", interactable " + field.interactable);
 		TextMesh mesh = go.GetComponent<TextMesh>();
