@@ -26,10 +26,9 @@ namespace Sfs2X
 		readonly object sync = new object();
 		readonly object writeLock = new object();
 		readonly Queue<object> queue = new Queue<object>(); // a JsonObject from the server or a ready event
-		readonly Queue<object> ready = new Queue<object>(); // what arrived before the last ProcessEvents began
 		readonly Queue<float> arrivals = new Queue<float>(); // the Clock when each item of queue arrived
-		/// <summary>Set by the host to the game time of the frame: what arrives during a frame waits for a
-		/// later frame, however many scripts of that frame call ProcessEvents.</summary>
+		/// <summary>Set by the host to the game time of the frame: as over a real network, what arrives
+		/// during a frame waits for a later frame, however many scripts of that frame call ProcessEvents.</summary>
 		public static Func<float> Clock;
 		readonly Dictionary<string, List<EventListenerDelegate>> listeners = new Dictionary<string, List<EventListenerDelegate>>();
 		readonly Dictionary<int, User> users = new Dictionary<int, User>();
@@ -143,20 +142,16 @@ namespace Sfs2X
 			t.Start();
 		}
 
-		/// <summary>Dispatches, on the calling thread, the events that had arrived before the previous
-		/// call began: as over a real network, no answer to a request sent from a handler comes back
-		/// within the same round of calls (a frame of the game).</summary>
+		/// <summary>Dispatches the events that have arrived, on the calling thread.</summary>
 		public void ProcessEvents()
 		{
-			object[] items;
+			List<object> items = new List<object>();
 			lock (sync)
 			{
-				items = ready.ToArray();
-				ready.Clear();
 				while (queue.Count > 0 && (Clock == null || arrivals.Peek() < Clock()))
 				{
 					arrivals.Dequeue();
-					ready.Enqueue(queue.Dequeue());
+					items.Add(queue.Dequeue());
 				}
 			}
 			foreach (object item in items)
