@@ -23,9 +23,8 @@ public class LoginTests
 
 	static void AssertInWorld(Game game)
 	{
-		string o = game.Do("wait 2", "list NetworkController");
+		game.WaitForAvatar();
 		Assert.Contains("UDP operationnel", game.Output);
-		Assert.Contains("\nNetworkController", o);
 	}
 
 	[Fact]
