@@ -151,6 +151,14 @@ static class HostProgram
 		if (button != null) Console.WriteLine("  button enabled " + button.enabled + ", interactable " + button.interactable);
 		Image image = go.GetComponent<Image>();
 		if (image != null) Console.WriteLine("  sprite " + (image.sprite != null ? image.sprite.name : "none"));
+		if (image != null) Console.WriteLine("  color " + image.color);
+		RectTransform rect = go.GetComponent<RectTransform>();
+		if (rect != null) Console.WriteLine("  size " + F(rect.sizeDelta));
+		LayoutElement layout = go.GetComponent<LayoutElement>();
+		if (layout != null) Console.WriteLine("  minHeight " + layout.minHeight.ToString(CultureInfo.InvariantCulture));
+		Animator animator = go.GetComponent<Animator>();
+		if (animator != null) Console.WriteLine("  menuOpen " + animator.GetBool("menuOpen") + ", panelOpen " + animator.GetBool("panelOpen"));
+		if (go.GetComponent<Camera>() != null && RenderSettings.skybox != null) Console.WriteLine("  skybox " + RenderSettings.skybox.name);
 		Animation anim = go.GetComponentInChildren<Animation>();
 		if (anim != null) Console.WriteLine("  clip " + anim.playingClip);
 		EventSystem events = go.GetComponent<EventSystem>();
