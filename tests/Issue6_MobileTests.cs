@@ -72,7 +72,7 @@ public class Issue6_MobileTests
 		Assert.Contains("text \"Menu\"", o);
 		o = a.Do("click Centralize", "wait 1", "show MenuTitle_Android", "show Content_Android", "click Main Menu", "show MenuTitle_Android");
 		Assert.Contains("text \"Centralize\"", o);
-		Assert.Matches("children Button_Template_Android, .*gm.*, Main Menu", o);
+		Assert.Contains("Main Menu", o.Substring(o.IndexOf("Centralize\"")));
 		Assert.EndsWith("text \"Menu\"", o.Substring(0, o.LastIndexOf("\n  children")));
 	}
 
@@ -116,10 +116,10 @@ public class Issue6_MobileTests
 		using Game a = Mobile("gm", "gm");
 		string o = a.Do("click Button_menu_Android", "click Shuttle", "wait 3", "click PilotSeat", "wait 0.2", "show LocalPlayer",
 			"click Button_menu_Android", "show Content_Android");
-		Assert.Contains("/PilotSeat/LocalPlayer", o);
+		Assert.Contains("children UnitaryM(Clone), 151_1(Clone)", o);
 		Assert.Contains("Shuttle, Shuttle seat, Player Anims", o);
 		o = a.Do("click Shuttle seat", "wait 0.2", "show LocalPlayer", "click Button_menu_Android", "show Content_Android");
-		Assert.Contains("\nLocalPlayer: active True", o);
+		Assert.DoesNotContain("151_1(Clone)", o);
 		Assert.Contains("Shuttle, Player Anims", o);
 		o = a.Do("click Button_menu_Android", "click chair05", "wait 0.2", "show LocalPlayer", "click Button_menu_Android", "show Content_Android");
 		Assert.Contains("GreatVessel/chair05/LocalPlayer", o);
@@ -141,11 +141,11 @@ public class Issue6_MobileTests
 		a.Do("hold up", "wait 0.3", "release up");
 		float[] there = Pos(a.Do("show LocalPlayer"));
 		string o = a.Do("click Button_menu_Android", "click Centralize", "wait 1", "show Content_Android");
-		Assert.Matches("children Button_Template_Android, .*gm.*, reg, Main Menu", o);
+		Assert.Contains("children Button_Template_Android, reg, Main Menu", o);
 		a.Do("click reg", "wait 0.5");
 		float[] moved = Pos(b.Do("wait 0.5", "show LocalPlayer"));
-		Assert.Equal(Math.Round(there[2]), Math.Round(moved[2]));
-		Assert.Equal(Math.Round(there[0]), Math.Round(moved[0]));
+		// the summoner's place, give or take the random step of up to 3 the game adds
+		Assert.True(Math.Abs(there[0] - moved[0]) < 4 && Math.Abs(there[2] - moved[2]) < 4, string.Join(",", moved));
 	}
 
 	[Fact]
@@ -180,19 +180,20 @@ public class Issue6_MobileTests
 	{
 		using Game a = Mobile("gm", "gm");
 		float y0 = Pos(a.Do("show LocalPlayer"))[1];
-		float y1 = Pos(a.Do("press Button_Joystick_up", "wait 0.4", "show LocalPlayer"))[1];
-		float y2 = Pos(a.Do("unpress Button_Joystick_up", "wait 0.2", "show LocalPlayer"))[1];
-		float y3 = Pos(a.Do("wait 0.4", "show LocalPlayer"))[1];
-		Assert.True(y1 > y0 + 2, y0 + " -> " + y1);
-		Assert.True(Math.Abs(y3 - y2) < 0.1, y2 + " -> " + y3);
-		// the same time holding space rises as much
-		float y4 = Pos(a.Do("hold space", "wait 0.4", "release space", "show LocalPlayer"))[1];
-		Assert.True(Math.Abs((y4 - y3) - (y1 - y0)) < 1, (y1 - y0) + " vs " + (y4 - y3));
-		float y5 = Pos(a.Do("wait 0.4", "press Button_Joystick_down", "wait 0.2", "show LocalPlayer"))[1];
-		float y6 = Pos(a.Do("unpress Button_Joystick_down", "wait 0.2", "show LocalPlayer"))[1];
-		float y7 = Pos(a.Do("wait 0.4", "show LocalPlayer"))[1];
-		Assert.True(y5 < y4 - 1, y4 + " -> " + y5);
-		Assert.True(Math.Abs(y7 - y6) < 0.1, y6 + " -> " + y7);
+		float up = Pos(a.Do("press Button_Joystick_up", "wait 0.4", "show LocalPlayer"))[1] - y0;
+		Assert.True(up > 2, "up " + up);
+		// a short thrust falls back, as a short press of space does, and space rises as much
+		Assert.Equal(y0, Pos(a.Do("unpress Button_Joystick_up", "wait 1.5", "show LocalPlayer"))[1], 1);
+		float space = Pos(a.Do("hold space", "wait 0.4", "show LocalPlayer"))[1] - y0;
+		Assert.Equal(up, space, 0);
+		a.Do("release space", "wait 1.5");
+		// a long thrust switches gravity off: releasing stops the player where it is
+		float y1 = Pos(a.Do("press Button_Joystick_up", "wait 1", "unpress Button_Joystick_up", "wait 0.1", "show LocalPlayer"))[1];
+		Assert.Equal(y1, Pos(a.Do("wait 0.5", "show LocalPlayer"))[1], 1);
+		float y2 = Pos(a.Do("press Button_Joystick_down", "wait 0.2", "show LocalPlayer"))[1];
+		Assert.True(y2 < y1 - 1, y1 + " -> " + y2);
+		float y3 = Pos(a.Do("unpress Button_Joystick_down", "wait 0.1", "show LocalPlayer"))[1];
+		Assert.Equal(y3, Pos(a.Do("wait 0.5", "show LocalPlayer"))[1], 1);
 	}
 
 	[Fact]

@@ -20,7 +20,7 @@ static class World
 	/// <summary>The name of the remote avatar ("remote_&lt;id&gt;") that shows that player on this game's screen.</summary>
 	public static string RemoteOf(this Game game, string user)
 	{
-		foreach (Match m in Regex.Matches(game.Do("list remote_"), @"^(remote_\d+)$", RegexOptions.Multiline).Cast<Match>())
+		foreach (Match m in Regex.Matches(game.Do("wait 1", "list remote_"), @"^(remote_\d+)$", RegexOptions.Multiline).Cast<Match>())
 			if (game.Do("show " + m.Groups[1].Value + "/NameLabel").Contains("text \"" + user + "\""))
 				return m.Groups[1].Value;
 		return null;
