@@ -18,7 +18,7 @@ public class Issue6_MobileTests
 	}
 
 	/// <summary>The position printed by `show` (the first one in the text).</summary>
-	static float[] Pos(string shown)
+	internal static float[] Pos(string shown)
 	{
 		Match m = Regex.Match(shown, @"position \(([-\d.]+), ([-\d.]+), ([-\d.]+)\)");
 		Assert.True(m.Success, shown);
@@ -236,5 +236,64 @@ public class Issue6_MobileTests
 		Assert.Contains("panelOpen False", o);
 		Assert.Contains("color " + White, o);
 		Assert.Contains("sprite ui_bt_5\n", o);
+	}
+}
+
+/// <summary>The rules the mobile interface rests on: ranks, exclusive panels, the robot's anims, empty chat.</summary>
+[Collection("server")]
+public class Issue6_MobileRuleTests
+{
+	[Fact]
+	public void MainMenuFollowsTheRankAndTheRightsStillApply()
+	{
+		using (Game reg = new Game(android: true))
+		{
+			reg.EnterWorld("reg", "reg");
+			Assert.Contains("children Button_Template_Android, Centralize, Shuttle, Player Anims, Aura, OBE, Time, Home, Quit Game",
+				reg.Do("click Button_menu_Android", "show Content_Android"));
+		}
+		using Game member = new Game(android: true);
+		member.EnterWorld("member", "member");
+		string o = member.Do("click Button_menu_Android", "show Content_Android", "click Shuttle", "wait 3", "list 151",
+			"click Button_menu_Android", "click Aura", "wait 1", "list 141");
+		Assert.Contains("children Button_Template_Android, Shuttle, Player Anims, Aura, OBE, Time, Home, Quit Game", o);
+		Assert.DoesNotContain("151(Clone)", o);
+		Assert.Contains("LocalPlayer/141(Clone)", o);
+	}
+
+	[Fact]
+	public void PanelsStayExclusiveAndTheLockFollowsChatOrMenu()
+	{
+		using Game a = new Game(android: true);
+		a.EnterWorld("gm", "gm");
+		string o = a.Do("click ChatTab_Android", "click Button_menu_Android", "show ChatPanel_Android", "show PanelMenu_Android");
+		Assert.Contains("panelOpen False", o);
+		Assert.Contains("PanelMenu_Android: active True", o);
+		o = a.Do("click Button_joystick_Android", "show PanelMenu_Android", "show PanelJoystick_Android", "show LocalPlayer",
+			"hold up", "wait 0.3", "release up", "show LocalPlayer");
+		Assert.Contains("PanelMenu_Android: active False", o);
+		Assert.Contains("PanelJoystick_Android: active True", o);
+		Assert.Contains("position (-20, 1, 0)", o);
+		Assert.DoesNotContain("position (-20, 1, 0)", o.Substring(o.IndexOf("release up")));
+		// the chat locks too, and an empty message sends nothing
+		o = a.Do("click ChatTab_Android", "show PanelJoystick_Android");
+		Assert.Contains("PanelJoystick_Android: active False", o);
+		float[] here = Issue6_MobileTests.Pos(a.Do("show LocalPlayer"));
+		Assert.Equal(here, Issue6_MobileTests.Pos(a.Do("hold up", "wait 0.3", "release up", "show LocalPlayer")));
+		Assert.Contains("text \"\"", a.Do("click ChatSend_Android", "wait 0.5", "show ChatText_Android"));
+	}
+
+	[Fact]
+	public void AnimsMenuShowsJumpAndWaveOnlyInTheRobot()
+	{
+		using Game a = new Game(android: true);
+		a.EnterWorld("gm", "gm");
+		string o = a.Do("click Button_menu_Android", "click Robot", "wait 3", "click PilotSeat", "wait 0.2",
+			"click Button_menu_Android", "click Player Anims", "show MenuTitle_Android", "show Content_Android");
+		Assert.Contains("text \"Robot Anims\"", o);
+		Assert.Contains("Double Flip, Lotus, Jump, Sleep, Transat, Turn, Wave, Main Menu", o);
+		o = a.Do("click Main Menu", "click Robot seat", "wait 0.2", "click Button_menu_Android", "click Player Anims", "show MenuTitle_Android", "show Content_Android");
+		Assert.Contains("text \"Player Anims\"", o);
+		Assert.Contains("Double Flip, Lotus, Sleep, Transat, Turn, Main Menu", o);
 	}
 }
