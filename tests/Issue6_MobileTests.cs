@@ -70,10 +70,10 @@ public class Issue6_MobileTests
 		o = a.Do("click Cancel", "show PanelMenu_Android", "click Button_menu_Android", "show MenuTitle_Android");
 		Assert.Contains("PanelMenu_Android: active False", o);
 		Assert.Contains("text \"Menu\"", o);
-		o = a.Do("click Centralize", "wait 1", "show MenuTitle_Android", "show Content_Android", "click Main Menu", "show MenuTitle_Android");
+		o = a.Do("click Centralize", "wait 1", "show MenuTitle_Android", "show Content_Android");
 		Assert.Contains("text \"Centralize\"", o);
-		Assert.Contains("Main Menu", o.Substring(o.IndexOf("Centralize\"")));
-		Assert.EndsWith("text \"Menu\"", o.Substring(0, o.LastIndexOf("\n  children")));
+		Assert.Matches("children Button_Template_Android, (.+, )?Main Menu\n", o);
+		Assert.Contains("text \"Menu\"", a.Do("click Main Menu", "show MenuTitle_Android"));
 	}
 
 	[Fact]
