@@ -1,12 +1,17 @@
+using System.Linq;
+using System.Text.RegularExpressions;
 using Xunit;
 
 /// <summary>The steps that bring a player into FairiesIsland.</summary>
 public static class World
 {
-	/// <summary>Connects the PC login screen, logs in and waits until the avatar stands in the world.</summary>
+	/// <summary>Logs in through whichever login screen is up (PC or mobile) and waits until the avatar stands in the world.</summary>
 	public static string EnterWorld(this Game game, string user, string password)
 	{
-		game.Do("click Connect", "wait 1", "type usernameField " + user, "type passwordField " + password, "click Login");
+		if (game.Do("list nameInput").Contains("nameInput"))
+			game.Do("type nameInput " + user, "type psswdInput " + password, "click Login");
+		else
+			game.Do("click Connect", "wait 1", "type usernameField " + user, "type passwordField " + password, "click Login");
 		return game.WaitForAvatar();
 	}
 
@@ -16,5 +21,14 @@ public static class World
 		for (int i = 0; i < 40 && !game.Do("wait 0.5", "show LocalPlayer").Contains("(Clone)"); i++) { }
 		Assert.Contains("(Clone)", game.Do("show LocalPlayer"));
 		return game.Output;
+	}
+
+	/// <summary>The name of the remote avatar ("remote_&lt;id&gt;") that shows that player on this game's screen.</summary>
+	public static string RemoteOf(this Game game, string user)
+	{
+		foreach (Match m in Regex.Matches(game.Do("wait 1", "list remote_"), @"^(remote_\d+)$", RegexOptions.Multiline).Cast<Match>())
+			if (game.Do("show " + m.Groups[1].Value + "/NameLabel").Contains("text \"" + user + "\""))
+				return m.Groups[1].Value;
+		return null;
 	}
 }
