@@ -8,7 +8,7 @@ public static class World
 	/// <summary>Logs in through whichever login screen is up (PC or mobile) and waits until the avatar stands in the world.</summary>
 	public static string EnterWorld(this Game game, string user, string password)
 	{
-		if (game.Do("list nameInput").Contains("nameInput"))
+		if (game.Do("list nameInput").Contains("\nCanvas/nameInput"))
 			game.Do("type nameInput " + user, "type psswdInput " + password, "click Login");
 		else
 			game.Do("click Connect", "wait 1", "type usernameField " + user, "type passwordField " + password, "click Login");
