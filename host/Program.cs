@@ -19,6 +19,7 @@ static class HostProgram
 			else if (args[i] == "--android") android = true;
 		}
 		Application.platform = android ? RuntimePlatform.Android : RuntimePlatform.WindowsPlayer;
+		Sfs2X.SmartFox.FrameClock = () => Time.time;
 		EngineHost.RegisterScene("login", 0, LoginScenes.BuildLogin);
 		EngineHost.RegisterScene("FairiesIsland", 1, FairiesIslandScene.Build);
 		EngineHost.RegisterScene("Login_Android", 2, LoginScenes.BuildLoginAndroid);
@@ -153,6 +154,8 @@ static class HostProgram
 		if (image != null) Console.WriteLine("  sprite " + (image.sprite != null ? image.sprite.name : "none"));
 		Animation anim = go.GetComponentInChildren<Animation>();
 		if (anim != null) Console.WriteLine("  clip " + anim.playingClip);
+		WowCamera_003 wow = go.GetComponent<WowCamera_003>();
+		if (wow != null) Console.WriteLine("  player camera " + wow.enabled + ", skybox " + (RenderSettings.skybox != null ? RenderSettings.skybox.name : "none"));
 		EventSystem events = go.GetComponent<EventSystem>();
 		if (events != null && events.currentSelectedGameObject != null) Console.WriteLine("  selected " + events.currentSelectedGameObject.name);
 		Console.WriteLine("  children " + string.Join(", ", t.Cast<Transform>().Select(c => c.name)));

@@ -31,6 +31,11 @@ public class obe : MonoBehaviour {
 
 	void SetEther (bool on) {
 		etherOn = on;
+		// The model exists only after login, so the field can't be wired in the scene: take the
+		// player's child tagged "localAvatar".
+		if (body == null)
+			foreach (Transform child in transform)
+				if (child.CompareTag("localAvatar")) body = child.gameObject;
 		if (body != null)
 			body.SetActive(!on);
 		SFSObject data = new SFSObject();

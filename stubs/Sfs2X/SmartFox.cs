@@ -139,6 +139,11 @@ namespace Sfs2X
 			t.Start();
 		}
 
+		/// <summary>Set by a host that runs frames (the game time): an answer then never comes within the
+		/// frame that sent its request, however many scripts call ProcessEvents in it. Unset, each call is a round.</summary>
+		public static Func<float> FrameClock;
+		float promotedAt = float.NaN;
+
 		/// <summary>Dispatches, on the calling thread, the events that had arrived before the previous
 		/// call began: as over a real network, no answer to a request sent from a handler comes back
 		/// within the same round of calls (a frame of the game).</summary>
@@ -149,7 +154,13 @@ namespace Sfs2X
 			{
 				items = ready.ToArray();
 				ready.Clear();
-				while (queue.Count > 0) ready.Enqueue(queue.Dequeue());
+				// Several scripts call this every frame: with a frame clock, what arrived moves on once a frame.
+				float now = FrameClock != null ? FrameClock() : float.NaN;
+				if (FrameClock == null || now != promotedAt)
+				{
+					promotedAt = now;
+					while (queue.Count > 0) ready.Enqueue(queue.Dequeue());
+				}
 			}
 			foreach (object item in items)
 			{

@@ -144,7 +144,8 @@ namespace SfsServer
 					foreach (Spell sp in spells)
 					{
 						Data r = new Data().Put("effect", sp.Effect).Put("sid", sp.OwnerId).Put("snme", sp.OwnerName).Put("linked", sp.Linked)
-							.Put("destinary", sp.Destinary).Put("levelcode", sp.LevelCode).Put("last_rb_anim", sp.LastAnim);
+							.Put("destinary", sp.Destinary == "" ? "z" : sp.Destinary).Put("levelcode", sp.LevelCode).Put("last_rb_anim", sp.LastAnim);
+						// no target stored: "z", the client's mark for an untargeted spell (it parses anything else as a player id)
 						if (sp.Linked == 2) WithPose(r, LinkedPose, sp.Pose ?? new float[7]);
 						Reply(s, "SpLi", r);
 					}
