@@ -140,6 +140,7 @@ static class HostProgram
 		Transform t = go.transform;
 		Console.WriteLine(Path(t) + ": active " + go.activeInHierarchy + ", tag " + go.tag);
 		Console.WriteLine("  position " + F(t.position) + ", rotation " + F(t.eulerAngles));
+		if (t.localScale != Vector3.one) Console.WriteLine("  scale " + F(t.localScale));
 		Text text = go.GetComponent<Text>();
 		if (text != null) Console.WriteLine("  text \"" + text.text + "\"");
 		InputField field = go.GetComponent<InputField>();

@@ -1,0 +1,223 @@
+using System;
+using System.Globalization;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Xunit;
+
+/// <summary>The in-game menu with two players: A (the game master "gm") uses it, B ("reg") watches.</summary>
+[Collection("server")]
+public class Issue4_MenuTests
+{
+	const string Main = "InterfaceCanvas/Panel_interface_PC_WebGL/Panel_MenuMain/";
+
+	/// <summary>The name under which the viewer sees that player ("remote_7").</summary>
+	static string RemoteOf(Game viewer, string player)
+	{
+		foreach (Match m in Regex.Matches(viewer.Do("list NameLabel"), @"^(remote_\d+)/NameLabel$", RegexOptions.Multiline))
+			if (viewer.Do("show " + m.Groups[1].Value + "/NameLabel").Contains("text \"" + player + "\""))
+				return m.Groups[1].Value;
+		throw new Exception("no remote avatar of " + player);
+	}
+
+	static float[] Position(Game game, string obj)
+	{
+		Match m = Regex.Match(game.Do("show " + obj), @"position \(([-\d.]+), ([-\d.]+), ([-\d.]+)\)");
+		return new[] { 1, 2, 3 }.Select(i => float.Parse(m.Groups[i].Value, CultureInfo.InvariantCulture)).ToArray();
+	}
+
+	static (Game a, Game b, string remoteA) TwoPlayers()
+	{
+		Game a = new Game(), b = new Game();
+		a.EnterWorld("gm", "gm");
+		b.EnterWorld("reg", "reg");
+		a.Do("wait 1");
+		return (a, b, RemoteOf(b, "gm"));
+	}
+
+	[Fact]
+	public void AnimsPanelPlaysEachClipOnBothSides()
+	{
+		var (a, b, remoteA) = TwoPlayers();
+		using (a) using (b)
+		{
+			string o = a.Do("click Player Anims", "wait 0.1", "show Panel_MenuAnims", "show MenuAnims_title");
+			Assert.Contains("children MenuAnims_title, Button_Template_MenuAnims, Cercle, Connect, Dance 1, Dance 2, Dance 3, Double Flip, Lotus, Sleep, Transat, Turn\n", o);
+			Assert.Contains("text \"Player Anims\"", o);
+			foreach (string anim in new[] { "Cercle", "Connect", "Dance 1", "Dance 2", "Dance 3", "Double Flip", "Lotus", "Sleep", "Transat", "Turn" })
+			{
+				string clip = "clip " + anim.Replace(" ", "").ToLowerInvariant() + "\n";
+				Assert.Contains(clip, a.Do("click " + anim, "wait 0.2", "show UnitaryM(Clone)"));
+				Assert.Contains(clip, b.Do("wait 0.3", "show " + remoteA));
+			}
+			Assert.Contains("active False", a.Do("click Player Anims", "show Panel_MenuAnims"));
+		}
+	}
+
+	[Fact]
+	public void AuraOnAndOffLateComerAndFreeAura()
+	{
+		var (a, b, remoteA) = TwoPlayers();
+		using (a) using (b)
+		{
+			Assert.Contains("LocalPlayer/141(Clone)", a.Do("click Aura", "wait 0.5", "list 141"));
+			Assert.Contains(remoteA + "/141(Clone)", b.Do("wait 0.5", "list 141"));
+			using (Game c = new Game())
+			{
+				c.EnterWorld("newbie", "newbie");
+				string o = c.Do("wait 2.5", "list 141", "show Panel_MenuMain");
+				Assert.Contains(RemoteOf(c, "gm") + "/141(Clone)", o);
+				Assert.DoesNotContain("Robot", o);
+				Assert.Contains("LocalPlayer/141(Clone)", c.Do("click Aura", "wait 0.5", "list 141"));
+			}
+			Assert.DoesNotContain("141(Clone)", a.Do("click Aura", "wait 0.5", "list 141"));
+			Assert.DoesNotContain("141(Clone)", b.Do("wait 0.5", "list 141"));
+		}
+	}
+
+	[Fact]
+	public void RayIsStretchedAndTurnedTowardItsTarget()
+	{
+		var (a, b, remoteA) = TwoPlayers();
+		using (a) using (b)
+		{
+			float[] pa = Position(a, "LocalPlayer");
+			string o = a.Do("click Ray", "wait 0.5", "show LocalPlayer/150(Clone)");
+			Assert.Contains(string.Format(CultureInfo.InvariantCulture, "position ({0:0.##}, {1:0.##}, {2:0.##})", pa[0], pa[1] + 1.6f, pa[2] + 1), o);
+			// No target: the beam aims at its owner, from (0, 1.6, 1) above and before it.
+			o = b.Do("wait 0.5", "show " + remoteA + "/150(Clone)");
+			Assert.Contains("rotation (57.99, 180, 0)", o);
+			Assert.Contains("scale (1, 1, 1.89)", o);
+			Assert.DoesNotContain("150(Clone)", a.Do("click Ray", "wait 0.5", "list 150"));
+			Assert.DoesNotContain("150(Clone)", b.Do("wait 0.5", "list 150"));
+		}
+	}
+
+	[Fact]
+	public void ShuttleSeatAndDelete()
+	{
+		var (a, b, remoteA) = TwoPlayers();
+		using (a) using (b)
+		{
+			Assert.Contains("ShuttleParticles(Clone)", a.Do("click Shuttle", "wait 0.5", "list Particles"));
+			Assert.DoesNotContain("151_1(Clone)", a.Do("list 151"));
+			Assert.Contains("\n151_1(Clone)", a.Do("wait 2", "list 151"));
+			Assert.Contains("\n151_1(Clone)", b.Do("wait 2.5", "list 151"));
+			string o = a.Do("click PilotSeat", "wait 0.3", "show LocalPlayer", "show UnitaryM(Clone)", "list seat");
+			Assert.Contains("children UnitaryM(Clone), 151_1(Clone)", o);
+			Assert.Contains("clip lotus", o);
+			Assert.Contains(Main + "Shuttle seat", o);
+			Assert.Contains("151_1(Clone)", b.Do("wait 0.5", "show " + remoteA).Split("children")[1]);
+			o = a.Do("click Shuttle seat", "wait 0.3", "show LocalPlayer", "list seat");
+			Assert.DoesNotContain("151", o.Split("children")[1]);
+			Assert.DoesNotContain(Main + "Shuttle seat", o);
+			Assert.DoesNotContain("151", b.Do("wait 0.5", "show " + remoteA).Split("children")[1]);
+			Assert.DoesNotContain("151_1(Clone)", a.Do("click Shuttle", "wait 0.3", "list 151"));
+			Assert.DoesNotContain("151_1(Clone)", b.Do("wait 0.5", "list 151"));
+		}
+	}
+
+	[Fact]
+	public void RobotSeatDrivesTheRobotAndFreesThePilot()
+	{
+		var (a, b, remoteA) = TwoPlayers();
+		using (a) using (b)
+		{
+			a.Do("click Robot", "wait 2.5");
+			Assert.Contains("\n152_1(Clone)", b.Do("wait 2.5", "list 152"));
+			string o = a.Do("click PilotSeat", "wait 0.3", "show LocalPlayer", "show " + Main + "Player Anims/Text", "list seat",
+				"click Player Anims", "wait 0.1", "show Panel_MenuAnims", "show MenuAnims_title");
+			Assert.Contains("PilotSeat/LocalPlayer:", o);
+			Assert.Contains("text \"Robot Anims\"", o);
+			Assert.Contains(Main + "Robot seat", o);
+			Assert.Contains("Lotus, Jump, Sleep, Transat, Turn, Wave\n", o);
+			Assert.Contains("clip jump", a.Do("click Jump", "wait 0.2", "show 152_1(Clone)"));
+			float[] before = Position(a, "152_1(Clone)");
+			a.Do("hold up", "wait 0.3", "release up", "wait 0.1");
+			Assert.True(Position(a, "152_1(Clone)")[2] > before[2] + 1);
+			Assert.Contains("PilotSeat/" + remoteA + ":", b.Do("wait 0.5", "show " + remoteA));
+			o = a.Do("click Robot seat", "wait 0.3", "show LocalPlayer", "list seat", "show " + Main + "Player Anims/Text");
+			Assert.Contains("\nLocalPlayer:", o);
+			Assert.DoesNotContain(Main + "Robot seat", o);
+			Assert.Contains("text \"Player Anims\"", o);
+			Assert.Contains("\n" + remoteA + ":", b.Do("wait 0.5", "show " + remoteA));
+			// Deleting the robot with the pilot on board frees the pilot first.
+			Assert.Contains("PilotSeat/LocalPlayer:", a.Do("click PilotSeat", "wait 0.3", "show LocalPlayer"));
+			b.Do("wait 0.5");
+			o = a.Do("click Robot", "wait 1", "show LocalPlayer", "list 152");
+			Assert.Contains("\nLocalPlayer:", o);
+			Assert.DoesNotContain("152_1(Clone)", o);
+			o = b.Do("wait 1", "show " + remoteA, "list 152");
+			Assert.Contains("\n" + remoteA + ":", o);
+			Assert.DoesNotContain("152_1(Clone)", o);
+		}
+	}
+
+	[Fact]
+	public void ObeHidesTheBodyHereThereAndForALateComer()
+	{
+		var (a, b, remoteA) = TwoPlayers();
+		using (a) using (b)
+		{
+			Assert.DoesNotContain("UnitaryM(Clone)", a.Do("click OBE", "wait 0.3", "list UnitaryM"));
+			Assert.DoesNotContain(remoteA + "/Body", b.Do("wait 0.5", "list Body"));
+			using (Game c = new Game())
+			{
+				c.EnterWorld("member", "member");
+				string o = c.Do("wait 0.5", "list Body");
+				Assert.DoesNotContain(RemoteOf(c, "gm") + "/Body", o);
+				Assert.Contains(RemoteOf(c, "reg") + "/Body", o);
+				Assert.Contains("LocalPlayer/UnitaryM(Clone)", a.Do("click OBE", "wait 0.3", "list UnitaryM"));
+				Assert.Contains(remoteA + "/Body", b.Do("wait 0.5", "list Body"));
+				Assert.Contains(RemoteOf(c, "gm") + "/Body", c.Do("wait 0.5", "list Body"));
+			}
+		}
+	}
+
+	[Fact]
+	public void TimeCyclesTheSkyAndHomeFadesAndMoves()
+	{
+		using Game a = new Game(), m = new Game();
+		a.EnterWorld("gm", "gm");
+		Assert.Contains("skybox Sky_Day", a.Do("show MainCamera"));
+		Assert.Contains("skybox Sky_Sunset", a.Do("click Time", "show MainCamera"));
+		Assert.Contains("skybox Sky_Night", a.Do("click Time", "show MainCamera"));
+		Assert.Contains("skybox Sky_Day", a.Do("click Time", "show MainCamera"));
+		Assert.Contains("clip FadeInOut", a.Do("click Home", "wait 0.5", "show MainCamera"));
+		Assert.Contains("position (-30, 1, -10)", a.Do("wait 0.6", "show LocalPlayer"));
+		m.EnterWorld("member", "member");
+		Assert.Contains("position (-20, 1, -10)", m.Do("click Home", "wait 1.1", "show LocalPlayer"));
+	}
+
+	[Fact]
+	public void CentralizeListsThePlayersAndSummonsOne()
+	{
+		var (a, b, remoteA) = TwoPlayers();
+		using (a) using (b)
+		using (Game c = new Game())
+		{
+			c.EnterWorld("member", "member");
+			string o = a.Do("click Centralize", "wait 0.5", "show Panel_centralize_list", "show MainCamera");
+			Assert.Contains("children Button_Template_MenuCentralize, member, reg\n", o);
+			Assert.Contains("player camera False", o);
+			float[] pa = Position(a, "LocalPlayer");
+			a.Do("click reg", "wait 0.3");
+			b.Do("wait 0.5");
+			float[] pb = Position(b, "LocalPlayer");
+			Assert.InRange(pb[0] - pa[0], 0, 3);
+			Assert.InRange(pb[2] - pa[2], 0, 3);
+			Assert.Contains("player camera True", a.Do("click Centralize", "show MainCamera"));
+		}
+	}
+
+	[Fact]
+	public void MenuButtonsFollowTheRanks()
+	{
+		using Game gm = new Game(), reg = new Game(), member = new Game();
+		gm.EnterWorld("gm", "gm");
+		reg.EnterWorld("reg", "reg");
+		member.EnterWorld("member", "member");
+		Assert.Contains("children Button_Template_MenuMain, Centralize, Chat, Time, Player Anims, Robot, Shuttle, OBE, Ray, Aura, Home\n", gm.Do("show Panel_MenuMain"));
+		Assert.Contains("children Button_Template_MenuMain, Centralize, Chat, Time, Player Anims, Shuttle, OBE, Aura, Home\n", reg.Do("show Panel_MenuMain"));
+		Assert.Contains("children Button_Template_MenuMain, Chat, Time, Player Anims, Shuttle, OBE, Aura, Home\n", member.Do("show Panel_MenuMain"));
+	}
+}
