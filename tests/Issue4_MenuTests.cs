@@ -117,6 +117,32 @@ public class Issue4_MenuTests
 	}
 
 	[Fact]
+	public void ShuttleLeftElsewhereIsSeenThereByALateComer()
+	{
+		using Game a = new Game();
+		a.EnterWorld("gm", "gm");
+		// Taken home on board, then left there while its pilot walks on.
+		a.Do("click Shuttle", "wait 2.5", "click PilotSeat", "wait 0.2", "click Home", "wait 1.2", "click Shuttle seat", "hold up", "wait 0.5", "release up");
+		using Game c = new Game();
+		c.EnterWorld("member", "member");
+		string o = c.Do("wait 2.5", "show 151_1(Clone)", "show " + RemoteOf(c, "gm"));
+		Assert.Matches(@"151_1\(Clone\): active True, tag myShuttle\n  position \(-30, [-\d.]+, -10\)", o);
+		Assert.DoesNotMatch(@"remote_\d+: .*\n  position \(-30, [-\d.]+, -10\)", o);
+	}
+
+	[Fact]
+	public void SpellsFollowTheLevelCodeRights()
+	{
+		using Game reg = new Game(), newbie = new Game();
+		reg.EnterWorld("reg", "reg");
+		newbie.EnterWorld("newbie", "newbie");
+		string o = newbie.Do("click Shuttle", "wait 0.5", "list Particles", "click Aura", "wait 0.5", "list 141");
+		Assert.Contains("LocalPlayer/141(Clone)", o);
+		Assert.DoesNotContain("ShuttleParticles(Clone)", o);
+		Assert.Contains("ShuttleParticles(Clone)", reg.Do("click Shuttle", "wait 0.5", "list Particles"));
+	}
+
+	[Fact]
 	public void RobotSeatDrivesTheRobotAndFreesThePilot()
 	{
 		var (a, b, remoteA) = TwoPlayers();
