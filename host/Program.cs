@@ -143,6 +143,7 @@ static class HostProgram
 		Transform t = go.transform;
 		Console.WriteLine(Path(t) + ": active " + go.activeInHierarchy + ", tag " + go.tag);
 		Console.WriteLine("  position " + F(t.position) + ", rotation " + F(t.eulerAngles));
+		if (t.localScale != Vector3.one) Console.WriteLine("  scale " + F(t.localScale));
 		Text text = go.GetComponent<Text>();
 		if (text != null) Console.WriteLine("  text \"" + text.text + "\"");
 		if (text != null) Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "  color ({0:0.##}, {1:0.##}, {2:0.##})", text.color.r, text.color.g, text.color.b));
@@ -163,9 +164,10 @@ static class HostProgram
 		if (layout != null) Console.WriteLine("  minHeight " + layout.minHeight.ToString(CultureInfo.InvariantCulture));
 		Animator animator = go.GetComponent<Animator>();
 		if (animator != null) Console.WriteLine("  menuOpen " + animator.GetBool("menuOpen") + ", panelOpen " + animator.GetBool("panelOpen"));
-		if (go.GetComponent<Camera>() != null && RenderSettings.skybox != null) Console.WriteLine("  skybox " + RenderSettings.skybox.name);
 		Animation anim = go.GetComponentInChildren<Animation>();
 		if (anim != null) Console.WriteLine("  clip " + anim.playingClip);
+		WowCamera_003 wow = go.GetComponent<WowCamera_003>();
+		if (wow != null) Console.WriteLine("  player camera " + wow.enabled + ", skybox " + (RenderSettings.skybox != null ? RenderSettings.skybox.name : "none"));
 		EventSystem events = go.GetComponent<EventSystem>();
 		if (events != null && events.currentSelectedGameObject != null) Console.WriteLine("  selected " + events.currentSelectedGameObject.name);
 		Console.WriteLine("  children " + string.Join(", ", t.Cast<Transform>().Select(c => c.name)));
