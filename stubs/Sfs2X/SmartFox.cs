@@ -27,6 +27,7 @@ namespace Sfs2X
 		readonly object writeLock = new object();
 		readonly Queue<object> queue = new Queue<object>(); // a JsonObject from the server or a ready event
 		readonly Queue<object> ready = new Queue<object>(); // what arrived before the last ProcessEvents began
+		int roundFrame = -1;                                  // the engine's frame of the last round
 		readonly Dictionary<string, List<EventListenerDelegate>> listeners = new Dictionary<string, List<EventListenerDelegate>>();
 		readonly Dictionary<int, User> users = new Dictionary<int, User>();
 		readonly Dictionary<int, Room> rooms = new Dictionary<int, Room>();
@@ -141,15 +142,21 @@ namespace Sfs2X
 
 		/// <summary>Dispatches, on the calling thread, the events that had arrived before the previous
 		/// call began: as over a real network, no answer to a request sent from a handler comes back
-		/// within the same round of calls (a frame of the game).</summary>
+		/// within the same round of calls (a frame of the game: under the engine, only the first call
+		/// of a frame moves on, since the login scene pumps the client three times a frame).</summary>
 		public void ProcessEvents()
 		{
-			object[] items;
+			object[] items = new object[0];
+			int frame = UnityEngine.Time.frameCount;
 			lock (sync)
 			{
-				items = ready.ToArray();
-				ready.Clear();
-				while (queue.Count > 0) ready.Enqueue(queue.Dequeue());
+				if (frame == 0 || frame != roundFrame)
+				{
+					roundFrame = frame;
+					items = ready.ToArray();
+					ready.Clear();
+					while (queue.Count > 0) ready.Enqueue(queue.Dequeue());
+				}
 			}
 			foreach (object item in items)
 			{

@@ -602,6 +602,7 @@ namespace UnityEngine
     {
         public static float time { get; internal set; }
         public static float deltaTime { get { return 0.02f; } }
+        public static int frameCount { get { return Engine.frameCount; } }
     }
 
     public static class Screen
