@@ -4,12 +4,8 @@ using Xunit;
 
 /// <summary>Issue 5: effect keys, removables, database clean-up keys, the great vessel and the scene's objects.</summary>
 [Collection("server")]
-public class Issue5_KeysSceneTests : System.IDisposable
+public class Issue5_KeysSceneTests
 {
-	System.Collections.Generic.List<Game> all = new System.Collections.Generic.List<Game>();
-	Game G() { Game g = new Game(); all.Add(g); return g; }
-	public void Dispose() { string s = ""; foreach (Game g in all) s += "=====\n" + g.Output + "\n"; System.IO.File.WriteAllText("/tmp/w5/last_" + System.Guid.NewGuid().ToString("N").Substring(0,4) + ".txt", s); }
-
 	const string Clean = "hold right alt|hold insert|key f1|release insert|release right alt|wait 0.5";
 
 	static string Keys(Game g, string keys) => g.Do(keys.Split('|'));
@@ -28,20 +24,20 @@ public class Issue5_KeysSceneTests : System.IDisposable
 	[Fact]
 	public void EffectsFollowTheirOwner()
 	{
-		using Game a = G(), b = G();
+		using Game a = new Game(), b = new Game();
 		a.EnterWorld("gm", "gm");
 		Keys(a, Clean);
 		b.EnterWorld("reg", "reg");
 		string o = Run(a, "key c", "wait 0.5", "show LocalPlayer", "show Effect01(Clone)");
 		Assert.Equal(Pos(o, "LocalPlayer"), Pos(o, "Effect01(Clone)"));
 		Assert.Equal(Pos(o, "LocalPlayer"), Pos(Run(b, "wait 0.5", "show Effect01(Clone)"), "Effect01(Clone)"));
-		Run(a, "key c", "wait 0.5");
+		Assert.DoesNotContain("Effect01", Run(a, "key c", "wait 0.5", "list Effect"));
 		Assert.DoesNotContain("Effect01", Run(b, "wait 0.5", "list Effect"));
 		// 01Reg05: Alt+B gives 105, Alt+V gives 125; plain C (01) is not among its codes.
 		Run(b, "hold left alt", "key b", "key v", "release left alt", "key c", "wait 0.5");
 		Assert.Equal("Effect105(Clone) Effect125(Clone)", string.Join(" ", Run(a, "wait 0.5", "list Effect").Split('\n').Where(l => l.StartsWith("Effect"))));
 		Run(a, "key c", "wait 0.5");
-		using Game c = G();
+		using Game c = new Game();
 		c.EnterWorld("newbie", "newbie");
 		o = Run(c, "key c", "wait 1", "list Effect");
 		Assert.Equal(3, o.Split('\n').Count(l => l.StartsWith("Effect")));
@@ -56,18 +52,18 @@ public class Issue5_KeysSceneTests : System.IDisposable
 	[Fact]
 	public void RemovablesHideForEveryone()
 	{
-		using Game a = G(), b = G();
+		using Game a = new Game(), b = new Game();
 		a.EnterWorld("gm", "gm");
 		Keys(a, Clean);
 		b.EnterWorld("member", "member");
-		Run(a, "key [1]", "wait 0.5");
+		Assert.DoesNotContain("Removable01", Run(a, "key [1]", "wait 0.5", "list Removable"));
 		Assert.DoesNotContain("Removable01", Run(b, "wait 0.5", "list Removable"));
-		Run(a, "key [1]", "wait 0.5");
+		Assert.Contains("Removable01", Run(a, "key [1]", "wait 0.5", "list Removable"));
 		Assert.Contains("Removable01", Run(b, "wait 0.5", "list Removable"));
 		Run(a, "key [2]", "key [3]", "wait 0.5");
 		// The member's rank holds no removable code.
 		Run(b, "key [5]", "wait 0.5");
-		using Game c = G();
+		using Game c = new Game();
 		c.EnterWorld("newbie", "newbie");
 		string o = Run(c, "wait 0.5", "list Removable");
 		Assert.DoesNotContain("Removable02", o);
@@ -80,7 +76,7 @@ public class Issue5_KeysSceneTests : System.IDisposable
 	[Fact]
 	public void CleanUpKeysEmptyTheServerTables()
 	{
-		using Game a = G();
+		using Game a = new Game();
 		a.EnterWorld("gm", "gm");
 		Keys(a, Clean);
 		// Stores a vessel position, then seat 05, effect 01, removable 01 and the out-of-body state.
@@ -90,7 +86,7 @@ public class Issue5_KeysSceneTests : System.IDisposable
 		Run(a, "click OBE", "wait 0.5", "click chair05", "key c", "key [1]", "wait 0.5");
 		Keys(a, "hold right alt|hold insert|key f3|key f4|release insert|release right alt|wait 0.5");
 		string o;
-		using (Game c = G())
+		using (Game c = new Game())
 		{
 			c.EnterWorld("newbie", "newbie");
 			o = Run(c, "wait 1", "list Effect", "list Removable01", "list remote_", "list Body", "show GreatVessel");
@@ -102,7 +98,7 @@ public class Issue5_KeysSceneTests : System.IDisposable
 		Assert.Equal(1, o.Split('\n').Count(l => l.EndsWith("/Body")));
 		Assert.Equal(vessel, Pos(o, "GreatVessel"));
 		Keys(a, "hold right alt|hold insert|key f2|key f5|release insert|release right alt|wait 0.5");
-		using (Game c = G())
+		using (Game c = new Game())
 		{
 			c.EnterWorld("newbie", "newbie");
 			o = Run(c, "wait 1", "list Body", "show GreatVessel");
@@ -111,7 +107,7 @@ public class Issue5_KeysSceneTests : System.IDisposable
 		Assert.Equal("(-150, 5, 0)", Pos(o, "GreatVessel"));
 		Run(a, "key c", "key c", "key [1]", "key [1]", "wait 0.5");
 		Keys(a, Clean);
-		using (Game c = G())
+		using (Game c = new Game())
 		{
 			c.EnterWorld("newbie", "newbie");
 			o = Run(c, "wait 1", "list Effect", "list Removable01");
@@ -123,7 +119,7 @@ public class Issue5_KeysSceneTests : System.IDisposable
 	[Fact]
 	public void GreatVesselSeatsAndPilot()
 	{
-		using Game a = G(), b = G();
+		using Game a = new Game(), b = new Game();
 		a.EnterWorld("gm", "gm");
 		Keys(a, Clean);
 		b.EnterWorld("reg", "reg");
@@ -144,7 +140,7 @@ public class Issue5_KeysSceneTests : System.IDisposable
 		a.Send("quit");
 		o = Run(b, "wait 2", "show GreatVessel");
 		Assert.StartsWith("GreatVessel:", o.Split('\n').First(l => l.Contains("GreatVessel:")));
-		using Game c = G();
+		using Game c = new Game();
 		c.EnterWorld("member", "member");
 		o = Run(c, "wait 1", "show GreatVessel", "list remote_");
 		Assert.Equal(Pos(Run(b, "show GreatVessel"), "GreatVessel"), Pos(o, "GreatVessel"));
@@ -154,7 +150,7 @@ public class Issue5_KeysSceneTests : System.IDisposable
 	[Fact]
 	public void WalkingForwardThroughTheTriggers()
 	{
-		using Game a = G();
+		using Game a = new Game();
 		a.EnterWorld("gm", "gm");
 		string o = Run(a, "hold up", "wait 0.8", "release up", "show LocalPlayer");
 		Assert.Contains("OpenURL: http://fairies-island.example/shop", o);
@@ -168,7 +164,7 @@ public class Issue5_KeysSceneTests : System.IDisposable
 	[Fact]
 	public void UrlKiosksAndVehicleSeat()
 	{
-		using Game a = G();
+		using Game a = new Game();
 		a.EnterWorld("gm", "gm");
 		string o = Run(a, "hold down", "wait 0.4", "release down", "wait 1.5", "show LocalPlayer");
 		Assert.Contains("OpenURL: http://fairies-island.example/temple", o);
@@ -188,7 +184,7 @@ public class Issue5_KeysSceneTests : System.IDisposable
 	[Fact]
 	public void VesselCarriesTheCargoAndChairsSit()
 	{
-		using Game a = G();
+		using Game a = new Game();
 		a.EnterWorld("gm", "gm");
 		Assert.Contains("clip sit", Run(a, "click chair05", "wait 0.2", "show UnitaryM(Clone)"));
 		Run(a, "click GreatShuttle seat", "click chair00");
@@ -201,7 +197,7 @@ public class Issue5_KeysSceneTests : System.IDisposable
 	[Fact]
 	public void ShuttleLabelNamesItsOwner()
 	{
-		using Game a = G();
+		using Game a = new Game();
 		a.EnterWorld("gm", "gm");
 		Assert.Contains("text \"gm's Shuttle\"", Run(a, "click Shuttle", "wait 5", "show OwnerLabel"));
 	}

@@ -7,7 +7,7 @@ public static class World
 	public static string EnterWorld(this Game game, string user, string password)
 	{
 		string o = game.Do("click Connect", "wait 1", "type usernameField " + user, "type passwordField " + password, "click Login", "wait 3", "list NetworkController");
-		Assert.Contains("\nNetworkController", o);
+		Assert.True(o.Contains("\nNetworkController"), "not in the world:\n" + game.Output);
 		return o;
 	}
 }
