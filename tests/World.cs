@@ -11,7 +11,11 @@ public static class World
 		if (game.Do("list nameInput").Contains("\nCanvas/nameInput"))
 			game.Do("type nameInput " + user, "type psswdInput " + password, "click Login");
 		else
-			game.Do("click Connect", "wait 1", "type usernameField " + user, "type passwordField " + password, "click Login");
+		{
+			string o = game.Do("click Connect");
+			for (int i = 0; i < 20 && !o.Contains("succeeded"); i++) o = game.Do("wait 0.5", "show ConnectInfo");
+			game.Do("type usernameField " + user, "type passwordField " + password, "click Login");
+		}
 		return game.WaitForAvatar();
 	}
 
