@@ -54,7 +54,8 @@ public class Issue5_KeysSceneTests
 	{
 		using Game a = new Game(), b = new Game();
 		a.EnterWorld("gm", "gm");
-		Keys(a, Clean);
+		// Whatever an earlier game left hidden: cleared on the server, shown again here.
+		Keys(a, Clean + "|key [0]|wait 0.5");
 		b.EnterWorld("member", "member");
 		Assert.DoesNotContain("Removable01", Run(a, "key [1]", "wait 0.5", "list Removable"));
 		Assert.DoesNotContain("Removable01", Run(b, "wait 0.5", "list Removable"));
