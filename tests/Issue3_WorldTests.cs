@@ -3,20 +3,13 @@ using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
+using static World;
 
 [Collection("server")]
 public class Issue3_WorldTests
 {
 	// reg: female alliance (B); member: male guild (C)
 	const string Model = "AllianceF(Clone)";
-
-	static float[] Pos(string shown)
-	{
-		Match m = Regex.Match(shown, @"position \(([-\d.]+), ([-\d.]+), ([-\d.]+)\)");
-		return Enumerable.Range(1, 3).Select(i => float.Parse(m.Groups[i].Value, CultureInfo.InvariantCulture)).ToArray();
-	}
-
-	static float Distance(float[] a, float[] b) => (float)Math.Sqrt(a.Zip(b, (x, y) => (x - y) * (x - y)).Sum());
 
 	static string Clip(Game game, string obj) => Regex.Match(game.Do("show " + obj), @"clip (\S*)").Groups[1].Value;
 

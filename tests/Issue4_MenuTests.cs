@@ -3,6 +3,7 @@ using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
+using static World;
 
 /// <summary>The in-game menu with two players: A (the game master "gm") uses it, B ("reg") watches.</summary>
 [Collection("server")]
@@ -10,28 +11,13 @@ public class Issue4_MenuTests
 {
 	const string Main = "InterfaceCanvas/Panel_interface_PC_WebGL/Panel_MenuMain/";
 
-	/// <summary>The name under which the viewer sees that player ("remote_7").</summary>
-	static string RemoteOf(Game viewer, string player)
-	{
-		foreach (Match m in Regex.Matches(viewer.Do("list NameLabel"), @"^(remote_\d+)/NameLabel$", RegexOptions.Multiline))
-			if (viewer.Do("show " + m.Groups[1].Value + "/NameLabel").Contains("text \"" + player + "\""))
-				return m.Groups[1].Value;
-		throw new Exception("no remote avatar of " + player);
-	}
-
-	static float[] Position(Game game, string obj)
-	{
-		Match m = Regex.Match(game.Do("show " + obj), @"position \(([-\d.]+), ([-\d.]+), ([-\d.]+)\)");
-		return new[] { 1, 2, 3 }.Select(i => float.Parse(m.Groups[i].Value, CultureInfo.InvariantCulture)).ToArray();
-	}
-
 	static (Game a, Game b, string remoteA) TwoPlayers()
 	{
 		Game a = new Game(), b = new Game();
 		a.EnterWorld("gm", "gm");
 		b.EnterWorld("reg", "reg");
 		a.Do("wait 1");
-		return (a, b, RemoteOf(b, "gm"));
+		return (a, b, b.RemoteOf("gm"));
 	}
 
 	[Fact]
@@ -65,7 +51,7 @@ public class Issue4_MenuTests
 			{
 				c.EnterWorld("newbie", "newbie");
 				string o = c.Do("wait 2.5", "list 141", "show Panel_MenuMain");
-				Assert.Contains(RemoteOf(c, "gm") + "/141(Clone)", o);
+				Assert.Contains(c.RemoteOf("gm") + "/141(Clone)", o);
 				Assert.DoesNotContain("Robot", o);
 				Assert.Contains("LocalPlayer/141(Clone)", c.Do("click Aura", "wait 0.5", "list 141"));
 			}
@@ -80,7 +66,7 @@ public class Issue4_MenuTests
 		var (a, b, remoteA) = TwoPlayers();
 		using (a) using (b)
 		{
-			float[] pa = Position(a, "LocalPlayer");
+			float[] pa = Pos(a.Do("show LocalPlayer"));
 			string o = a.Do("click Ray", "wait 0.5", "show LocalPlayer/150(Clone)");
 			Assert.Contains(string.Format(CultureInfo.InvariantCulture, "position ({0:0.##}, {1:0.##}, {2:0.##})", pa[0], pa[1] + 1.6f, pa[2] + 1), o);
 			// No target: the beam aims at its owner, from (0, 1.6, 1) above and before it.
@@ -125,7 +111,7 @@ public class Issue4_MenuTests
 		a.Do("click Shuttle", "wait 2.5", "click PilotSeat", "wait 0.2", "click Home", "wait 1.2", "click Shuttle seat", "hold up", "wait 0.5", "release up");
 		using Game c = new Game();
 		c.EnterWorld("member", "member");
-		string o = c.Do("wait 2.5", "show 151_1(Clone)", "show " + RemoteOf(c, "gm"));
+		string o = c.Do("wait 2.5", "show 151_1(Clone)", "show " + c.RemoteOf("gm"));
 		Assert.Matches(@"151_1\(Clone\): active True, tag myShuttle\n  position \(-30, [-\d.]+, -10\)", o);
 		Assert.DoesNotMatch(@"remote_\d+: .*\n  position \(-30, [-\d.]+, -10\)", o);
 	}
@@ -157,9 +143,9 @@ public class Issue4_MenuTests
 			Assert.Contains(Main + "Robot seat", o);
 			Assert.Contains("Lotus, Jump, Sleep, Transat, Turn, Wave\n", o);
 			Assert.Contains("clip jump", a.Do("click Jump", "wait 0.2", "show 152_1(Clone)"));
-			float[] before = Position(a, "152_1(Clone)");
+			float[] before = Pos(a.Do("show 152_1(Clone)"));
 			a.Do("hold up", "wait 0.3", "release up", "wait 0.1");
-			Assert.True(Position(a, "152_1(Clone)")[2] > before[2] + 1);
+			Assert.True(Pos(a.Do("show 152_1(Clone)"))[2] > before[2] + 1);
 			Assert.Contains("PilotSeat/" + remoteA + ":", b.Do("wait 0.5", "show " + remoteA));
 			o = a.Do("click Robot seat", "wait 0.3", "show LocalPlayer", "list seat", "show " + Main + "Player Anims/Text");
 			Assert.Contains("\nLocalPlayer:", o);
@@ -190,11 +176,11 @@ public class Issue4_MenuTests
 			{
 				c.EnterWorld("member", "member");
 				string o = c.Do("wait 0.5", "list Body");
-				Assert.DoesNotContain(RemoteOf(c, "gm") + "/Body", o);
-				Assert.Contains(RemoteOf(c, "reg") + "/Body", o);
+				Assert.DoesNotContain(c.RemoteOf("gm") + "/Body", o);
+				Assert.Contains(c.RemoteOf("reg") + "/Body", o);
 				Assert.Contains("LocalPlayer/UnitaryM(Clone)", a.Do("click OBE", "wait 0.3", "list UnitaryM"));
 				Assert.Contains(remoteA + "/Body", b.Do("wait 0.5", "list Body"));
-				Assert.Contains(RemoteOf(c, "gm") + "/Body", c.Do("wait 0.5", "list Body"));
+				Assert.Contains(c.RemoteOf("gm") + "/Body", c.Do("wait 0.5", "list Body"));
 			}
 		}
 	}
@@ -225,10 +211,10 @@ public class Issue4_MenuTests
 			string o = a.Do("click Centralize", "wait 0.5", "show Panel_centralize_list", "show MainCamera");
 			Assert.Contains("children Button_Template_MenuCentralize, member, reg\n", o);
 			Assert.Contains("player camera False", o);
-			float[] pa = Position(a, "LocalPlayer");
+			float[] pa = Pos(a.Do("show LocalPlayer"));
 			a.Do("click reg", "wait 0.3");
 			b.Do("wait 0.5");
-			float[] pb = Position(b, "LocalPlayer");
+			float[] pb = Pos(b.Do("show LocalPlayer"));
 			Assert.InRange(pb[0] - pa[0], 0, 3);
 			Assert.InRange(pb[2] - pa[2], 0, 3);
 			Assert.Contains("player camera True", a.Do("click Centralize", "show MainCamera"));

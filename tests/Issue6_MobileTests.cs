@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.Text.RegularExpressions;
 using Xunit;
+using static World;
 
 /// <summary>The mobile in-game interface (--android): menu, joystick panel, speed buttons, chat tab.</summary>
 [Collection("server")]
@@ -17,20 +18,9 @@ public class Issue6_MobileTests
 		return game;
 	}
 
-	/// <summary>The position printed by `show` (the first one in the text).</summary>
-	internal static float[] Pos(string shown)
-	{
-		Match m = Regex.Match(shown, @"position \(([-\d.]+), ([-\d.]+), ([-\d.]+)\)");
-		Assert.True(m.Success, shown);
-		return new[] { F(m.Groups[1].Value), F(m.Groups[2].Value), F(m.Groups[3].Value) };
-	}
-
-	static float F(string s) => float.Parse(s, CultureInfo.InvariantCulture);
-
 	static float CameraDistance(Game game)
 	{
-		float[] c = Pos(game.Do("show MainCamera")), p = Pos(game.Do("show LocalPlayer"));
-		return (float)Math.Sqrt((c[0] - p[0]) * (c[0] - p[0]) + (c[1] - p[1]) * (c[1] - p[1]) + (c[2] - p[2]) * (c[2] - p[2]));
+		return Distance(Pos(game.Do("show MainCamera")), Pos(game.Do("show LocalPlayer")));
 	}
 
 	[Fact]
@@ -278,8 +268,8 @@ public class Issue6_MobileRuleTests
 		// the chat locks too, and an empty message sends nothing
 		o = a.Do("click ChatTab_Android", "show PanelJoystick_Android");
 		Assert.Contains("PanelJoystick_Android: active False", o);
-		float[] here = Issue6_MobileTests.Pos(a.Do("show LocalPlayer"));
-		Assert.Equal(here, Issue6_MobileTests.Pos(a.Do("hold up", "wait 0.3", "release up", "show LocalPlayer")));
+		float[] here = Pos(a.Do("show LocalPlayer"));
+		Assert.Equal(here, Pos(a.Do("hold up", "wait 0.3", "release up", "show LocalPlayer")));
 		Assert.Contains("text \"\"", a.Do("click ChatSend_Android", "wait 0.5", "show ChatText_Android"));
 	}
 

@@ -1,3 +1,5 @@
+using System;
+using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -26,6 +28,16 @@ public static class World
 		Assert.Contains("(Clone)", game.Do("show LocalPlayer"));
 		return game.Output;
 	}
+
+	/// <summary>The position printed by `show` (the first one in the text).</summary>
+	public static float[] Pos(string shown)
+	{
+		Match m = Regex.Match(shown, @"position \(([-\d.]+), ([-\d.]+), ([-\d.]+)\)");
+		Assert.True(m.Success, shown);
+		return Enumerable.Range(1, 3).Select(i => float.Parse(m.Groups[i].Value, CultureInfo.InvariantCulture)).ToArray();
+	}
+
+	public static float Distance(float[] a, float[] b) => (float)Math.Sqrt(a.Zip(b, (x, y) => (x - y) * (x - y)).Sum());
 
 	/// <summary>The name of the remote avatar ("remote_&lt;id&gt;") that shows that player on this game's screen.</summary>
 	public static string RemoteOf(this Game game, string user)
