@@ -11,7 +11,7 @@ public class Issue6_MobileTests
 	const string Orange = "RGBA(1.000, 0.640, 0.000, 1.000)";
 	const string White = "RGBA(1.000, 1.000, 1.000, 1.000)";
 
-	static Game Mobile(string user, string password)
+	internal static Game Mobile(string user, string password)
 	{
 		Game game = new Game(android: true);
 		game.EnterWorld(user, password);
@@ -236,14 +236,12 @@ public class Issue6_MobileRuleTests
 	[Fact]
 	public void MainMenuFollowsTheRankAndTheRightsStillApply()
 	{
-		using (Game reg = new Game(android: true))
+		using (Game reg = Issue6_MobileTests.Mobile("reg", "reg"))
 		{
-			reg.EnterWorld("reg", "reg");
 			Assert.Contains("children Button_Template_Android, Centralize, Shuttle, Player Anims, Aura, OBE, Time, Home, Quit Game",
 				reg.Do("click Button_menu_Android", "show Content_Android"));
 		}
-		using Game member = new Game(android: true);
-		member.EnterWorld("member", "member");
+		using Game member = Issue6_MobileTests.Mobile("member", "member");
 		string o = member.Do("click Button_menu_Android", "show Content_Android", "click Shuttle", "wait 3", "list 151",
 			"click Button_menu_Android", "click Aura", "wait 1", "list 141");
 		Assert.Contains("children Button_Template_Android, Shuttle, Player Anims, Aura, OBE, Time, Home, Quit Game", o);
@@ -254,8 +252,7 @@ public class Issue6_MobileRuleTests
 	[Fact]
 	public void PanelsStayExclusiveAndTheLockFollowsChatOrMenu()
 	{
-		using Game a = new Game(android: true);
-		a.EnterWorld("gm", "gm");
+		using Game a = Issue6_MobileTests.Mobile("gm", "gm");
 		string o = a.Do("click ChatTab_Android", "click Button_menu_Android", "show ChatPanel_Android", "show PanelMenu_Android");
 		Assert.Contains("panelOpen False", o);
 		Assert.Contains("PanelMenu_Android: active True", o);
@@ -276,8 +273,7 @@ public class Issue6_MobileRuleTests
 	[Fact]
 	public void AnimsMenuShowsJumpAndWaveOnlyInTheRobot()
 	{
-		using Game a = new Game(android: true);
-		a.EnterWorld("gm", "gm");
+		using Game a = Issue6_MobileTests.Mobile("gm", "gm");
 		string o = a.Do("click Button_menu_Android", "click Robot", "wait 3", "click PilotSeat", "wait 0.2",
 			"click Button_menu_Android", "click Player Anims", "show MenuTitle_Android", "show Content_Android");
 		Assert.Contains("text \"Robot Anims\"", o);
