@@ -72,7 +72,9 @@ static class FairiesIslandPrefabs
 		GameObject sh = Spell(code, "myShuttle");
 		GameObject seat = Build.Go("PilotSeat", sh, "pilotSeat");
 		seat.transform.localPosition = new Vector3(0, 0.5f, 0);
-		seat.AddComponent<DB_SeatOnMyOwnShuttle>();
+		DB_SeatOnMyOwnShuttle pilot = seat.AddComponent<DB_SeatOnMyOwnShuttle>();
+		// The player's own values (MAv_UniversalMove_01's), given back when he leaves the seat.
+		pilot.speedOff = 100; pilot.rotateSpeedOff = 5; pilot.verticalMagOff = 10; pilot.gravityOff = 10; pilot.gravityFieldOff = true;
 		Box(seat, Vector3.one, true);
 		GameObject label = Build.Go("OwnerLabel", sh);
 		label.transform.localPosition = new Vector3(0, 3f, 0);
@@ -95,7 +97,8 @@ static class FairiesIslandPrefabs
 			bone = Build.Go(b, bone);
 		bone.transform.localPosition = new Vector3(0, 4f, 0);
 		GameObject seat = Build.Go("PilotSeat", bone, "pilotSeat");
-		seat.AddComponent<DB_SeatOnMyOwnRobot>();
+		DB_SeatOnMyOwnRobot pilot = seat.AddComponent<DB_SeatOnMyOwnRobot>();
+		pilot.speedOff = 100; pilot.rotateSpeedOff = 5; pilot.verticalMagOff = 10; pilot.gravityOff = 10; pilot.gravityFieldOff = true;
 		Box(seat, Vector3.one, true);
 		return EngineHost.AsPrefab(rb);
 	}

@@ -62,7 +62,10 @@ static class FairiesIslandScene
 
 		// --- the local player: no children in the scene, its model is added at login
 		GameObject player = At("LocalPlayer", 0, 1, 0, null, "Player");
-		player.AddComponent<CharacterController>();
+		// The centre that the seats give back (their "standard" one); the height keeps the feet 1 below the player.
+		CharacterController body = player.AddComponent<CharacterController>();
+		body.center = new Vector3(0, 0.75f, 0);
+		body.height = 3.5f;
 		MAv_UniversalMove_01 move = player.AddComponent<MAv_UniversalMove_01>();
 		InputInterfaceManager input = move.inputcontroller = player.AddComponent<InputInterfaceManager>();
 		player.AddComponent<NetworkTransformSender>();
@@ -162,6 +165,7 @@ static class FairiesIslandScene
 		MoveVehicleMonoPlay seat = At("VehicleSeat", 0, 1, 0, vehicle).AddComponent<MoveVehicleMonoPlay>();
 		Box(seat.gameObject, Vector3.one, true);
 		seat.speed = 20; seat.rotateSpeed = 2; seat.verticalMag = 10;
+		seat.controllerCenter = seat.controllerCenterOff = body.center;
 		seat.speedOff = 100; seat.rotateSpeedOff = 5; seat.verticalMagOff = 10; seat.gravityOff = 10; seat.gravityFieldOff = true;
 
 		// --- the interface: GlobalInterfaceController wakes before the panels and keeps one

@@ -25,11 +25,18 @@ static class LoginScenes
 		return b;
 	}
 
-	static Toggle Tgl(string name, GameObject parent, bool on)
+	/// <summary>A toggle in its group: switching it on switches the others of the group off.</summary>
+	static Toggle Tgl(string name, GameObject parent, bool on, ToggleGroup group)
 	{
 		Toggle t = Build.Go(name, parent).AddComponent<Toggle>();
 		t.isOn = on;
+		t.group = group;
 		return t;
+	}
+
+	static ToggleGroup Group(string name, GameObject parent)
+	{
+		return Build.Go(name, parent).AddComponent<ToggleGroup>();
 	}
 
 	/// <summary>The event system, with Tab moving focus from one field to the one below.</summary>
@@ -72,8 +79,9 @@ static class LoginScenes
 		GameObject instantMenu = Build.Go("InstantMenu", canvasObject);
 		instant.usernameField_0 = Field("usernameField_0", instantMenu);
 		instant.passwordField_0 = Field("passwordField_0", instantMenu);
-		instant.isMale_0 = Tgl("isMale_0", instantMenu, true);
-		instant.isFemale_0 = Tgl("isFemale_0", instantMenu, false);
+		ToggleGroup gender0 = Group("Gender_0", instantMenu);
+		instant.isMale_0 = Tgl("isMale_0", instantMenu, true, gender0);
+		instant.isFemale_0 = Tgl("isFemale_0", instantMenu, false, gender0);
 		instant.imposedHierarchy = SFS_InstantRegister.Hierarchies.Alliance;
 		instant.messageText_0 = Label("messageText_0", instantMenu);
 		instant.createNP_Button_0 = Btn("Create_0", instantMenu, instant.PrepareDataInstantPlayer).gameObject;
@@ -83,13 +91,14 @@ static class LoginScenes
 		GameObject advancedMenu = Build.Go("AdvancedMenu", canvasObject);
 		advanced.usernameField_1 = Field("usernameField_1", advancedMenu);
 		advanced.passwordField_1 = Field("passwordField_1", advancedMenu);
-		advanced.isMale_1 = Tgl("isMale_1", advancedMenu, true);
-		advanced.isFemale_1 = Tgl("isFemale_1", advancedMenu, false);
-		advanced.isUnitaire_1 = Tgl("isUnitaire_1", advancedMenu, false);
-		advanced.isAlliance_1 = Tgl("isAlliance_1", advancedMenu, true);
-		advanced.isGuilde_1 = Tgl("isGuilde_1", advancedMenu, false);
-		advanced.isTribe_1 = Tgl("isTribe_1", advancedMenu, false);
-		advanced.isHorde_1 = Tgl("isHorde_1", advancedMenu, false);
+		ToggleGroup gender1 = Group("Gender_1", advancedMenu), faction1 = Group("Faction_1", advancedMenu);
+		advanced.isMale_1 = Tgl("isMale_1", advancedMenu, true, gender1);
+		advanced.isFemale_1 = Tgl("isFemale_1", advancedMenu, false, gender1);
+		advanced.isUnitaire_1 = Tgl("isUnitaire_1", advancedMenu, false, faction1);
+		advanced.isAlliance_1 = Tgl("isAlliance_1", advancedMenu, true, faction1);
+		advanced.isGuilde_1 = Tgl("isGuilde_1", advancedMenu, false, faction1);
+		advanced.isTribe_1 = Tgl("isTribe_1", advancedMenu, false, faction1);
+		advanced.isHorde_1 = Tgl("isHorde_1", advancedMenu, false, faction1);
 		advanced.messageText_1 = Label("messageText_1", advancedMenu);
 		advanced.createNP_Button_1 = Btn("Create_1", advancedMenu, advanced.PrepareDataForAdvancedPlayer).gameObject;
 		advanced.immLoginButton_1 = Btn("ImmediateLogin_1", advancedMenu, advanced.ImmediateLogin).gameObject;
@@ -99,6 +108,9 @@ static class LoginScenes
 		supervisor.createInstantMenu = instantMenu;
 		supervisor.createAdvancedMenu = advancedMenu;
 		Events(login.usernameField, login.passwordField);
+		login.ipField.selectOnDown = login.portField;
+		instant.usernameField_0.selectOnDown = instant.passwordField_0;
+		advanced.usernameField_1.selectOnDown = advanced.passwordField_1;
 	}
 
 	public static void BuildLoginAndroid()
@@ -122,8 +134,9 @@ static class LoginScenes
 		DB_Register reg = canvas.AddComponent<DB_Register>();
 		reg.nameInput = Field("nameInput", canvas);
 		reg.psswdInput = Field("psswdInput", canvas);
-		reg.toogle_male = Tgl("toggle_male", canvas, true);
-		reg.toogle_female = Tgl("toggle_female", canvas, false);
+		ToggleGroup gender = Group("Gender", canvas);
+		reg.toogle_male = Tgl("toggle_male", canvas, true, gender);
+		reg.toogle_female = Tgl("toggle_female", canvas, false, gender);
 		reg.TypeAvText = Label("TypeAvText", canvas);
 		reg.panel_image_avatar = Build.Go("AvatarImage", canvas);
 		reg.panel_image_avatar.AddComponent<Image>();

@@ -95,11 +95,6 @@ public class DB_DefineLocalPlayer_02 : MonoBehaviour
 	
 	// Use this for initialization
 	void Start () {		
-		// The spawn position is this object's position at Start; later moves of this object do not
-		// change where the avatar appears.
-		x = transform.position.x;
-		y = transform.position.y;
-		z = transform.position.z;
 	}
 	
 	// Update is called once per frame
@@ -179,6 +174,10 @@ public class DB_DefineLocalPlayer_02 : MonoBehaviour
 	*******************************************/
 			
 	private void CreateLocalPlayer(string db_avG, string av_typ) {
+		// The avatar appears where this object stands now, after the room join moved it to its spawn point.
+		x = transform.position.x;
+		y = transform.position.y;
+		z = transform.position.z;
 		
 		// Any gender other than "M" or "F" spawns nothing, yet the caller still marks the avatar
 		// as created.

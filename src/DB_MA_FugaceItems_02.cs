@@ -1418,7 +1418,7 @@ void SendNetworkEffect(string effect, bool write)
                 break;
 
             // Destroys every effect owned by the given sid. The local toggle table is then reset
-            // to all true, whatever sid the message carries.
+            // to all true when the sid is this player's own.
             case ("Out"): //quand on arrête le jeu : on supprime les items de ce client 
                 spellOwnerId = dt.GetInt("sid");
                 spellOwnerName = dt.GetUtfString("snme");
@@ -1427,13 +1427,14 @@ void SendNetworkEffect(string effect, bool write)
                 // removed.
                 Generate00(spellOwnerId, spellOwnerName);  //arrêter le sort pour les autres
                 //remettre le tableau émetteur du sort à zéro
+                if (spellOwnerId == smartFox.MySelf.Id)
                 for (int i = 0; i < tab.Length; i++)
                 {
                     // The loop bound is tab.Length, so the reset follows NombreSupDeSpells.
                     tab[i] = true;
                 }
                 break;
-            // Same handling as Out: the owner's effects are removed and the toggle table is reset.
+            // Same handling as Out: the owner's effects are removed and, for one's own sid, the toggle table is reset.
             case ("Cln"):  //quand  on clique sur la croix bleue
                 spellOwnerId = dt.GetInt("sid");
                 spellOwnerName = dt.GetUtfString("snme");
@@ -1441,6 +1442,7 @@ void SendNetworkEffect(string effect, bool write)
                 Generate00(spellOwnerId, spellOwnerName);  //arrêter le sort pour les autres
 
                 //remettre le tableau émetteur du sort à zéro
+                if (spellOwnerId == smartFox.MySelf.Id)
                 for (int i = 0; i < tab.Length; i++)
                 {
                     // This reset is what makes the next key press send a create request again.

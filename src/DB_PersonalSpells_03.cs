@@ -442,9 +442,8 @@ public class DB_PersonalSpells_03 : MonoBehaviour
                     string spLC = dataObject.GetUtfString("levelcode");
 
                     string lastAnim = null;
-                    // The owner's client builds its local copy here and then goes on to
-                    // CreateRemoteAvatarSpell as well. That second call finds nothing, because the
-                    // owner's own avatar is not named "remote_<own id>".
+                    // The owner's client builds its local copy here; only another player's spell
+                    // goes on to CreateRemoteAvatarSpell (the hidden "remote_<own id>" gets none).
                     if (spOwnerid == smartFox.MySelf.Id)
                     {               
                          CreateLocalAvatarSpell(effect, spOwnerid, spOwnerName, spLC);
@@ -458,7 +457,8 @@ public class DB_PersonalSpells_03 : MonoBehaviour
 
                     bool dc = false;
 
-                    CreateRemoteAvatarSpell(effect, spOwnerid, spOwnerName, spellReceiverId, link, dc, spLC, lastAnim, tempPosition, tempRotation);
+                    if (spOwnerid != smartFox.MySelf.Id)
+                         CreateRemoteAvatarSpell(effect, spOwnerid, spOwnerName, spellReceiverId, link, dc, spLC, lastAnim, tempPosition, tempRotation);
 
                     break;
                case "DSp":

@@ -62,6 +62,9 @@ public class DB_VesselSeatsManagement_02 : MonoBehaviour {
 			mavUnivMove.gravity = 0;
 			mavUnivMove.gravityField = false;
 			mavUnivMove.grounded = false;
+			// The fall speed left from walking would carry on with no gravity: the mover's next
+			// FixedUpdate turns gravityField back on, its grounded flag being from the last step.
+			mavUnivMove.verticalSpeed = 0;
 		} else {
 			// A passenger rides on the chair and does not steer.
 			localPlayer.transform.parent = transform;

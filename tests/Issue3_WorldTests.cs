@@ -28,14 +28,16 @@ public class Issue3_WorldTests
 	{
 		using Game game = new Game();
 		string name = "t" + Guid.NewGuid().ToString("N").Substring(0, 10);
-		game.Do("click Connect", "wait 1", "click CreateAdvanced", "wait 1", "type usernameField_1 " + name, "type passwordField_1 pw", // male and alliance are the defaults
-			"click Create_1", "wait 1", "click ImmediateLogin_1");
+		game.Do("click Connect", "wait 1", "click CreateAdvanced", "wait 1", "type usernameField_1 " + name, "type passwordField_1 pw", // male is the default
+			"click isTribe_1", "click Create_1", "wait 1", "click ImmediateLogin_1");
 		game.WaitForAvatar();
 		string o = game.Do("show LocalPlayer");
-		Assert.Contains("children AllianceM(Clone)", o);
-		Assert.Contains(Pos(o)[0], new[] { -2f, 0f, 2f });
+		Assert.Contains("children TribeM(Clone)", o);
+		Assert.Contains(Pos(o)[0], new[] { 38f, 40f, 42f });
 		Assert.Equal(new[] { 1f, 0f }, Pos(o).Skip(1));
-		Assert.Equal("idle", Clip(game, "AllianceM(Clone)"));
+		// The model stands on the player, not where the player stood before the spawn.
+		Assert.Equal(Pos(o), Pos(game.Do("show LocalPlayer/TribeM(Clone)")));
+		Assert.Equal("idle", Clip(game, "TribeM(Clone)"));
 	}
 
 	[Fact]

@@ -20,6 +20,9 @@ public class Issue4_MenuTests
 		return (a, b, b.RemoteOf("gm"));
 	}
 
+	/// <summary>How many objects of that name stand at the root of the game's scene.</summary>
+	static int Count(Game game, string name) => Regex.Matches(game.Do("list " + name), "^" + Regex.Escape(name) + "$", RegexOptions.Multiline).Count;
+
 	[Fact]
 	public void AnimsPanelPlaysEachClipOnBothSides()
 	{
@@ -86,7 +89,8 @@ public class Issue4_MenuTests
 		{
 			Assert.Contains("ShuttleParticles(Clone)", a.Do("click Shuttle", "wait 0.5", "list Particles"));
 			Assert.DoesNotContain("151_1(Clone)", a.Do("list 151"));
-			Assert.Contains("\n151_1(Clone)", a.Do("wait 2", "list 151"));
+			a.Do("wait 2");
+			Assert.Equal(1, Count(a, "151_1(Clone)"));
 			Assert.Contains("\n151_1(Clone)", b.Do("wait 2.5", "list 151"));
 			string o = a.Do("click PilotSeat", "wait 0.3", "show LocalPlayer", "show UnitaryM(Clone)", "list seat");
 			Assert.Contains("children UnitaryM(Clone), 151_1(Clone)", o);
@@ -96,6 +100,11 @@ public class Issue4_MenuTests
 			o = a.Do("click Shuttle seat", "wait 0.3", "show LocalPlayer", "list seat");
 			Assert.DoesNotContain("151", o.Split("children")[1]);
 			Assert.DoesNotContain(Main + "Shuttle seat", o);
+			// Off the seat, the player stands and walks as before sitting down.
+			float[] left = Pos(a.Do("wait 1.5", "show LocalPlayer"));
+			Assert.Equal(1f, left[1]);
+			a.Do("hold up", "wait 0.1", "release up");
+			Assert.True(Pos(a.Do("show LocalPlayer"))[2] > left[2] + 5);
 			Assert.DoesNotContain("151", b.Do("wait 0.5", "show " + remoteA).Split("children")[1]);
 			Assert.DoesNotContain("151_1(Clone)", a.Do("click Shuttle", "wait 0.3", "list 151"));
 			Assert.DoesNotContain("151_1(Clone)", b.Do("wait 0.5", "list 151"));
@@ -135,6 +144,7 @@ public class Issue4_MenuTests
 		using (a) using (b)
 		{
 			a.Do("click Robot", "wait 2.5");
+			Assert.Equal(1, Count(a, "152_1(Clone)"));
 			Assert.Contains("\n152_1(Clone)", b.Do("wait 2.5", "list 152"));
 			string o = a.Do("click PilotSeat", "wait 0.3", "show LocalPlayer", "show " + Main + "Player Anims/Text", "list seat",
 				"click Player Anims", "wait 0.1", "show Panel_MenuAnims", "show MenuAnims_title");
@@ -144,9 +154,11 @@ public class Issue4_MenuTests
 			Assert.Contains("Lotus, Jump, Sleep, Transat, Turn, Wave\n", o);
 			Assert.Contains("clip jump", a.Do("click Jump", "wait 0.2", "show 152_1(Clone)"));
 			float[] before = Pos(a.Do("show 152_1(Clone)"));
-			a.Do("hold up", "wait 0.3", "release up", "wait 0.1");
-			Assert.True(Pos(a.Do("show 152_1(Clone)"))[2] > before[2] + 1);
+			a.Do("hold up", "wait 0.3", "release up", "wait 0.5");
+			float[] driven = Pos(a.Do("show 152_1(Clone)"));
+			Assert.True(driven[2] > before[2] + 1);
 			Assert.Contains("PilotSeat/" + remoteA + ":", b.Do("wait 0.5", "show " + remoteA));
+			Assert.True(Distance(driven, Pos(b.Do("wait 1.5", "show 152_1(Clone)"))) < 1);
 			o = a.Do("click Robot seat", "wait 0.3", "show LocalPlayer", "list seat", "show " + Main + "Player Anims/Text");
 			Assert.Contains("\nLocalPlayer:", o);
 			Assert.DoesNotContain(Main + "Robot seat", o);

@@ -47,6 +47,10 @@ public class Issue5_KeysSceneTests
 		Assert.Contains("Effect105(Clone)", o);
 		b.Send("quit");
 		Assert.DoesNotContain("Effect", Run(c, "wait 2", "list Effect"));
+		// Another player's quit leaves A's own key as it was: the next C takes A's effect away.
+		Run(a, "key c", "wait 0.5");
+		c.Send("quit");
+		Assert.DoesNotContain("Effect01", Run(a, "wait 2", "key c", "wait 0.5", "list Effect"));
 	}
 
 	[Fact]
@@ -133,6 +137,7 @@ public class Issue5_KeysSceneTests
 		Assert.Contains("LocalPlayer/GreatVessel:", o);
 		string at = Pos(o, "GreatVessel");
 		Assert.NotEqual("(-150, 5, 0)", at);
+		Assert.Contains(", 5, ", at); // it holds its height
 		o = Run(b, "wait 1", "show GreatVessel");
 		Assert.Matches(@"remote_\d+/GreatVessel:", o);
 		Assert.Equal(at.Split(',')[2], Pos(o, "GreatVessel").Split(',')[2]);

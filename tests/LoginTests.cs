@@ -83,7 +83,7 @@ public class LoginTests
 		Connect(game);
 		string name = NewName();
 		string o = game.Do("click CreateAdvanced", "wait 1", "type usernameField_1 " + name, "type passwordField_1 pw",
-			"click isFemale_1", "click isMale_1", "click isAlliance_1", "click isHorde_1", "click Create_1", "wait 1", "show messageText_1");
+			"click isFemale_1", "click isHorde_1", "click Create_1", "wait 1", "show messageText_1");
 		Assert.Contains("The UserName is free!", o);
 		game.Do("click ImmediateLogin_1");
 		AssertInWorld(game);
@@ -110,8 +110,9 @@ public class LoginTests
 		Assert.Contains("text \"Horde\"", o);
 		Assert.Contains("sprite avatar_ME", o);
 		Assert.Contains("button enabled False", o);
-		o = game.Do("click toggle_female", "click toggle_male", "click Next", "click Next", "click Next", "click Next", "show TypeAvText", "show AvatarImage", "show Next", "click Next", "show TypeAvText");
+		o = game.Do("click toggle_female", "click Next", "click Next", "click Next", "click Next", "show TypeAvText", "show AvatarImage", "show Next", "click Next", "show TypeAvText");
 		Assert.Contains("text \"Unitary\"", o);
+		Assert.Contains("sprite avatar_FA", o);
 		Assert.Contains("button enabled False", o);
 		o = game.Do("click RegisterButton", "show errorText");
 		Assert.Contains("Some fields are empty", o);
@@ -124,6 +125,9 @@ public class LoginTests
 		Assert.Contains("Canvas/Exit", o);
 		game.Do("type nameInput " + name, "type psswdInput pw", "click Login");
 		AssertInWorld(game);
+		ISFSObject data = Accounts.LoginData(name, "pw");
+		Assert.Equal("F", data.GetUtfString("GENDER"));
+		Assert.Equal("B", data.GetUtfString("AV_TYP"));
 	}
 
 	[Fact]
@@ -148,9 +152,17 @@ public class LoginTests
 	[Fact]
 	public void TabMovesToThePasswordField()
 	{
-		using Game game = new Game(android: true);
-		game.Do("click nameInput", "key tab");
-		Assert.Contains("selected psswdInput", game.Do("show EventSystem"));
+		using (Game game = new Game(android: true))
+		{
+			game.Do("click nameInput", "key tab");
+			Assert.Contains("selected psswdInput", game.Do("show EventSystem"));
+		}
+		using (Game pc = new Game())
+		{
+			Connect(pc);
+			pc.Do("click CreateAdvanced", "wait 1", "click usernameField_1", "key tab");
+			Assert.Contains("selected passwordField_1", pc.Do("show EventSystem"));
+		}
 	}
 }
 

@@ -183,17 +183,38 @@ namespace UnityEngine.UI
         public class ToggleEvent : UnityEvent<bool> { }
         public ToggleEvent onValueChanged = new ToggleEvent();
         bool on;
+        ToggleGroup toggleGroup;
+
+        // Switching a grouped toggle on switches the others of its group off.
+        public ToggleGroup group
+        {
+            get { return toggleGroup; }
+            set { if (toggleGroup != null) toggleGroup.toggles.Remove(this); toggleGroup = value; if (value != null) value.toggles.Add(this); }
+        }
 
         public bool isOn
         {
             get { return on; }
-            set { if (on == value) return; on = value; onValueChanged.Invoke(on); }
+            set
+            {
+                if (on == value) return;
+                on = value;
+                if (on && toggleGroup != null)
+                    foreach (Toggle other in toggleGroup.toggles.ToArray())
+                        if (other != this) other.isOn = false;
+                onValueChanged.Invoke(on);
+            }
         }
 
         public void OnPointerClick(PointerEventData eventData)
         {
             if (isActiveAndEnabled && interactable) isOn = !isOn;
         }
+    }
+
+    public class ToggleGroup : UIBehaviour
+    {
+        internal List<Toggle> toggles = new List<Toggle>();
     }
 
     public class InputField : Selectable, IPointerClickHandler, ISelectHandler, IDeselectHandler
