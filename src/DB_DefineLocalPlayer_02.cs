@@ -93,10 +93,6 @@ public class DB_DefineLocalPlayer_02 : MonoBehaviour
 		SubscribeEvents();
 	}
 	
-	// Use this for initialization
-	void Start () {		
-	}
-	
 	// Update is called once per frame
 	void Update () {
 		

@@ -27,6 +27,14 @@ public class LoginTests
 		Assert.Contains("UDP operationnel", game.Output);
 	}
 
+	/// <summary>The gender and avatar type that the server stored for the account made with password "pw".</summary>
+	static void AssertStored(string name, string gender, string avatarType)
+	{
+		ISFSObject data = Accounts.LoginData(name, "pw");
+		Assert.Equal(gender, data.GetUtfString("GENDER"));
+		Assert.Equal(avatarType, data.GetUtfString("AV_TYP"));
+	}
+
 	[Fact]
 	public void PcLoginReachesTheWorld()
 	{
@@ -87,9 +95,7 @@ public class LoginTests
 		Assert.Contains("The UserName is free!", o);
 		game.Do("click ImmediateLogin_1");
 		AssertInWorld(game);
-		ISFSObject data = Accounts.LoginData(name, "pw");
-		Assert.Equal("F", data.GetUtfString("GENDER"));
-		Assert.Equal("E", data.GetUtfString("AV_TYP"));
+		AssertStored(name, "F", "E");
 	}
 
 	[Fact]
@@ -125,9 +131,7 @@ public class LoginTests
 		Assert.Contains("Canvas/Exit", o);
 		game.Do("type nameInput " + name, "type psswdInput pw", "click Login");
 		AssertInWorld(game);
-		ISFSObject data = Accounts.LoginData(name, "pw");
-		Assert.Equal("F", data.GetUtfString("GENDER"));
-		Assert.Equal("B", data.GetUtfString("AV_TYP"));
+		AssertStored(name, "F", "B");
 	}
 
 	[Fact]
