@@ -96,6 +96,8 @@ public class Issue4_MenuTests
 			Assert.Contains("children UnitaryM(Clone), 151_1(Clone)", o);
 			Assert.Contains("clip lotus", o);
 			Assert.Contains(Main + "Shuttle seat", o);
+			// Seated and idle, the pilot holds his height: the shifted body stands on the ground.
+			Assert.Equal(Pos(o)[1], Pos(a.Do("wait 3", "show LocalPlayer"))[1]);
 			Assert.Contains("151_1(Clone)", b.Do("wait 0.5", "show " + remoteA).Split("children")[1]);
 			o = a.Do("click Shuttle seat", "wait 0.3", "show LocalPlayer", "list seat");
 			Assert.DoesNotContain("151", o.Split("children")[1]);

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: plain physics (Collider, BoxCollider, CharacterController,
 // Rigidbody, Physics queries that hit nothing, trigger boxes) and Camera/Ray. Written for this
-// project: a CharacterController stands on the top of a solid box below it, and a trigger box
+// project: a CharacterController stands on the top of a solid box below it (also when its body
+// from foot to height crosses that top, as overlap recovery does), and a trigger box
 // sends OnTriggerEnter/Stay/Exit to its own object when another collider's position enters,
 // stays in or leaves it.
 using System;
@@ -58,8 +59,9 @@ namespace UnityEngine
                 Vector3 lo = bt.InverseTransformPoint(oldFoot);
                 if (!b.ContainsLocal(lf, true)) continue;
                 float top = b.center.y + b.size.y * 0.5f;
-                float step = Math.Abs(bt.lossyScale.y) > 1e-6f ? stepOffset / Math.Abs(bt.lossyScale.y) : stepOffset;
-                if (lo.y < top - step - 1e-4f || lf.y > top + 1e-4f) continue;
+                float scale = Math.Abs(bt.lossyScale.y) > 1e-6f ? Math.Abs(bt.lossyScale.y) : 1f;
+                // Lands from above or steps up; a body that still crosses the top is pushed out onto it.
+                if ((lo.y < top - stepOffset / scale - 1e-4f && lf.y + height / scale < top) || lf.y > top + 1e-4f) continue;
                 Vector3 onTop = bt.TransformPoint(new Vector3(lf.x, top, lf.z));
                 if (onTop.y > bestY) { bestY = onTop.y; bestFoot = onTop; }
             }
