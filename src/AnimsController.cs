@@ -28,6 +28,7 @@ public class AnimsController : MonoBehaviour {
 		}else{
 			GameObject myRobot = GameObject.FindGameObjectWithTag ("myRobot") ;
 			moveCtrlScript = myRobot.GetComponent < MAv_UniversalMove_01 >() ;
+			moveCtrlScript.externalAnims = false ;
 			}
 	}
 

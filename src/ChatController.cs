@@ -62,6 +62,11 @@ public class ChatController : MonoBehaviour  {
         smartFox.RemoveEventListener(SFSEvent.PUBLIC_MESSAGE, OnPublicMessage);        
     }
 
+    void OnDestroy()
+    {
+        if (smartFox != null) unsubscribeEvents();
+    }
+
 
 	// Update is called once per frame
 	void Update () {
@@ -116,7 +121,7 @@ public class ChatController : MonoBehaviour  {
 	public void OnSendMessageButtonClick()
 	{
 		// Send public message
-		if (msgField.text != string.Empty)
+		if (msgField.text != string.Empty && smartFox != null)
 		{
 			PublicMessageRequest request = new PublicMessageRequest(msgField.text);
 			smartFox.Send(request);

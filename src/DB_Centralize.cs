@@ -212,9 +212,14 @@ public class DB_Centralize : MonoBehaviour
 
 
 	/// <summary>
-	/// The listener is removed only on quit, so the handler stays subscribed across scene changes.
+	/// The listener is removed on quit, and when this object is destroyed by a scene change.
 	/// </summary>
 	private void OnApplicationQuit()
+	{
+		UnSubscribeEvents ();
+	}
+
+	private void OnDestroy()
 	{
 		UnSubscribeEvents ();
 	}

@@ -267,4 +267,8 @@ public class DB_DefineLocalPlayer_02 : MonoBehaviour
 		avOk = false;
 		created = false;
 	}
+
+	void OnDestroy() {
+		UnSubscribeEvents();
+	}
 }

@@ -220,4 +220,8 @@ public class DB_FlyShipCentralCommand : MonoBehaviour {
 		// unsubscribe from SFS events
 		UnSubscribeEvents();
 	}
+
+	void OnDestroy() {
+		UnSubscribeEvents();
+	}
 }

@@ -46,6 +46,7 @@ public class DB_LoginGUI : MonoBehaviour
     private void OnApplicationQuit()
     {
         UnregisterSFSSceneCallbacks();
+        sfs.Disconnect();
     }
 
     void Awake()
@@ -300,6 +301,8 @@ public class DB_LoginGUI : MonoBehaviour
             if (sfs != null)
             {
                 UnregisterSFSSceneCallbacks();
+                // The logged-in client is closed before init replaces it.
+                sfs.Disconnect();
             }
             init();
         }

@@ -539,8 +539,8 @@ public class DB_MA_FugaceItems_02 : MonoBehaviour
                     InitiateEffect(typeEffect, index);
                  
                 }//-----------
-                // Right shift + 2 gives 22.
-                if ( Input.GetKeyDown("2") && Input.GetKey("right shift") 
+                // Right shift + 2 gives 22; with left alt as well it is 82.
+                if ( Input.GetKeyDown("2") && Input.GetKey("right shift") && !Input.GetKey("left alt")
                     && EnterKeyFree() && CheckRights("22"))
                 {
                     typeEffect = "22";
@@ -629,8 +629,8 @@ public class DB_MA_FugaceItems_02 : MonoBehaviour
                     InitiateEffect(typeEffect, index);
                     
                 }//-----------
-                // Left alt + 2 gives 32.
-                if ( Input.GetKeyDown("2") && Input.GetKey("left alt")
+                // Left alt + 2 gives 32; with right shift as well it is 82.
+                if ( Input.GetKeyDown("2") && Input.GetKey("left alt") && !Input.GetKey("right shift")
                     && EnterKeyFree() && CheckRights("32"))
                 {
                     typeEffect = "32";
@@ -710,8 +710,7 @@ public class DB_MA_FugaceItems_02 : MonoBehaviour
                     InitiateEffect(typeEffect, index);
                   
                 }//-----------
-                // Up arrow held with a digit gives 41 and 43-48 for digits 1 and 3-8, and 50 for
-                // 0. Code 42 uses left alt instead.
+                // Up arrow held with a digit gives 41-48 for digits 1-8, and 50 for 0.
                 if( Input.GetKeyDown("1") && Input.GetKey("up")
                     && EnterKeyFree() && CheckRights("41"))
                 {
@@ -720,8 +719,8 @@ public class DB_MA_FugaceItems_02 : MonoBehaviour
                     InitiateEffect(typeEffect, index);
                   
                 }//-----------
-                // Left alt + 2 with left shift released gives 42.
-                if ( Input.GetKeyDown("2") && ! Input.GetKey("left shift") && Input.GetKey("left alt") &&
+                // Up + 2 gives 42.
+                if ( Input.GetKeyDown("2") && Input.GetKey("up") &&
                     EnterKeyFree() && CheckRights("42"))
                 {
                     typeEffect = "42";
@@ -1029,9 +1028,9 @@ public class DB_MA_FugaceItems_02 : MonoBehaviour
                     InitiateEffect(typeEffect, index);
                  
                 }//-------------------------
-                // Bare 9 gives 89, with right shift, up and down excluded.
-                if ( Input.GetKeyDown("9") && ! Input.GetKey("right shift")
-                    && ! Input.GetKey("up") && ! Input.GetKey("down") && EnterKeyFree()
+                // Bare 9 gives 89, with right shift, both alts, up and down excluded.
+                if ( Input.GetKeyDown("9") && ! Input.GetKey("right shift") && ! Input.GetKey("left alt")
+                    && ! Input.GetKey("right alt") && ! Input.GetKey("up") && ! Input.GetKey("down") && EnterKeyFree()
                     && CheckRights("89"))
                 {
                     typeEffect = "89";
@@ -1155,6 +1154,8 @@ public class DB_MA_FugaceItems_02 : MonoBehaviour
                             index = 112;
                             break;
                         default:
+                            // No code for this level: nothing is toggled, whatever key came before.
+                            typeEffect = string.Empty;
                             break;
 
                     }
@@ -1222,6 +1223,8 @@ public class DB_MA_FugaceItems_02 : MonoBehaviour
                             index = 132;
                             break;
                         default:
+                            // No code for this level: nothing is toggled, whatever key came before.
+                            typeEffect = string.Empty;
                             break;
 
                     }
@@ -3153,8 +3156,8 @@ void SendNetworkEffect(string effect, bool write)
     /// <summary>
     /// Every GenerateNN follows this pattern. When the flag is true, emitterNN is spawned at (x, y,
     /// z) with Quaternion(t, u, v, w), in Unity's x, y, z, w order, and tagged with its owner. When
-    /// the flag is false, the owner's objects whose name contains the code are stopped. For "01"
-    /// the name test also hits names containing "101".
+    /// the flag is false, the owner's objects whose name contains the code as a whole number are
+    /// stopped.
     /// </summary>
     void Generate01(bool _01, float x, float y, float z, float t, float u, float v, float w, int spOwnId, string spOwnNam)
     {
@@ -3176,7 +3179,7 @@ void SendNetworkEffect(string effect, bool write)
     }
 
     /// <summary>
-    /// Spawns emitter02 for code 02. The stop test on "02" also matches names containing "102".
+    /// Spawns emitter02 for code 02. The stop test matches names containing "02".
     /// </summary>
     void Generate02(bool _02, float x, float y, float z, float t, float u, float v, float w, int spOwnId, string spOwnNam)
     {
@@ -3194,7 +3197,7 @@ void SendNetworkEffect(string effect, bool write)
     }
 
     /// <summary>
-    /// Spawns emitter03 for code 03. "03" also matches names containing "103".
+    /// Spawns emitter03 for code 03. The stop test matches names containing "03".
     /// </summary>
     void Generate03(bool _03, float x, float y, float z, float t, float u, float v, float w, int spOwnId, string spOwnNam)
     {
@@ -3212,7 +3215,7 @@ void SendNetworkEffect(string effect, bool write)
     }
 
     /// <summary>
-    /// Spawns emitter04 for code 04. "04" also matches names containing "104".
+    /// Spawns emitter04 for code 04. The stop test matches names containing "04".
     /// </summary>
     void Generate04(bool _04, float x, float y, float z, float t, float u, float v, float w, int spOwnId, string spOwnNam)
     {
@@ -3230,7 +3233,7 @@ void SendNetworkEffect(string effect, bool write)
     }
 
     /// <summary>
-    /// Spawns emitter05 for code 05. "05" also matches names containing "105".
+    /// Spawns emitter05 for code 05. The stop test matches names containing "05".
     /// </summary>
     void Generate05(bool _05, float x, float y, float z, float t, float u, float v, float w, int spOwnId, string spOwnNam)
     {
@@ -3248,7 +3251,7 @@ void SendNetworkEffect(string effect, bool write)
     }
 
     /// <summary>
-    /// Spawns emitter06 for code 06. "06" also matches names containing "106".
+    /// Spawns emitter06 for code 06. The stop test matches names containing "06".
     /// </summary>
     void Generate06(bool _06, float x, float y, float z, float t, float u, float v, float w, int spOwnId, string spOwnNam)
     {
@@ -3266,7 +3269,7 @@ void SendNetworkEffect(string effect, bool write)
     }
 
     /// <summary>
-    /// Spawns emitter07 for code 07. "07" also matches names containing "107".
+    /// Spawns emitter07 for code 07. The stop test matches names containing "07".
     /// </summary>
     void Generate07(bool _07, float x, float y, float z, float t, float u, float v, float w, int spOwnId, string spOwnNam)
     {
@@ -3281,7 +3284,7 @@ void SendNetworkEffect(string effect, bool write)
     }
 
     /// <summary>
-    /// Spawns emitter08 for code 08. "08" also matches names containing "108".
+    /// Spawns emitter08 for code 08. The stop test matches names containing "08".
     /// </summary>
     void Generate08(bool _08, float x, float y, float z, float t, float u, float v, float w, int spOwnId, string spOwnNam)
     {
@@ -3296,7 +3299,7 @@ void SendNetworkEffect(string effect, bool write)
     }
 
     /// <summary>
-    /// Spawns emitter09 for code 09. "09" also matches names containing "109".
+    /// Spawns emitter09 for code 09. The stop test matches names containing "09".
     /// </summary>
     void Generate09(bool _09, float x, float y, float z, float t, float u, float v, float w, int spOwnId, string spOwnNam)
     {
@@ -3312,8 +3315,7 @@ void SendNetworkEffect(string effect, bool write)
     }
 
     /// <summary>
-    /// Spawns emitter10 for code 10. "10" is a substring of every code from "100" to "110", so
-    /// stopping 10 also removes the same owner's objects named with any of those.
+    /// Spawns emitter10 for code 10. The stop test matches names containing "10".
     /// </summary>
     void Generate10(bool _10, float x, float y, float z, float t, float u, float v, float w, int spOwnId, string spOwnNam)
     {
@@ -3329,7 +3331,7 @@ void SendNetworkEffect(string effect, bool write)
     }
 
     /// <summary>
-    /// Spawns emitter11 for code 11. "11" also matches names containing "110", "111" or "112".
+    /// Spawns emitter11 for code 11. The stop test matches names containing "11".
     /// </summary>
     void Generate11(bool _11, float x, float y, float z, float t, float u, float v, float w, int spOwnId, string spOwnNam)
     {
@@ -3345,8 +3347,7 @@ void SendNetworkEffect(string effect, bool write)
     }
 
     /// <summary>
-    /// Spawns emitter12 for code 12. "12" also matches names containing "112" and "120" through
-    /// "129".
+    /// Spawns emitter12 for code 12. The stop test matches names containing "12".
     /// </summary>
     void Generate12(bool _12, float x, float y, float z, float t, float u, float v, float w, int spOwnId, string spOwnNam)
     {
@@ -3361,7 +3362,7 @@ void SendNetworkEffect(string effect, bool write)
     }
 
     /// <summary>
-    /// Spawns emitter13 for code 13. "13" also matches names containing "130", "131" or "132".
+    /// Spawns emitter13 for code 13. The stop test matches names containing "13".
     /// </summary>
     void Generate13(bool _13, float x, float y, float z, float t, float u, float v, float w, int spOwnId, string spOwnNam)
     {
@@ -3376,7 +3377,7 @@ void SendNetworkEffect(string effect, bool write)
     }
 
     /// <summary>
-    /// Spawns emitter14 for code 14. "14" also matches names containing "140".
+    /// Spawns emitter14 for code 14. The stop test matches names containing "14".
     /// </summary>
     void Generate14(bool _14, float x, float y, float z, float t, float u, float v, float w, int spOwnId, string spOwnNam)
     {
@@ -3424,7 +3425,7 @@ void SendNetworkEffect(string effect, bool write)
     }
 
     /// <summary>
-    /// Spawns emitter21 for code 21. "21" also matches names containing "121".
+    /// Spawns emitter21 for code 21. The stop test matches names containing "21".
     /// </summary>
     void Generate21(bool _21, float x, float y, float z, float t, float u, float v, float w, int spOwnId, string spOwnNam)
     {
@@ -3440,7 +3441,7 @@ void SendNetworkEffect(string effect, bool write)
     }
 
     /// <summary>
-    /// Spawns emitter22 for code 22. "22" also matches names containing "122".
+    /// Spawns emitter22 for code 22. The stop test matches names containing "22".
     /// </summary>
     void Generate22(bool _22, float x, float y, float z, float t, float u, float v, float w, int spOwnId, string spOwnNam)
     {
@@ -3456,7 +3457,7 @@ void SendNetworkEffect(string effect, bool write)
     }
 
     /// <summary>
-    /// Spawns emitter23 for code 23. "23" also matches names containing "123".
+    /// Spawns emitter23 for code 23. The stop test matches names containing "23".
     /// </summary>
     void Generate23(bool _23, float x, float y, float z, float t, float u, float v, float w, int spOwnId, string spOwnNam)
     {
@@ -3472,7 +3473,7 @@ void SendNetworkEffect(string effect, bool write)
     }
 
     /// <summary>
-    /// Spawns emitter24 for code 24. "24" also matches names containing "124".
+    /// Spawns emitter24 for code 24. The stop test matches names containing "24".
     /// </summary>
     void Generate24(bool _24, float x, float y, float z, float t, float u, float v, float w, int spOwnId, string spOwnNam)
     {
@@ -3487,7 +3488,7 @@ void SendNetworkEffect(string effect, bool write)
     }
 
     /// <summary>
-    /// Spawns emitter25 for code 25. "25" also matches names containing "125".
+    /// Spawns emitter25 for code 25. The stop test matches names containing "25".
     /// </summary>
     void Generate25(bool _25, float x, float y, float z, float t, float u, float v, float w, int spOwnId, string spOwnNam)
     {
@@ -3503,7 +3504,7 @@ void SendNetworkEffect(string effect, bool write)
     }
 
     /// <summary>
-    /// Spawns emitter26 for code 26. "26" also matches names containing "126".
+    /// Spawns emitter26 for code 26. The stop test matches names containing "26".
     /// </summary>
     void Generate26(bool _26, float x, float y, float z, float t, float u, float v, float w, int spOwnId, string spOwnNam)
     {
@@ -3521,7 +3522,7 @@ void SendNetworkEffect(string effect, bool write)
     }
 
     /// <summary>
-    /// Spawns emitter27 for code 27. "27" also matches names containing "127".
+    /// Spawns emitter27 for code 27. The stop test matches names containing "27".
     /// </summary>
     void Generate27(bool _27, float x, float y, float z, float t, float u, float v, float w, int spOwnId, string spOwnNam)
     {
@@ -3539,7 +3540,7 @@ void SendNetworkEffect(string effect, bool write)
     }
 
     /// <summary>
-    /// Spawns emitter28 for code 28. "28" also matches names containing "128".
+    /// Spawns emitter28 for code 28. The stop test matches names containing "28".
     /// </summary>
     void Generate28(bool _28, float x, float y, float z, float t, float u, float v, float w, int spOwnId, string spOwnNam)
     {
@@ -3557,7 +3558,7 @@ void SendNetworkEffect(string effect, bool write)
     }
 
     /// <summary>
-    /// Spawns emitter29 for code 29. "29" also matches names containing "129".
+    /// Spawns emitter29 for code 29. The stop test matches names containing "29".
     /// </summary>
     void Generate29(bool _29, float x, float y, float z, float t, float u, float v, float w, int spOwnId, string spOwnNam)
     {
@@ -3575,7 +3576,7 @@ void SendNetworkEffect(string effect, bool write)
     }
 
     /// <summary>
-    /// Spawns emitter30 for code 30. "30" also matches names containing "130".
+    /// Spawns emitter30 for code 30. The stop test matches names containing "30".
     /// </summary>
     void Generate30(bool _30, float x, float y, float z, float t, float u, float v, float w, int spOwnId, string spOwnNam)
     {
@@ -3593,7 +3594,7 @@ void SendNetworkEffect(string effect, bool write)
     }
 
     /// <summary>
-    /// Spawns emitter31 for code 31. "31" also matches names containing "131".
+    /// Spawns emitter31 for code 31. The stop test matches names containing "31".
     /// </summary>
     void Generate31(bool _31, float x, float y, float z, float t, float u, float v, float w, int spOwnId, string spOwnNam)
     {
@@ -3611,7 +3612,7 @@ void SendNetworkEffect(string effect, bool write)
     }
 
     /// <summary>
-    /// Spawns emitter32 for code 32. "32" also matches names containing "132".
+    /// Spawns emitter32 for code 32. The stop test matches names containing "32".
     /// </summary>
     void Generate32(bool _32, float x, float y, float z, float t, float u, float v, float w, int spOwnId, string spOwnNam)
     {
@@ -3755,7 +3756,7 @@ void SendNetworkEffect(string effect, bool write)
     }
 
     /// <summary>
-    /// Spawns emitter40 for code 40. "40" also matches names containing "140".
+    /// Spawns emitter40 for code 40. The stop test matches names containing "40".
     /// </summary>
     void Generate40(bool _40, float x, float y, float z, float t, float u, float v, float w, int spOwnId, string spOwnNam)
     {
@@ -5069,9 +5070,9 @@ void SendNetworkEffect(string effect, bool write)
         {
             foreach (GameObject item in spellTab)
             {
-                // This is a substring test, not an equality test. For example stopping "12" also
-                // hits a name containing "112" or "125" when the owner id matches.
-                if (item.name.Contains(spellToStop))
+                // The code must stand in the name as a whole number: stopping "10" does not hit a
+                // name containing "100" or "105".
+                if (System.Text.RegularExpressions.Regex.IsMatch(item.name, "(?<![0-9])" + spellToStop + "(?![0-9])"))
                 {
                     // Every Spell object whose name passes the test must carry MA_SpellOwner.
                     // Unlike Generate00, there is no null test before ownerCode is read.
@@ -5094,5 +5095,10 @@ void SendNetworkEffect(string effect, bool write)
     {
         CleanDataBase();
         SendLogoutToClients();
+    }
+
+    void OnDestroy()
+    {
+        UnSubscribeEvents();
     }
 }

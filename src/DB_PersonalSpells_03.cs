@@ -324,6 +324,7 @@ public class DB_PersonalSpells_03 : MonoBehaviour
           if (readyToFire)
           {
                remoteName = "remote_" + id;
+               spellName = spell02.name;
                PrepareSpell(spellName, id, 2, this.fugace_02, this.time_02);
           }
      }
@@ -720,11 +721,9 @@ public class DB_PersonalSpells_03 : MonoBehaviour
                                         if (!directCreation)
                                         {
                                              sp4a = (GameObject)Instantiate(botParticles, sp4_Pos, sp4_Rot);
-                                             // The robot uses timeForShuttle here, while the local
-                                             // robot uses timeForBot. Both delays must be changed
-                                             // together for remote and local clients to stay in
-                                             // step.
-                                             StartCoroutine(WaitAfterParticles(timeForShuttle, sp4_Pos, sp4_Rot, sp_cd2, spellOwnerId, spellOwnerName, link, rmlvlcode));
+                                             // The robot waits timeForBot here, as the local robot
+                                             // does, so remote and local clients stay in step.
+                                             StartCoroutine(WaitAfterParticles(timeForBot, sp4_Pos, sp4_Rot, sp_cd2, spellOwnerId, spellOwnerName, link, rmlvlcode));
                                         }
                                         else
                                         {
@@ -1021,12 +1020,16 @@ public class DB_PersonalSpells_03 : MonoBehaviour
 
 
      /// <summary>
-     /// The listeners are removed only on quit. If this object is destroyed earlier, the listeners
-     /// stay attached to the shared connection.
+     /// The listeners are removed on quit, and when this object is destroyed before it.
      /// </summary>
      void OnApplicationQuit()
     {
         // Always unsubscribe all the events you have subscribed
         UnSubscribeEvents();
     }  
+
+     void OnDestroy()
+    {
+        UnSubscribeEvents();
+    }
 }

@@ -224,9 +224,9 @@ using Sfs2X.Logging;
             int db_sfsId = dataObject.GetInt("SFS_ID");
             int rmplCount = dataObject.GetInt("Nb_RmPl");
 
-            // The local user is spawned here as a remote avatar too; only the animation step below
-            // skips it.
-            SpawnRemotePlayer(db_sfsId, db_avGender, db_avType, dbUsernm);
+            // The local user is among the replies too, but gets no remote avatar.
+            if (db_sfsId != smartFox.MySelf.Id)
+                SpawnRemotePlayer(db_sfsId, db_avGender, db_avType, dbUsernm);
             remotePlayerCount ++;
 
             if (db_sfsId != smartFox.MySelf.Id) {
@@ -245,7 +245,7 @@ using Sfs2X.Logging;
 
                 // Requires chairScript as well, because RetrievingVesselPosition reads it without
                 // a null check.
-                if (flyship_01  != null)
+                if (flyship_01  != null && chairScript != null)
                 {
                     RetrievingVesselPosition();
                 }
@@ -462,7 +462,7 @@ using Sfs2X.Logging;
         GameObject pilotSeat = GameObject.FindGameObjectWithTag("pilotSeat");
 
         // onceOnly limits the robot animation sync to the first remote pilot found this session.
-        if (robot != null && !onceOnly && remote.transform.IsChildOf(pilotSeat.transform)) {
+        if (robot != null && pilotSeat != null && remote != null && !onceOnly && remote.transform.IsChildOf(pilotSeat.transform)) {
             SimpleMove06_Anims tmp = robot.GetComponent<SimpleMove06_Anims>();
             tmp.GetComponent<Animation>().CrossFade(remAnim);
 
@@ -508,8 +508,10 @@ private void AskForOBE_Situation() {
                 flyship_01.transform.parent = null;
                 // Reports the vessel's position and frees the seat before the carrier avatar goes
                 // away.
-                chairScript.SendVesselPositionLeaving00();
-                chairScript.occupiedSeat = false;
+                if (chairScript != null) {
+                    chairScript.SendVesselPositionLeaving00();
+                    chairScript.occupiedSeat = false;
+                }
                 Destroy(gOBj);
 
             }
@@ -533,6 +535,11 @@ private void AskForOBE_Situation() {
     void OnApplicationQuit()
     {
 
+        UnSubscribeEvents();
+    }
+
+    void OnDestroy()
+    {
         UnSubscribeEvents();
     }
 

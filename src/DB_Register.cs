@@ -332,11 +332,9 @@ public class DB_Register : MonoBehaviour {
                 errorText.color = Color.green;
                 errorText.text = " The UserName is free! You can proceed further !";
 
-                // The coroutine runs on its own, so the logout is sent immediately, not after the
-                // 3 seconds.
+                // The logout is sent by the coroutine after the 3 seconds, so the message can be
+                // read; OnLogOut then disconnects and returns to the login scene.
                 StartCoroutine(GiveSomeDelay(3.0f));
-                // OnLogOut then disconnects and returns to the login scene.
-                sfs.Send(new Sfs2X.Requests.LogoutRequest());
                 
                 break;
             case "WrgUsr":
@@ -351,6 +349,7 @@ public class DB_Register : MonoBehaviour {
     private IEnumerator GiveSomeDelay(float waitTime)
     {
         yield return new WaitForSeconds(waitTime);
+        sfs.Send(new Sfs2X.Requests.LogoutRequest());
     }
 
     private void OnApplicationQuit()

@@ -45,7 +45,7 @@ public class DB_RemoteShuttle : MonoBehaviour {
 	// Use this for initialization
 	void Awake () {
 		smartFox = SFS2X_Connection.Connection;
-	
+		SubscribeEvents();
 	}
 
 	// Use this for initialization
@@ -172,8 +172,8 @@ public class DB_RemoteShuttle : MonoBehaviour {
 				// A shuttle someone is sitting in stays visible.
 				if (!singleSh.seatBusy) {
 				localShuttle.SetActive(false);
-				// The same localShuttle field is reused, so a second hide before this ends makes
-				// the first timer reactivate the wrong object.
+				// Each timer keeps the shuttle it hid, so a second hide before this ends does not
+				// change which object the first timer reactivates.
 				StartCoroutine(HideLocalShuttleLittleTime(hideShuttleTime));
 				}
 			}
@@ -187,9 +187,10 @@ public class DB_RemoteShuttle : MonoBehaviour {
 
 	IEnumerator HideLocalShuttleLittleTime(float waitTime)
 	{
+		GameObject hidden = localShuttle;
 		yield return new WaitForSeconds(waitTime);
 		
-		localShuttle.SetActive(true);
+		hidden.SetActive(true);
 	}
 
 
@@ -250,6 +251,11 @@ public class DB_RemoteShuttle : MonoBehaviour {
 
 
 void OnApplicationQuit()
+	{
+		UnSubscribeEvents();
+	}
+
+void OnDestroy()
 	{
 		UnSubscribeEvents();
 	}

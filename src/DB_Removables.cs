@@ -103,7 +103,7 @@ public class DB_Removables : MonoBehaviour {
             Debug.Log("suis dans removables avec [1]");
 
             typeRemov = "01";
-            // Index equals the key digit, so key 9 needs at least ten removables or tab[9] throws.
+            // Index equals the key digit; InitiateRemovable takes the flag of element index - 1.
             index = Int32.Parse(typeRemov);
 
             InitiateRemovable(typeRemov, index);
@@ -254,22 +254,22 @@ public class DB_Removables : MonoBehaviour {
     private void InitiateRemovable(string element, int item)
     {
 
-       // The local flag decides hide or restore; it flips before the server confirms, so a lost
-       // reply leaves it out of step.
-       if (tab[item]) {
+       // The local flag decides hide or restore; it flips before the server confirms, and every
+       // hide or restore the server reports sets it again. Code "01" is element and flag 0.
+       if (tab[item - 1]) {
             
             SuppressOneRemovable(element);
 
-            tab[item] = false;
-            print(tab[item] + ", index = " + item + ", element = " + element);
+            tab[item - 1] = false;
+            print(tab[item - 1] + ", index = " + item + ", element = " + element);
             
 
         } else {
             
             ReinstallOneOrAllRemovable(element);
         
-            tab[item] = true;
-            print(tab[item]);
+            tab[item - 1] = true;
+            print(tab[item - 1]);
 
         }
 
@@ -364,11 +364,11 @@ public class DB_Removables : MonoBehaviour {
 
         private void SuppressItem(string removElement) {
 
+            tab[Int32.Parse(removElement) - 1] = false;
             switch (removElement) {
                 case "01":
 
-                // Code "01" maps to array index 0, but the toggle keys use tab index 1 for it, so
-                // the two are offset by one.
+                // Code "01" maps to array index 0, as it does to tab index 0.
                 removables[0].SetActive(false);
 
                 break;
@@ -434,6 +434,7 @@ public class DB_Removables : MonoBehaviour {
 
         private void ReinstallItem(string removElem) {
 
+            tab[Int32.Parse(removElem) - 1] = true;
             switch (removElem) {
 
             
@@ -528,7 +529,13 @@ public class DB_Removables : MonoBehaviour {
 
 		void OnApplicationQuit()
 		{
-			UnSubscribeEvents();// Must un-register listeners within OnApplicationQuit or scene changes will trigger duplicate listener registration
+			UnSubscribeEvents();
+		}
+
+		// Must un-register listeners here too, or scene changes will trigger duplicate listener registration
+		void OnDestroy()
+		{
+			UnSubscribeEvents();
 		}
 
         

@@ -103,7 +103,8 @@ public class DB_SeatOnMyOwnRobot : MonoBehaviour {
 			anim06.Lotus();
 		}
 		// Every frame, exactly one of the player or the robot has its mover, controller and
-		// transform sender active, chosen by the global switch rather than by seatBusy.
+		// transform sender active, chosen by the global switch; only the robot the player sits in
+		// takes over.
 		if(!StaticSwitches.LinkedToRobot){
 			mavUnivMove_00.enabled=true;
 			mavUnivMove_01.enabled=false;
@@ -113,7 +114,7 @@ public class DB_SeatOnMyOwnRobot : MonoBehaviour {
 		    ntwkTrSender_01.enabled=false;
 		    linkedToR=false;
 		}
-		else{
+		else if(localPlayer.transform.IsChildOf(transform)){
 			mavUnivMove_00.enabled=false;
 			mavUnivMove_01.enabled=true;
 			controller_00.enabled=false;
@@ -324,7 +325,10 @@ public class DB_SeatOnMyOwnRobot : MonoBehaviour {
 					if(robots!=null){
 						foreach (GameObject rob in robots){
 						// For a sit, the owner is read from each robot's root; for a leave, from a
-						// robot clone under the remote player's root.
+						// robot clone under the remote player's root. Reset for each robot so that
+						// nothing found for an earlier robot carries over.
+						ownerScrpt=null;
+						remRobotSeat=null;
 						if(state==1){
 							Debug.Log("je suis dans remRobot qui existe, avec state == "+ state);
 							ownerScrpt=rob.transform.root.GetComponent<MA_SpellOwner>();
@@ -366,16 +370,16 @@ public class DB_SeatOnMyOwnRobot : MonoBehaviour {
 										rem.transform.parent=remRobotSeat.transform; 
 										rem.transform.position=remRobotSeat.transform.position;
 										rem.transform.rotation=remRobotSeat.transform.rotation;
-										seatBusy=true;
+										rob.GetComponentInChildren<DB_SeatOnMyOwnRobot>().seatBusy=true;
 									}
 									else{
 									Debug.Log("remRobotSeat EST null");
 									}
 								}
-								else{ //->
+								else if(rem.transform.IsChildOf(rob.transform)){ //->
 									rem.transform.parent=null;
-									// This relies on ntwkTrReceiver_01 having been set by an
-									// earlier sit message.
+									// The receiver of the robot the player leaves is turned off.
+									ntwkTrReceiver_01=rob.GetComponent<NetworkTransformReceiver>();
 									ntwkTrReceiver_01.enabled=false;//Je l'enleve du robot
 									ntwkTrr.enabled=true;
 								}
@@ -388,6 +392,9 @@ public class DB_SeatOnMyOwnRobot : MonoBehaviour {
 	}
 
 	void OnApplicationQuit() {
+        UnSubscribeEvents();
+    }
+	void OnDestroy() {
         UnSubscribeEvents();
     }
 }

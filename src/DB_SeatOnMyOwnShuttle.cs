@@ -254,9 +254,10 @@ public class DB_SeatOnMyOwnShuttle : MonoBehaviour {
 				if(sr== "remote_"+remotePlayerId){
 					if(shuttles!=null){
 						foreach (GameObject shut in shuttles){
-							// Reset for each shuttle so an owner found earlier does not carry
-							// over; remShuttleSeat does carry over.
+							// Reset for each shuttle so an owner or a seat found earlier does
+							// not carry over.
 							ownerScrpt=null;
+							remShuttleSeat=null;
 							if(state==1){
 								ownerScrpt=shut.transform.root.GetComponent<MA_SpellOwner>();
 								}
@@ -304,6 +305,9 @@ public class DB_SeatOnMyOwnShuttle : MonoBehaviour {
 		}
 	}
 	void OnApplicationQuit() {
+        UnSubscribeEvents();
+    }
+	void OnDestroy() {
         UnSubscribeEvents();
     }
 }

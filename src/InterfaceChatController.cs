@@ -64,6 +64,10 @@ public class InterfaceChatController : MonoBehaviour {
 		unsubscribeEvents();
 	}
 
+	void OnDestroy() {
+		unsubscribeEvents();
+	}
+
 	public void OnChatTabClick() {
 		bool panelOpen = chatPanelAnim.GetBool("panelOpen");
 		panelOpen = !panelOpen;

@@ -693,7 +693,7 @@ public class InterfaceMenuController : MonoBehaviour
 
 		if(StaticSwitches.LinkedToRobot)
 		{
-			bt_PlAnims.SetText (Menu_Main_bt_Robot_Anims);
+			if (bt_PlAnims != null) bt_PlAnims.SetText (Menu_Main_bt_Robot_Anims);
 			Menu_anims.get_button (Menu_Anims_bt_Jump).SetActif(true);
 			Menu_anims.get_button (Menu_Anims_bt_Wave).SetActif(true);
 
@@ -702,7 +702,7 @@ public class InterfaceMenuController : MonoBehaviour
 		}
 		else
 		{
-			bt_PlAnims.SetText (Menu_Main_bt_Player_Anims);
+			if (bt_PlAnims != null) bt_PlAnims.SetText (Menu_Main_bt_Player_Anims);
 			Menu_anims.get_button (Menu_Anims_bt_Jump).SetActif(false);
 			Menu_anims.get_button (Menu_Anims_bt_Wave).SetActif(false);
 

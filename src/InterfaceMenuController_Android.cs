@@ -267,7 +267,8 @@ public class InterfaceMenuController_Android : MonoBehaviour
     private void Dimension_menu(List_bt_menu list_bt_menu)
     {
         // cette méthode dimensionne le menu selon le nb de boutons
-        int nb = list_bt_menu.Count;
+        // Only the shown buttons count; inactive ones get no clone.
+        int nb = list_bt_menu.FindAll(bt => bt.IsActif()).Count;
         if (nb > 6)
         {
             nb = 6; // pas plus de 6 bts à l'écran, le reste défile

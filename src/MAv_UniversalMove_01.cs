@@ -203,8 +203,8 @@ public class MAv_UniversalMove_01 : MonoBehaviour
 	{
 		
 		if (!avatarTypeDone) {
-			// The first child decides here: the loop runs for every child, so the last child's tag
-			// wins. With no children, the check is repeated every frame.
+			// A child tagged "localAvatar" makes the avatar humanoid, wherever it stands among the
+			// children. With no children, the check is repeated every frame.
 			CheckPlayerType();
 		}
 
@@ -278,6 +278,8 @@ public class MAv_UniversalMove_01 : MonoBehaviour
 			if (child.tag == "localAvatar")
 			{
 				humanoid = true;
+				avatarTypeDone = true;
+				break;
 			}
 			else
 			{

@@ -58,7 +58,9 @@ public class MoveVehicleMonoPlay : MonoBehaviour {
 			localPlayer.transform.rotation = this.transform.rotation;
 			seatBusy = true;
 			anim06 = localPlayer.GetComponentInChildren<SimpleMove06_Anims>();
-			// The vehicle's root becomes a child of the player and moves with it from here on.
+			// The vehicle's root becomes a child of the player and moves with it from here on; it
+			// is the object set free again on leaving.
+			vehicle = this.transform.root.gameObject;
 			this.transform.root.parent = localPlayer.transform;
 			controller.center = controllerCenter;
 			if (mavUnivMove != null) {
@@ -85,8 +87,7 @@ public class MoveVehicleMonoPlay : MonoBehaviour {
 		GUI.contentColor = Color.blue;
 		if (seatBusy) {
 			if (GUI.Button(new Rect((Screen.width - 200), (Screen.height - 50), 43, 43), "Off\nSeat")) {
-				// Only the object found by the "vehicle" tag is unparented, not the root that was
-				// parented on boarding.
+				// The root that was parented on boarding is unparented.
 				vehicle.transform.parent = null;
 				controller.center = controllerCenterOff;
 				if (mavUnivMove != null) {

@@ -69,6 +69,7 @@ public class NetworkController : MonoBehaviour {
 
 		// Keeps Update pumping server events while the window has no focus.
 		Application.runInBackground = true;
+		Is_WebGL = Application.platform == RuntimePlatform.WebGLPlayer;
 
 		// With no shared connection, smartFox stays null, so Update and FixedUpdate do nothing
 		// while the login scene loads.
@@ -168,7 +169,7 @@ public class NetworkController : MonoBehaviour {
 	{
 		try {
 			// Unknown commands are ignored. Any exception thrown while reading the payload is
-			// caught here, and that message is dropped.
+			// caught here and logged, and that message is dropped.
 			string cmd = (string)evt.Params ["cmd"];
 			ISFSObject dataObject = (SFSObject)evt.Params ["params"];
 
@@ -182,7 +183,8 @@ public class NetworkController : MonoBehaviour {
 				SendAnimationMessageToRemotePlayerObject (sender_a, dataObject);
 				break;
 			}
-		} catch (System.Exception) {
+		} catch (System.Exception e) {
+			Debug.LogError("NetworkController: an extension response failed: " + e);
 		}
 
 	}
@@ -195,11 +197,11 @@ public class NetworkController : MonoBehaviour {
 			GameObject remoteCharacter = GameObject.Find ("remote_" + sender);
 			if (remoteCharacter) {
 				// Il faut verifier si le joueur appartient a un robot
-				robot = GameObject.FindGameObjectWithTag ("myRobot");
+				robot = remoteCharacter.transform.root.gameObject;
 
-				// An avatar parented under the robot passes its transform to the robot, so the
+				// An avatar parented under a robot passes its transform to that robot, so the
 				// robot moves with the avatar still inside it.
-				if ((robot != null) && remoteCharacter.transform.IsChildOf (robot.transform)) { // parent robot
+				if (robot.tag == "myRobot") { // parent robot
 					robot.SendMessage ("ReceiveTransform", data);
 				} else {
 					remoteCharacter.SendMessage ("ReceiveTransform", data);
@@ -256,6 +258,11 @@ public class NetworkController : MonoBehaviour {
 	void OnApplicationQuit()
 	{
 		smartFox.RemoveAllEventListeners();
+	}
+
+	void OnDestroy()
+	{
+		if (smartFox != null) UnsubscribeEvents();
 	}
 
 } // Ends the class

@@ -121,7 +121,10 @@ public class SFS_AdvancedRegister : MonoBehaviour {
 
         this.scrpt_NwLog = gameObject.transform.GetComponentInChildren<SFS_Login>();
         
-        SubscribeEvents();
+        // With the shared connection already there, FixedUpdate subscribes to it; doing it here as
+        // well would run every handler twice.
+        if (!SFS2X_Connection.IsInitialized)
+            SubscribeEvents();
     }
 	
 	void Update () {
@@ -359,5 +362,10 @@ public class SFS_AdvancedRegister : MonoBehaviour {
     private void OnApplicationQuit()
     {
         UnsubscribeEvents();
+    }
+
+    private void OnDestroy()
+    {
+        if (sfs != null) UnsubscribeEvents();
     }
 }

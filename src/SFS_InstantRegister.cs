@@ -108,7 +108,10 @@ public class SFS_InstantRegister : MonoBehaviour
 		print("transform.name = " + transform.name);
 		scrpt_NwLog = transform.GetComponentInChildren<SFS_Login>();
 
-		SubscribeEvents();
+		// With the shared connection already there, FixedUpdate subscribes to it; doing it here as
+		// well would run every handler twice.
+		if (!SFS2X_Connection.IsInitialized)
+			SubscribeEvents();
 	}
 
 	void Update()
@@ -341,5 +344,10 @@ public class SFS_InstantRegister : MonoBehaviour
 	private void OnApplicationQuit()
 	{
 		UnsubscribeEvents();
+	}
+
+	private void OnDestroy()
+	{
+		if (sfs != null) UnsubscribeEvents();
 	}
 }

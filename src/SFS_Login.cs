@@ -85,6 +85,7 @@ public class SFS_Login : MonoBehaviour
 		RegisterSFSSceneCallbacks();
 
 		StaticSwitches.Zone = zone;
+		webgl_on = Application.platform == RuntimePlatform.WebGLPlayer;
 	}
 
 	private void create_sfs2x()
@@ -143,17 +144,17 @@ public class SFS_Login : MonoBehaviour
 				logOK = false;
 				isConnectElements = true;
 				isLoginElements = false;
-				connectionAttempt = false;
 				connectInfoText.text = "Click on \"Connect\"";
 			}
 		}
 
+		// Not being connected takes precedence over isNotFilled, isNotFilled over logOK, and
+		// either one over the last login error.
 		if (!isConnected)
 		{
 			messageText.text = "Connexion failed !";
 		}
-		// isNotFilled takes precedence over logOK, and either one over the last login error.
-		if (isNotFilled)
+		else if (isNotFilled)
 		{
 			messageText.text = "Login Error :\nPlease, fill the \nUsername and \nPassword fields, or \nCreate a New Player !";
 		}
@@ -229,13 +230,14 @@ public class SFS_Login : MonoBehaviour
 			loginErrorMessage = (string)evt.Params["error"];
 			isConnectElements = true;
 			isLoginElements = false;
+			connectionAttempt = false;
 		}
 	}
 
 	public void ConnectMenu()
 	{
 		Debug.Log("connect button clicked!");
-		// Update clears connectionAttempt on every frame the client is not connected.
+		// connectionAttempt is cleared when the connection fails or is lost.
 		if (!connectionAttempt)
 		{
 			connectionAttempt = true;
@@ -252,7 +254,7 @@ public class SFS_Login : MonoBehaviour
 		if (sfs.IsConnected)
 		{
 			isConnected = true;
-			if (!String.IsNullOrEmpty(username) || !String.IsNullOrEmpty(password))
+			if (!String.IsNullOrEmpty(username) && !String.IsNullOrEmpty(password))
 			{
 				isNotFilled = false;
 				Debug.Log("je me logue");
@@ -338,7 +340,7 @@ public class SFS_Login : MonoBehaviour
 			// skips the UDP step.
 			if (!webgl_on)
 			{
-				sfs.InitUDP(serverIP, serverPort_UDP);
+				sfs.InitUDP(ipField.text, serverPort_UDP);
 			}
 			else {
 				logOK = true;
@@ -373,6 +375,8 @@ public class SFS_Login : MonoBehaviour
 			err = "There is nobody \nwith this username \nand/or password, \nPlease retry or\nCreate a New Player !";
 
 		}
+		// A failed create-player login leaves the next login to the form.
+		loggin_register = "false";
 	}
 
 	private void onUdpInit(BaseEvent evt)
@@ -389,13 +393,14 @@ public class SFS_Login : MonoBehaviour
 		else
 		{
 			Debug.Log("Probleme connection UDP");
-			sfs.InitUDP(serverIP, serverPort_UDP);
+			sfs.InitUDP(ipField.text, serverPort_UDP);
 		}
 	}
 
 	private void OnConnectionLost(BaseEvent evt)
 	{
 		loginErrorMessage = "Connection lost / no connection to server";
+		connectionAttempt = false;
 	}
 
 	/// <summary>
@@ -437,8 +442,9 @@ public class SFS_Login : MonoBehaviour
 	void OnApplicationQuit()
 	{
 		// This clears every listener on the client, including those added by other scripts sharing
-		// it.
+		// it, and closes the connection.
 		sfs.RemoveAllEventListeners();
+		sfs.Disconnect();
 	}
 
 }

@@ -56,8 +56,8 @@ public class WowCamera_003 : MonoBehaviour
     void Start()
     {
         Vector3 angles = transform.eulerAngles;
-        xDeg = angles.x;
-        yDeg = angles.y;
+        xDeg = angles.y;
+        yDeg = angles.x;
         currentDistance = distance;
         desiredDistance = distance;
         correctedDistance = distance;
@@ -217,7 +217,7 @@ public class WowCamera_003 : MonoBehaviour
             if (autoZoom)   //check for collision using the true target's desired registration point as set by user using height
             {
                 RaycastHit collisionHit;
-                Vector3 trueTargetPosition = new Vector3(target.position.x, target.position.y + (targetHeight * 5), target.position.z);
+                Vector3 trueTargetPosition = new Vector3(target.position.x, target.position.y + targetHeight, target.position.z);
 
                 //if there was a collision, correct the camera position and calculate the corrected distance
                 bool isCorrected = false;

@@ -61,4 +61,8 @@ public class obe : MonoBehaviour {
 	void OnApplicationQuit () {
 		smartFox.RemoveEventListener(SFSEvent.EXTENSION_RESPONSE, OnExtensionResponse);
 	}
+
+	void OnDestroy () {
+		smartFox.RemoveEventListener(SFSEvent.EXTENSION_RESPONSE, OnExtensionResponse);
+	}
 }

@@ -147,13 +147,13 @@ public class Issue3_WorldTests
 	{
 		using Game first = new Game(), second = new Game();
 		first.EnterWorld("reg", "reg");
-		int me = RemoteIds(first).Single();
+		// No avatar of one's own among the remote ones.
+		Assert.Empty(RemoteIds(first));
 		first.Do("key x", "wait 0.5");
 		float[] there = Pos(first.Do("show LocalPlayer"));
 		second.EnterWorld("member", "member");
 		first.Do("wait 0.5");
-		second.Do("wait 1");
-		string remote = "remote_" + me;
+		string remote = second.RemoteOf("reg");
 		Assert.Equal("lotus", Clip(second, remote));
 		Assert.Contains("text \"reg\"", second.Do("show " + remote + "/NameLabel"));
 		Assert.True(Distance(there, Pos(second.Do("show " + remote))) < 0.1f);

@@ -155,6 +155,8 @@ public class Issue4_MenuTests
 			Assert.Contains(Main + "Robot seat", o);
 			Assert.Contains("Lotus, Jump, Sleep, Transat, Turn, Wave\n", o);
 			Assert.Contains("clip jump", a.Do("click Jump", "wait 0.2", "show 152_1(Clone)"));
+			// Opening the anims menu again gives the robot back to its own idle.
+			Assert.Contains("clip idle", a.Do("click Player Anims", "click Player Anims", "wait 0.2", "show 152_1(Clone)"));
 			float[] before = Pos(a.Do("show 152_1(Clone)"));
 			a.Do("hold up", "wait 0.3", "release up", "wait 0.5");
 			float[] driven = Pos(a.Do("show 152_1(Clone)"));
@@ -176,6 +178,30 @@ public class Issue4_MenuTests
 			Assert.Contains("\n" + remoteA + ":", o);
 			Assert.DoesNotContain("152_1(Clone)", o);
 		}
+	}
+
+	[Fact]
+	public void EachPilotTakesAndDrivesOnlyHisOwnRobot()
+	{
+		using Game a = new Game(), b = new Game();
+		a.EnterWorld("gm", "gm");
+		b.EnterWorld("gm2", "gm2");
+		a.Do("wait 1");
+		// B's robot comes first on both screens, so B's click finds its own seat.
+		b.Do("click Robot", "wait 2.5");
+		a.Do("wait 2.5", "click Robot", "wait 2.5");
+		Assert.Contains("PilotSeat/LocalPlayer:", b.Do("wait 2.5", "click PilotSeat", "wait 0.5", "show LocalPlayer"));
+		// B deletes it with him aboard, walks away and calls a new one, which comes after A's.
+		b.Do("wait 0.5", "click Robot", "wait 1", "hold up", "wait 0.2", "release up", "click Robot", "wait 2.5");
+		// B sitting in his robot left A's own seat free.
+		Assert.Contains("PilotSeat/LocalPlayer:", a.Do("wait 2.5", "click PilotSeat", "wait 0.3", "show LocalPlayer"));
+		a.Do("hold up", "wait 0.3", "release up", "wait 0.5");
+		float[] driven = Pos(a.Do("show 152_1(Clone)"));
+		// Only A's robot sends A's moves: B sees it where A drove it.
+		string seen = b.Do("wait 1.5", "show 152_1(Clone)");
+		Assert.True(Distance(driven, Pos(seen)) < 1);
+		// B's deleted robot no longer listens: the two robots left each hear A sit down once.
+		Assert.Equal(2, Regex.Matches(seen, "state = 1,").Count);
 	}
 
 	[Fact]

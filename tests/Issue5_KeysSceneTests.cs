@@ -54,6 +54,21 @@ public class Issue5_KeysSceneTests
 	}
 
 	[Fact]
+	public void EachEffectKeyTogglesOneEffectAndStopsOnlyIt()
+	{
+		using Game a = new Game();
+		a.EnterWorld("gm", "gm");
+		Keys(a, Clean);
+		// Left alt + 2 is 32 alone, left alt + 9 is 39 alone, up + 2 is 42; R is 10 and left alt + R is 100.
+		Run(a, "hold left alt", "key 2", "key 9", "key r", "release left alt", "hold up", "key 2", "release up", "key r", "key n", "wait 0.5");
+		// R again stops 10 but not 100; the game master's left alt + B has no code and leaves N's 05 alone.
+		// Right shift and left alt with 2 is 82 alone.
+		string o = Run(a, "key r", "hold left alt", "key b", "hold right shift", "key 2", "release right shift", "release left alt", "wait 0.5", "list Effect");
+		Assert.Equal("Effect32(Clone) Effect39(Clone) Effect100(Clone) Effect42(Clone) Effect05(Clone) Effect82(Clone)", string.Join(" ", o.Split('\n').Where(l => l.StartsWith("Effect"))));
+		Keys(a, Clean);
+	}
+
+	[Fact]
 	public void RemovablesHideForEveryone()
 	{
 		using Game a = new Game(), b = new Game();
@@ -79,6 +94,21 @@ public class Issue5_KeysSceneTests
 	}
 
 	[Fact]
+	public void RemovableKeysFollowWhatTheOthersDid()
+	{
+		using Game a = new Game();
+		a.EnterWorld("gm", "gm");
+		Keys(a, Clean + "|key [0]|wait 0.5|key [1]|wait 0.5");
+		// B arrives with 01 hidden: his key [1] restores it, and A's next [1] hides it again.
+		using Game b = new Game();
+		b.EnterWorld("gm2", "gm2");
+		Assert.DoesNotContain("Removable01", Run(b, "wait 0.5", "list Removable"));
+		Assert.Contains("Removable01", Run(b, "wait 1", "key [1]", "wait 0.5", "list Removable"));
+		Assert.DoesNotContain("Removable01", Run(a, "wait 0.5", "key [1]", "wait 0.5", "list Removable"));
+		Run(a, "key [0]", "wait 0.5");
+	}
+
+	[Fact]
 	public void CleanUpKeysEmptyTheServerTables()
 	{
 		using Game a = new Game();
@@ -100,7 +130,7 @@ public class Issue5_KeysSceneTests
 		Assert.Contains("Removable01", o);
 		Assert.Contains("\nremote_", o);
 		Assert.DoesNotContain("chair05/remote_", o);
-		Assert.Equal(1, o.Split('\n').Count(l => l.EndsWith("/Body")));
+		Assert.Equal(0, o.Split('\n').Count(l => l.EndsWith("/Body")));
 		Assert.Equal(vessel, Pos(o, "GreatVessel"));
 		Keys(a, "hold right alt|hold insert|key f2|key f5|release insert|release right alt|wait 0.5");
 		using (Game c = new Game())
@@ -108,7 +138,7 @@ public class Issue5_KeysSceneTests
 			c.EnterWorld("newbie", "newbie");
 			o = Run(c, "wait 1", "list Body", "show GreatVessel");
 		}
-		Assert.Equal(2, o.Split('\n').Count(l => l.EndsWith("/Body")));
+		Assert.Equal(1, o.Split('\n').Count(l => l.EndsWith("/Body")));
 		Assert.Equal("(-150, 5, 0)", Pos(o, "GreatVessel"));
 		Run(a, "key c", "key c", "key [1]", "key [1]", "wait 0.5");
 		Keys(a, Clean);

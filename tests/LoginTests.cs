@@ -127,8 +127,9 @@ public class LoginTests
 		o = game.Do("click Previous", "click RegisterButton", "wait 1", "show errorText");
 		Assert.Contains("The UserName already exists", o);
 		string name = NewName();
-		o = game.Do("type nameInput " + name, "click RegisterButton", "wait 1", "list Exit");
-		Assert.Contains("Canvas/Exit", o);
+		o = game.Do("type nameInput " + name, "click RegisterButton", "wait 1", "show errorText");
+		Assert.Contains("The UserName is free", o);
+		Assert.Contains("Canvas/Exit", game.Do("wait 3", "list Exit"));
 		game.Do("type nameInput " + name, "type psswdInput pw", "click Login");
 		AssertInWorld(game);
 		AssertStored(name, "F", "B");
@@ -151,6 +152,17 @@ public class LoginTests
 			Assert.Contains("The connection with the server failed ...", o);
 			Assert.Contains("interactable True", o);
 		}
+	}
+
+	[Fact]
+	public void LoginUsesTheServerTypedInTheIpField()
+	{
+		// Nothing listens on the address the game starts with; the player types the server's.
+		using Game pc = new Game(server: "127.0.0.2");
+		string o = pc.Do("type ipField 127.0.0.1", "click Connect");
+		for (int i = 0; i < 20 && !o.Contains("succeeded"); i++) o = pc.Do("wait 0.5", "show ConnectInfo");
+		pc.Do("type usernameField gm", "type passwordField gm", "click Login");
+		pc.WaitForAvatar();
 	}
 
 	[Fact]
