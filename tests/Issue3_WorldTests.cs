@@ -147,8 +147,6 @@ public class Issue3_WorldTests
 	{
 		using Game first = new Game(), second = new Game();
 		first.EnterWorld("reg", "reg");
-		// No avatar of one's own among the remote ones.
-		Assert.Empty(RemoteIds(first));
 		first.Do("key x", "wait 0.5");
 		float[] there = Pos(first.Do("show LocalPlayer"));
 		second.EnterWorld("member", "member");

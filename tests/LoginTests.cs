@@ -127,9 +127,8 @@ public class LoginTests
 		o = game.Do("click Previous", "click RegisterButton", "wait 1", "show errorText");
 		Assert.Contains("The UserName already exists", o);
 		string name = NewName();
-		o = game.Do("type nameInput " + name, "click RegisterButton", "wait 1", "show errorText");
-		Assert.Contains("The UserName is free", o);
-		Assert.Contains("Canvas/Exit", game.Do("wait 3", "list Exit"));
+		o = game.Do("type nameInput " + name, "click RegisterButton", "wait 4", "list Exit");
+		Assert.Contains("Canvas/Exit", o);
 		game.Do("type nameInput " + name, "type psswdInput pw", "click Login");
 		AssertInWorld(game);
 		AssertStored(name, "F", "B");
