@@ -205,6 +205,9 @@ public class SFS_Login : MonoBehaviour
 		cfg.Host = ipField.text;
 		// Convert.ToInt32 throws on an empty, non-numeric or out-of-range port field.
 		cfg.Port = System.Convert.ToInt32(portField.text);
+		// Set only once the port is read, so that a port field that is not a number leaves the
+		// next Connect free.
+		connectionAttempt = true;
 
 		cfg.Zone = zone;
 		Debug.Log("Host : '" + cfg.Host + "'");
@@ -240,7 +243,6 @@ public class SFS_Login : MonoBehaviour
 		// connectionAttempt is cleared when the connection fails or is lost.
 		if (!connectionAttempt)
 		{
-			connectionAttempt = true;
 			SFS2X_Connect();
 		}
 	}

@@ -39,6 +39,8 @@ public class LoginTests
 	public void PcLoginReachesTheWorld()
 	{
 		using Game game = new Game();
+		// A port field that is not a number fails that Connect only.
+		game.Do("type portField abc", "click Connect", "type portField 9933");
 		Connect(game);
 		game.Do("type usernameField " + Accounts.GM, "type passwordField " + Accounts.GMPassword, "click Login");
 		AssertInWorld(game);
