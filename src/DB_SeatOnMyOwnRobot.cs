@@ -376,11 +376,14 @@ public class DB_SeatOnMyOwnRobot : MonoBehaviour {
 									Debug.Log("remRobotSeat EST null");
 									}
 								}
-								else if(rem.transform.IsChildOf(rob.transform)){ //->
-									rem.transform.parent=null;
-									// The receiver of the robot the player leaves is turned off.
-									ntwkTrReceiver_01=rob.GetComponent<NetworkTransformReceiver>();
-									ntwkTrReceiver_01.enabled=false;//Je l'enleve du robot
+								else{ //->
+									// The player gets his own receiver back, even when the robot
+									// has already let him go; only the robot he leaves is turned off.
+									if(rem.transform.IsChildOf(rob.transform)){
+										rem.transform.parent=null;
+										ntwkTrReceiver_01=rob.GetComponent<NetworkTransformReceiver>();
+										ntwkTrReceiver_01.enabled=false;//Je l'enleve du robot
+									}
 									ntwkTrr.enabled=true;
 								}
 		

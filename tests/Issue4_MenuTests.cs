@@ -177,6 +177,9 @@ public class Issue4_MenuTests
 			o = b.Do("wait 1", "show " + remoteA, "list 152");
 			Assert.Contains("\n" + remoteA + ":", o);
 			Assert.DoesNotContain("152_1(Clone)", o);
+			// Freed, the pilot is seen walking on.
+			float[] walked = Pos(a.Do("hold up", "wait 0.5", "release up", "wait 0.5", "show LocalPlayer"));
+			Assert.True(Distance(walked, Pos(b.Do("wait 1.5", "show " + remoteA))) < 1);
 		}
 	}
 
