@@ -427,14 +427,12 @@ public class SFS_Login : MonoBehaviour
 		{
 			case "CSc":
 				string room = dt.GetUtfString("room");
-				string nam_W = dt.GetUtfString("scene");
-				string n = nam_W;
-				string r = room;
+				string scene = dt.GetUtfString("scene");
 				// The room is joined first. SceneManager.LoadScene finishes on the next frame, and
 				// the callbacks are removed so this object's handlers stop firing on the shared
 				// client.
-				sfs.Send(new Sfs2X.Requests.JoinRoomRequest(r));
-				SceneManager.LoadScene(n);
+				sfs.Send(new Sfs2X.Requests.JoinRoomRequest(room));
+				SceneManager.LoadScene(scene);
 
 				UnregisterSFSSceneCallbacks();
 				break;
