@@ -328,13 +328,11 @@ public class DB_LoginGUI : MonoBehaviour
                 {
                     string room = dataObj.GetUtfString("room");
                     string scene = dataObj.GetUtfString("scene");
-                    string next_scene = scene;
-                    string next_room = room;
 
                     // The join is sent before the scene load; both use the values the server
                     // returned.
-                    sfs.Send(new Sfs2X.Requests.JoinRoomRequest(next_room));
-                    SceneManager.LoadScene(next_scene);
+                    sfs.Send(new Sfs2X.Requests.JoinRoomRequest(room));
+                    SceneManager.LoadScene(scene);
 
                     UnregisterSFSSceneCallbacks();
                     enableLoginUI(true);
