@@ -223,29 +223,29 @@ public class SFS_InstantRegister : MonoBehaviour
 	/// </summary>
 	string MakeHierarchyName(string letter)
 	{
-		string args = string.Empty;
+		string hierarchyName = string.Empty;
 
 		switch (letter)
 		{
 			case "A":
-				args = "Unitaire";
+				hierarchyName = "Unitaire";
 				break;
 			case "B":
-				args = "Alliance";
+				hierarchyName = "Alliance";
 				break;
 			case "C":
-				args = "Guilde";
+				hierarchyName = "Guilde";
 				break;
 			case "D":
-				args = "Tribe";
+				hierarchyName = "Tribe";
 				break;
 			case "E":
-				args = "Horde";
+				hierarchyName = "Horde";
 				break;
 			default:
 				break;
 		}
-		return args;
+		return hierarchyName;
 	}
 
 	/// <summary>
