@@ -230,31 +230,31 @@ public class SFS_AdvancedRegister : MonoBehaviour {
 
     private string MakeHierarchyName(string letter)
     {
-        string av = string.Empty;
+        string hierarchyName = string.Empty;
 
         switch (letter)
         {
             case "A":                
-                av = "Unitaire";
+                hierarchyName = "Unitaire";
                 break;
 
             case "B":
-                av = "Alliance";
+                hierarchyName = "Alliance";
                 break;
 
             case "C":
-                av = "Guilde";
+                hierarchyName = "Guilde";
                 break;
 
             case "D":
-                av = "Tribe";
+                hierarchyName = "Tribe";
                 break;
 
             case "E":
-                av = "Horde";
+                hierarchyName = "Horde";
                 break;
         }
-        return av;
+        return hierarchyName;
     }
 
     public void AddLoginDataToDB(string username, string password, string av, string avG)
