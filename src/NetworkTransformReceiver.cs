@@ -108,8 +108,7 @@ public class NetworkTransformReceiver : MonoBehaviour {
 			if (queue.Count > 0)
 			{
 				if (!emptyQueue) {
-					var x = queue.Dequeue() as NetworkTransform;
-					this.interpolateTo = x;
+					this.interpolateTo = queue.Dequeue() as NetworkTransform;
 					// Each segment starts from where the object actually is now.
 					this.interpolateFrom = new NetworkTransform(this.gameObject);
 
