@@ -224,9 +224,9 @@ public class NetworkController : MonoBehaviour {
 
 	void ForceRobotSendTransform()
 	{
-		GameObject localCharacter = GameObject.FindGameObjectWithTag ("myRobot");
-		if (localCharacter) {
-			localCharacter.SendMessage ("ForceSendTransform");
+		GameObject localRobot = GameObject.FindGameObjectWithTag ("myRobot");
+		if (localRobot) {
+			localRobot.SendMessage ("ForceSendTransform");
 		}
 	}
 
