@@ -120,7 +120,6 @@ public class SFS_Login : MonoBehaviour
 	{
 		ipField.text = serverIP;
 		portField.text = serverPort;
-		portField.text = serverPort;
 	}
 
 	void Update()
