@@ -9,7 +9,7 @@ public class AnimsController : MonoBehaviour {
 	private bool click ;
 
 	private MAv_UniversalMove_01 moveCtrlScript ;
-	private SimpleMove06_Anims script_00 ;
+	private SimpleMove06_Anims anims ;
 
 	// Use this for initialization
 	void Start () {
@@ -38,45 +38,45 @@ public class AnimsController : MonoBehaviour {
 		moveCtrlScript.externalAnims = true ;
 		// The animation script is looked up again on every call, so a robot linked later is also
 		// found.
-		script_00 = get_script_player_ou_robot ();
-		if (script_00) {
+		anims = get_script_player_ou_robot ();
+		if (anims) {
 			// Names must match exactly, including spaces and case. An unknown name plays nothing
 			// but still leaves externalAnims set to true.
 			switch (anim) {
-				case "Cercle":	script_00.Cercle ();
+				case "Cercle":	anims.Cercle ();
 								break;
 
-				case "Connect":	script_00.Connect ();
+				case "Connect":	anims.Connect ();
 								break;
 
-				case "Dance 1":	script_00.Dance1 ();
+				case "Dance 1":	anims.Dance1 ();
 								break;
 
-				case "Dance 2":	script_00.Dance2 ();
+				case "Dance 2":	anims.Dance2 ();
 								break;
 
-				case "Dance 3":	script_00.Dance3 ();
+				case "Dance 3":	anims.Dance3 ();
 								break;
 
-				case "Double Flip":	script_00.DoubleFlip ();
+				case "Double Flip":	anims.DoubleFlip ();
 									break;
 
-				case "Lotus":	script_00.Lotus ();
+				case "Lotus":	anims.Lotus ();
 								break;
 
-				case "Jump":	script_00.Jump ();
+				case "Jump":	anims.Jump ();
 								break;
 
-				case "Sleep":	script_00.Sleep ();
+				case "Sleep":	anims.Sleep ();
 								break;
 
-				case "Transat":	script_00.Transat ();
+				case "Transat":	anims.Transat ();
 								break;
 
-				case "Turn":	script_00.Turn ();
+				case "Turn":	anims.Turn ();
 								break;
 
-				case "Wave":	script_00.Wave ();
+				case "Wave":	anims.Wave ();
 								break;
 			}
 
@@ -90,18 +90,18 @@ public class AnimsController : MonoBehaviour {
 	/// </summary>
 	SimpleMove06_Anims get_script_player_ou_robot()
 	{
-		SimpleMove06_Anims script_00 = null ;
+		SimpleMove06_Anims anims = null ;
 		if (! StaticSwitches.LinkedToRobot){
-			script_00 = GetComponentInChildren<SimpleMove06_Anims> ();
+			anims = GetComponentInChildren<SimpleMove06_Anims> ();
 		}else{
 			GameObject myRobot = GameObject.FindGameObjectWithTag ("myRobot") ;
 			if (myRobot != null){
-				 script_00 = myRobot.GetComponent < SimpleMove06_Anims > () ;
+				 anims = myRobot.GetComponent < SimpleMove06_Anims > () ;
 			}
 				
 		}
 
-		return script_00 ;
+		return anims ;
 	}
 		
 
