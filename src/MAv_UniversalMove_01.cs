@@ -137,7 +137,7 @@ public class MAv_UniversalMove_01 : MonoBehaviour
 	private CharacterController controller;
 	
 	//Call the animaion script
-	SimpleMove06_Anims script_00;
+	SimpleMove06_Anims anims;
 	
 	// Animation possibility for OLD 3D Vessel is a matter of "child structure", so we can control "drivingVehicle" value by
 	// any script
@@ -642,12 +642,12 @@ public class MAv_UniversalMove_01 : MonoBehaviour
 			if (!drivingRobot) {
 					// The script is found again on each call, on the avatar's children or on the
 					// robot's.
-					script_00 = GetComponentInChildren<SimpleMove06_Anims> ();
+					anims = GetComponentInChildren<SimpleMove06_Anims> ();
 			} else {		// not controlable robot in the case of remote player. SO we can play the anim locally
-					script_00 = controlableRobot.GetComponentInChildren<SimpleMove06_Anims> ();
+					anims = controlableRobot.GetComponentInChildren<SimpleMove06_Anims> ();
 			}
-																								if (script_00){ //feature if no present on the body
-					script_00.Idle ();
+																								if (anims){ //feature if no present on the body
+					anims.Idle ();
 				}
 			
 			
@@ -660,12 +660,12 @@ public class MAv_UniversalMove_01 : MonoBehaviour
 		{	
 			JustWait(0.01f);
 			if (!drivingRobot) {
-					script_00 = GetComponentInChildren<SimpleMove06_Anims> ();
+					anims = GetComponentInChildren<SimpleMove06_Anims> ();
 			} else {
-					script_00 = controlableRobot.GetComponentInChildren<SimpleMove06_Anims> ();
+					anims = controlableRobot.GetComponentInChildren<SimpleMove06_Anims> ();
 			}
-																							if (script_00){
-					script_00.Walk ();
+																							if (anims){
+					anims.Walk ();
 				}
 			
 		}	
@@ -677,14 +677,14 @@ public class MAv_UniversalMove_01 : MonoBehaviour
 		{	
 			JustWait(0.01f);
 			if (!drivingRobot) {
-					script_00 = GetComponentInChildren<SimpleMove06_Anims> ();
+					anims = GetComponentInChildren<SimpleMove06_Anims> ();
 			} else {
 					if (controlableRobot != null) {
-								script_00 = controlableRobot.GetComponentInChildren<SimpleMove06_Anims> ();
+								anims = controlableRobot.GetComponentInChildren<SimpleMove06_Anims> ();
 						}
 			}
-																							if (script_00){
-					script_00.Run ();
+																							if (anims){
+					anims.Run ();
 				}
 			
 			
@@ -697,12 +697,12 @@ public class MAv_UniversalMove_01 : MonoBehaviour
 		{	
 			JustWait(0.01f);
 			if (!drivingRobot) {
-					script_00 = GetComponentInChildren<SimpleMove06_Anims> ();
+					anims = GetComponentInChildren<SimpleMove06_Anims> ();
 			} else {
-					script_00 = controlableRobot.GetComponentInChildren<SimpleMove06_Anims> ();
+					anims = controlableRobot.GetComponentInChildren<SimpleMove06_Anims> ();
 			}
-															if (script_00){
-					script_00.Fly ();
+															if (anims){
+					anims.Fly ();
 				}
 			
 			
@@ -715,17 +715,17 @@ public class MAv_UniversalMove_01 : MonoBehaviour
 		if (humanoid == true)
 		{	JustWait(0.01f);
 			if (!drivingRobot) {
-					script_00 = GetComponentInChildren<SimpleMove06_Anims> ();
+					anims = GetComponentInChildren<SimpleMove06_Anims> ();
 			} else {
 					// In robot mode this searches for the robot again, so a robot created after
 					// start is picked up.
 					controlableRobot = GameObject.FindGameObjectWithTag ("myRobot");
 					if (controlableRobot != null) {
-								script_00 = controlableRobot.GetComponentInChildren<SimpleMove06_Anims> ();
+								anims = controlableRobot.GetComponentInChildren<SimpleMove06_Anims> ();
 						}
 			}
-																					if (script_00){
-					script_00.FlyIdle ();
+																					if (anims){
+					anims.FlyIdle ();
 				}
 			
 			
@@ -737,12 +737,12 @@ public class MAv_UniversalMove_01 : MonoBehaviour
 		if (humanoid == true)
 		{	JustWait(0.01f);
 			if (!drivingRobot) {
-					script_00 = GetComponentInChildren<SimpleMove06_Anims> ();
+					anims = GetComponentInChildren<SimpleMove06_Anims> ();
 			} else {
-					script_00 = controlableRobot.GetComponentInChildren<SimpleMove06_Anims> ();
+					anims = controlableRobot.GetComponentInChildren<SimpleMove06_Anims> ();
 			}
-																		if (script_00){
-					script_00.Sit ();
+																		if (anims){
+					anims.Sit ();
 				}
 			
 			
@@ -755,9 +755,9 @@ public class MAv_UniversalMove_01 : MonoBehaviour
 		if (humanoid == true)
 		{	JustWait(0.01f);
 			// Lotus always plays on the avatar's own children, even in robot mode.
-			SimpleMove06_Anims script_01 = GetComponentInChildren<SimpleMove06_Anims>();
-			if (script_01){
-				script_01.Lotus ();
+			SimpleMove06_Anims ownAnims = GetComponentInChildren<SimpleMove06_Anims>();
+			if (ownAnims){
+				ownAnims.Lotus ();
 			}
 		}
 		
@@ -769,13 +769,13 @@ public class MAv_UniversalMove_01 : MonoBehaviour
 		if (humanoid == true)
 		{	JustWait(0.01f);
 			if (!drivingRobot) {
-					script_00 = GetComponentInChildren<SimpleMove06_Anims> ();
+					anims = GetComponentInChildren<SimpleMove06_Anims> ();
 			} else {
-					script_00 = controlableRobot.GetComponentInChildren<SimpleMove06_Anims> ();
+					anims = controlableRobot.GetComponentInChildren<SimpleMove06_Anims> ();
 			}
 			
-			if (script_00){
-				script_00.Swim ();
+			if (anims){
+				anims.Swim ();
 			}
 		}
 		
@@ -786,12 +786,12 @@ public class MAv_UniversalMove_01 : MonoBehaviour
 		if (humanoid == true)
 		{	JustWait(0.01f);
 			if (!drivingRobot) {
-					script_00 = GetComponentInChildren<SimpleMove06_Anims> ();
+					anims = GetComponentInChildren<SimpleMove06_Anims> ();
 			} else {
-					script_00 = controlableRobot.GetComponentInChildren<SimpleMove06_Anims> ();
+					anims = controlableRobot.GetComponentInChildren<SimpleMove06_Anims> ();
 			}
-																								if (script_00){
-					script_00.SwimIdle ();
+																								if (anims){
+					anims.SwimIdle ();
 				}
 			
 			
