@@ -89,10 +89,10 @@ public class InterfaceMenuController : MonoBehaviour
 		public bool Button_IsOn(string name)
 		{
 			bool ison = false;
-			Button_menu new_bt = get_button(name);
+			Button_menu bt = get_button(name);
 
-			if(new_bt != null)
-				ison = new_bt.IsOn;
+			if(bt != null)
+				ison = bt.IsOn;
 
 			return ison;
 		}//function
@@ -717,7 +717,7 @@ public class InterfaceMenuController : MonoBehaviour
 	/// </summary>
 	public void MAJ_anims()
 	{
-		Button_menu bt_seat = Menu_anims.get_button (Menu_Anims_bt_Jump);
+		Button_menu bt_Jump = Menu_anims.get_button (Menu_Anims_bt_Jump);
 		Button_menu bt_Wave = Menu_anims.get_button (Menu_Anims_bt_Wave);
 
 		if(StaticSwitches.LinkedToRobot)
@@ -725,7 +725,7 @@ public class InterfaceMenuController : MonoBehaviour
 			Menu_anims.setTitle (Menu_Main_bt_Robot_Anims);
 			MenuAnims_title.text = Menu_Main_bt_Robot_Anims;
 
-			bt_seat.SetActif (true);
+			bt_Jump.SetActif (true);
 			bt_Wave.SetActif (true);
 
 		}
@@ -734,7 +734,7 @@ public class InterfaceMenuController : MonoBehaviour
 			Menu_anims.setTitle (Menu_Main_bt_Player_Anims);
 			MenuAnims_title.text = Menu_Main_bt_Player_Anims;
 
-			bt_seat.SetActif (false);
+			bt_Jump.SetActif (false);
 			bt_Wave.SetActif (false);
 
 		}//if
