@@ -321,18 +321,18 @@ public class InterfaceMenuController_Android : MonoBehaviour
     /// </summary>
     private void MAJ_bt_robot()
     {
-        Button_menu_Android bt_robot = Menu_main.get_button(Menu_Main_bt_Player_Anims);
-        if (bt_robot == null)
+        Button_menu_Android bt_anims = Menu_main.get_button(Menu_Main_bt_Player_Anims);
+        if (bt_anims == null)
         {
             return;
         }
         if (Menu_main.Button_IsOn(Menu_Main_bt_Robot))
         {
-            bt_robot.SetText(Menu_Main_bt_Robot_Anims);
+            bt_anims.SetText(Menu_Main_bt_Robot_Anims);
         }
         else
         {
-            bt_robot.SetText(Menu_Main_bt_Player_Anims);
+            bt_anims.SetText(Menu_Main_bt_Player_Anims);
         }
     }
 
@@ -508,8 +508,8 @@ public class InterfaceMenuController_Android : MonoBehaviour
                         GameObject my_shuttle = GameObject.FindWithTag("myShuttle");
                         if (my_shuttle != null)
                         {
-                            DB_SeatOnMyOwnShuttle classe_seat_robot = my_shuttle.GetComponentInChildren<DB_SeatOnMyOwnShuttle>();
-                            classe_seat_robot.OffSeat(); // on détache le joueur du siège instantanément cote client avant d'envoyer au serveur
+                            DB_SeatOnMyOwnShuttle classe_seat_shuttle = my_shuttle.GetComponentInChildren<DB_SeatOnMyOwnShuttle>();
+                            classe_seat_shuttle.OffSeat(); // on détache le joueur du siège instantanément cote client avant d'envoyer au serveur
                         }
                         MAJ_bt_seat(Menu_Main_bt_Shuttle_seat, true); // on envoie au serveur la demande de détachement du siège et on remet le boutton à off comme côté serveur !!
                         fermer_menu();
