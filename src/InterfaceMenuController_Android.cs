@@ -154,7 +154,7 @@ public class InterfaceMenuController_Android : MonoBehaviour
     private void init_Anims_Menu()
     {
         Menu_anims.setTitle(Menu_Main_bt_Player_Anims);
-        Menu_anims.setTypeMenu(2);
+        Menu_anims.setTypeMenu(List_bt_menu.type_Menu_anims);
         Menu_anims.Add_bt_menu(Menu_Anims_bt_Cercle, 2);
         Menu_anims.Add_bt_menu(Menu_Anims_bt_Connect, 2);
         Menu_anims.Add_bt_menu(Menu_Anims_bt_Dance_1, 2);
@@ -179,7 +179,7 @@ public class InterfaceMenuController_Android : MonoBehaviour
     private void init_Main_Menu()
     {
         Menu_main.setTitle("Menu");
-        Menu_main.setTypeMenu(1);
+        Menu_main.setTypeMenu(List_bt_menu.type_Menu_main);
         if (Menu_Centralize_actif)
         {
             if (levelCod == "111111" || levelCod.Contains("01Reg"))
@@ -230,7 +230,7 @@ public class InterfaceMenuController_Android : MonoBehaviour
     private void init_Quit_Menu()
     {
         Menu_quit.setTitle("Quit ?");
-        Menu_quit.setTypeMenu(3);
+        Menu_quit.setTypeMenu(List_bt_menu.type_Menu_quit);
         Menu_quit.Add_bt_menu(Menu_Quit_bt_Cancel, 2);
         Menu_quit.Add_bt_menu(Menu_Quit_bt_Confirm, 3);
     }
@@ -239,7 +239,7 @@ public class InterfaceMenuController_Android : MonoBehaviour
     {
         Menu_centralize.Clear();
         Menu_centralize.setTitle(Menu_Main_bt_Centralize);
-        Menu_centralize.setTypeMenu(4);
+        Menu_centralize.setTypeMenu(List_bt_menu.type_Menu_centralize);
         Menu_centralize.Add_bt_menu(Menu_Centralize_bt_Main_Menu, 3);
     }
 
@@ -389,7 +389,7 @@ public class InterfaceMenuController_Android : MonoBehaviour
     {
         // Replies are kept only while the centralize menu is open on screen; replies arriving
         // after the menu closes or changes are dropped.
-        if ((menu_ouvert()) && (Current_Menu == 4))
+        if ((menu_ouvert()) && (Current_Menu == List_bt_menu.type_Menu_centralize))
         {
             playerList.Add(new Player { username = user, sfs_ID = sfs_id, room_ID = room_id });
             // The list is re-sorted by username and the whole menu is redrawn on every reply, so
@@ -446,7 +446,7 @@ public class InterfaceMenuController_Android : MonoBehaviour
         Debug.Log(nom + " button clicked.");
         switch (Current_Menu)
         {
-            case 1: // on est dans le menu main et on a cliqué sur menu_main, on ferme le menu et on lance le bt sélectionné
+            case List_bt_menu.type_Menu_main: // on est dans le menu main et on a cliqué sur menu_main, on ferme le menu et on lance le bt sélectionné
                 switch (nom)
                 {
                     case Menu_Main_bt_Centralize:
@@ -541,7 +541,7 @@ public class InterfaceMenuController_Android : MonoBehaviour
                         break;
                 }
                 break;
-            case 2: // on est dans le menu anim et on a cliqué sur un bouton anim qu'on lance en fermant le menu, ou sur le bouton main_menu et on revient au menu main
+            case List_bt_menu.type_Menu_anims: // on est dans le menu anim et on a cliqué sur un bouton anim qu'on lance en fermant le menu, ou sur le bouton main_menu et on revient au menu main
                 switch (nom)
                 {
                     case "Main Menu":
@@ -553,7 +553,7 @@ public class InterfaceMenuController_Android : MonoBehaviour
                         break;
                 }
                 break;
-            case 3: // on affiche le menu quit et on a cliqué sur annuler ou confirmer
+            case List_bt_menu.type_Menu_quit: // on affiche le menu quit et on a cliqué sur annuler ou confirmer
                 switch (nom)
                 {
                     case Menu_Quit_bt_Cancel:
@@ -564,7 +564,7 @@ public class InterfaceMenuController_Android : MonoBehaviour
                         break;
                 }
                 break;
-            case 4: // on affiche le menu centralize et on a cliqué sur un nom de player donc on prépare tout pour le transfert sur cette room et on envoie la requete goToRoom via classe centralize
+            case List_bt_menu.type_Menu_centralize: // on affiche le menu centralize et on a cliqué sur un nom de player donc on prépare tout pour le transfert sur cette room et on envoie la requete goToRoom via classe centralize
                 switch (nom)
                 {
                     // "Main Menu" is tested before player names, so a player with that username
