@@ -155,21 +155,21 @@ public class InterfaceMenuController_Android : MonoBehaviour
     {
         Menu_anims.setTitle(Menu_Main_bt_Player_Anims);
         Menu_anims.setTypeMenu(List_bt_menu.type_Menu_anims);
-        Menu_anims.Add_bt_menu(Menu_Anims_bt_Cercle, 2);
-        Menu_anims.Add_bt_menu(Menu_Anims_bt_Connect, 2);
-        Menu_anims.Add_bt_menu(Menu_Anims_bt_Dance_1, 2);
-        Menu_anims.Add_bt_menu(Menu_Anims_bt_Dance_2, 2);
-        Menu_anims.Add_bt_menu(Menu_Anims_bt_Danse_3, 2);
-        Menu_anims.Add_bt_menu(Menu_Anims_bt_Double_Flip, 2);
-        Menu_anims.Add_bt_menu(Menu_Anims_bt_Lotus, 2);
-        Menu_anims.Add_bt_menu(Menu_Anims_bt_Jump, 2, false);
-        Menu_anims.Add_bt_menu(Menu_Anims_bt_Sleep, 2);
-        Menu_anims.Add_bt_menu(Menu_Anims_bt_Transat, 2);
-        Menu_anims.Add_bt_menu(Menu_Anims_bt_Turn, 2);
-        Menu_anims.Add_bt_menu(Menu_Anims_bt_Wave, 2, false);
+        Menu_anims.Add_bt_menu(Menu_Anims_bt_Cercle, Button_menu_Android.type_action_temporaire);
+        Menu_anims.Add_bt_menu(Menu_Anims_bt_Connect, Button_menu_Android.type_action_temporaire);
+        Menu_anims.Add_bt_menu(Menu_Anims_bt_Dance_1, Button_menu_Android.type_action_temporaire);
+        Menu_anims.Add_bt_menu(Menu_Anims_bt_Dance_2, Button_menu_Android.type_action_temporaire);
+        Menu_anims.Add_bt_menu(Menu_Anims_bt_Danse_3, Button_menu_Android.type_action_temporaire);
+        Menu_anims.Add_bt_menu(Menu_Anims_bt_Double_Flip, Button_menu_Android.type_action_temporaire);
+        Menu_anims.Add_bt_menu(Menu_Anims_bt_Lotus, Button_menu_Android.type_action_temporaire);
+        Menu_anims.Add_bt_menu(Menu_Anims_bt_Jump, Button_menu_Android.type_action_temporaire, false);
+        Menu_anims.Add_bt_menu(Menu_Anims_bt_Sleep, Button_menu_Android.type_action_temporaire);
+        Menu_anims.Add_bt_menu(Menu_Anims_bt_Transat, Button_menu_Android.type_action_temporaire);
+        Menu_anims.Add_bt_menu(Menu_Anims_bt_Turn, Button_menu_Android.type_action_temporaire);
+        Menu_anims.Add_bt_menu(Menu_Anims_bt_Wave, Button_menu_Android.type_action_temporaire, false);
         // Type 3 here marks the return button; ButtonClicked in anims mode matches it by the
         // literal "Main Menu" before treating a name as an animation.
-        Menu_anims.Add_bt_menu("Main Menu", 3);
+        Menu_anims.Add_bt_menu("Main Menu", Button_menu_Android.type_action_menu);
     }
 
     /// <summary>
@@ -184,55 +184,55 @@ public class InterfaceMenuController_Android : MonoBehaviour
         {
             if (levelCod == "111111" || levelCod.Contains("01Reg"))
             {
-                Menu_main.Add_bt_menu(Menu_Main_bt_Centralize, 2);
+                Menu_main.Add_bt_menu(Menu_Main_bt_Centralize, Button_menu_Android.type_action_temporaire);
             }
           
         }
         if (Menu_Robot_actif && levelCod.Equals("111111"))
         {
-            Menu_main.Add_bt_menu(Menu_Main_bt_Robot, 1);
-            Menu_main.Add_bt_menu(Menu_Main_bt_Robot_seat, "Seat", true, 1, false);
+            Menu_main.Add_bt_menu(Menu_Main_bt_Robot, Button_menu_Android.type_action_permanente);
+            Menu_main.Add_bt_menu(Menu_Main_bt_Robot_seat, "Seat", true, Button_menu_Android.type_action_permanente, false);
         }
         if (Menu_Shuttle_actif)
         {
-            Menu_main.Add_bt_menu(Menu_Main_bt_Shuttle, 1);
-            Menu_main.Add_bt_menu(Menu_Main_bt_Shuttle_seat, "Seat", true, 1, false);
+            Menu_main.Add_bt_menu(Menu_Main_bt_Shuttle, Button_menu_Android.type_action_permanente);
+            Menu_main.Add_bt_menu(Menu_Main_bt_Shuttle_seat, "Seat", true, Button_menu_Android.type_action_permanente, false);
         }
         // Unlike the robot and shuttle seats, this one is added whatever the flags are.
-        Menu_main.Add_bt_menu(Menu_Main_bt_Great_Shuttle_seat, "Seat", true, 1, false);
+        Menu_main.Add_bt_menu(Menu_Main_bt_Great_Shuttle_seat, "Seat", true, Button_menu_Android.type_action_permanente, false);
         if (Menu_Anims_actif)
         {
-            Menu_main.Add_bt_menu(Menu_Main_bt_Player_Anims, 2);
+            Menu_main.Add_bt_menu(Menu_Main_bt_Player_Anims, Button_menu_Android.type_action_temporaire);
         }
         if (Menu_Aura_actif)
         {
-            Menu_main.Add_bt_menu(Menu_Main_bt_Aura, 1);
+            Menu_main.Add_bt_menu(Menu_Main_bt_Aura, Button_menu_Android.type_action_permanente);
         }
         if (Menu_OBE_actif)
         {
-            Menu_main.Add_bt_menu(Menu_Main_bt_OBE, 1);
+            Menu_main.Add_bt_menu(Menu_Main_bt_OBE, Button_menu_Android.type_action_permanente);
         }
         if (Menu_Time_actif)
         {
-            Menu_main.Add_bt_menu(Menu_Main_bt_Time, 2);
+            Menu_main.Add_bt_menu(Menu_Main_bt_Time, Button_menu_Android.type_action_temporaire);
         }
         if (Menu_Ray_actif && levelCod.Equals("111111"))
         {
-            Menu_main.Add_bt_menu(Menu_Main_bt_Ray, 1);
+            Menu_main.Add_bt_menu(Menu_Main_bt_Ray, Button_menu_Android.type_action_permanente);
         }
         if (Menu_Home_actif)
         {
-            Menu_main.Add_bt_menu(Menu_Main_bt_Home, 2);
+            Menu_main.Add_bt_menu(Menu_Main_bt_Home, Button_menu_Android.type_action_temporaire);
         }
-        Menu_main.Add_bt_menu(Menu_Main_bt_Quit_Game, 3);
+        Menu_main.Add_bt_menu(Menu_Main_bt_Quit_Game, Button_menu_Android.type_action_menu);
     }
 
     private void init_Quit_Menu()
     {
         Menu_quit.setTitle("Quit ?");
         Menu_quit.setTypeMenu(List_bt_menu.type_Menu_quit);
-        Menu_quit.Add_bt_menu(Menu_Quit_bt_Cancel, 2);
-        Menu_quit.Add_bt_menu(Menu_Quit_bt_Confirm, 3);
+        Menu_quit.Add_bt_menu(Menu_Quit_bt_Cancel, Button_menu_Android.type_action_temporaire);
+        Menu_quit.Add_bt_menu(Menu_Quit_bt_Confirm, Button_menu_Android.type_action_menu);
     }
 
     private void init_Centralize_Menu()
@@ -240,7 +240,7 @@ public class InterfaceMenuController_Android : MonoBehaviour
         Menu_centralize.Clear();
         Menu_centralize.setTitle(Menu_Main_bt_Centralize);
         Menu_centralize.setTypeMenu(List_bt_menu.type_Menu_centralize);
-        Menu_centralize.Add_bt_menu(Menu_Centralize_bt_Main_Menu, 3);
+        Menu_centralize.Add_bt_menu(Menu_Centralize_bt_Main_Menu, Button_menu_Android.type_action_menu);
     }
 
     /// <summary>
@@ -404,9 +404,9 @@ public class InterfaceMenuController_Android : MonoBehaviour
         Menu_centralize.Clear();
         foreach (Player unPlayer in playerList)
         {
-            Menu_centralize.Add_bt_menu(unPlayer.username, 2);
+            Menu_centralize.Add_bt_menu(unPlayer.username, Button_menu_Android.type_action_temporaire);
         }
-        Menu_centralize.Add_bt_menu("Main Menu", 3);
+        Menu_centralize.Add_bt_menu("Main Menu", Button_menu_Android.type_action_menu);
         Display_Menu(Menu_centralize);
     }
 
