@@ -475,7 +475,7 @@ public class InterfaceMenuController : MonoBehaviour
 		GameObject new_button;
 
 		//on clone le template
-		new_button = (GameObject)Instantiate(btn_template);
+		new_button = Instantiate(btn_template);
 		
 		//on definit le parent et on l'active
 		new_button.SetActive(true);
