@@ -92,11 +92,11 @@ public class InterfaceGlobalController : MonoBehaviour {
 	/// Note the inversion: true sets enterKey false.
 	/// </summary>
 	private void ControlMove (bool inv) {
-		MAv_UniversalMove_01 scriptName1 = player.GetComponent<MAv_UniversalMove_01>();
+		MAv_UniversalMove_01 moveCtrlScript = player.GetComponent<MAv_UniversalMove_01>();
 		if (inv) {
-			scriptName1.enterKey = false;
+			moveCtrlScript.enterKey = false;
 		} else {
-			scriptName1.enterKey = true;
+			moveCtrlScript.enterKey = true;
 		}
 	}
 
