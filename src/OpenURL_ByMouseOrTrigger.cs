@@ -60,8 +60,8 @@ public class OpenURL_ByMouseOrTrigger : MonoBehaviour {
 			}
 
 			// The camera animation is replayed once per passenger found; moving no passengers.
-			GameObject[] pas = GameObject.FindGameObjectsWithTag("passenger");
-			foreach (GameObject pa in pas) {
+			GameObject[] passengers = GameObject.FindGameObjectsWithTag("passenger");
+			foreach (GameObject passenger in passengers) {
 				if (cam) {
 					{
 						cam.GetComponent<Animation>().Play();
