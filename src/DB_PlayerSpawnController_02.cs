@@ -129,7 +129,6 @@ using Sfs2X.Logging;
         // Default for any type other than "B" to "E", so an unknown or empty type still spawns at
         // spawnPoint1.
         Transform tmp = spawnPoint1;
-        int arrLng;
 
         if (localAvType == "A")
         {
@@ -138,24 +137,20 @@ using Sfs2X.Logging;
         }
         else if  (localAvType == "B")
         {
-            arrLng = spawnPoints2.Length;
             // Random.Next(n) returns 0 to n-1; an empty spawn array makes this throw.
-            tmp = spawnPoints2[random.Next(arrLng)];
+            tmp = spawnPoints2[random.Next(spawnPoints2.Length)];
         }
         else if (localAvType == "C")
         {
-            arrLng = spawnPoints3.Length;
-            tmp = spawnPoints3[random.Next(arrLng)];
+            tmp = spawnPoints3[random.Next(spawnPoints3.Length)];
         }
         else if (localAvType == "D")
         {
-            arrLng = spawnPoints4.Length;
-            tmp = spawnPoints4[random.Next(arrLng)];
+            tmp = spawnPoints4[random.Next(spawnPoints4.Length)];
         }
         else if (localAvType == "E")
         {
-            arrLng = spawnPoints5.Length;
-            tmp = spawnPoints5[random.Next(arrLng)];
+            tmp = spawnPoints5[random.Next(spawnPoints5.Length)];
         }
 
         localPlayerObject.transform.position = tmp.transform.position;
