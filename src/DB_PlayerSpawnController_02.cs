@@ -89,9 +89,9 @@ using Sfs2X.Logging;
         // requested.
         flyship_01 = GameObject.FindGameObjectWithTag("Vessel");
         
-        GameObject tmp00 = GameObject.FindGameObjectWithTag("chair00");
-        if (tmp00 != null) {
-            chairScript = tmp00.GetComponent<DB_VesselSeatsManagement_02>();
+        GameObject chair = GameObject.FindGameObjectWithTag("chair00");
+        if (chair != null) {
+            chairScript = chair.GetComponent<DB_VesselSeatsManagement_02>();
         }
 
     }
@@ -128,33 +128,33 @@ using Sfs2X.Logging;
         
         // Default for any type other than "B" to "E", so an unknown or empty type still spawns at
         // spawnPoint1.
-        Transform tmp = spawnPoint1;
+        Transform spawnPoint = spawnPoint1;
 
         if (localAvType == "A")
         {
-            tmp = spawnPoint1;
+            spawnPoint = spawnPoint1;
             
         }
         else if  (localAvType == "B")
         {
             // Random.Next(n) returns 0 to n-1; an empty spawn array makes this throw.
-            tmp = spawnPoints2[random.Next(spawnPoints2.Length)];
+            spawnPoint = spawnPoints2[random.Next(spawnPoints2.Length)];
         }
         else if (localAvType == "C")
         {
-            tmp = spawnPoints3[random.Next(spawnPoints3.Length)];
+            spawnPoint = spawnPoints3[random.Next(spawnPoints3.Length)];
         }
         else if (localAvType == "D")
         {
-            tmp = spawnPoints4[random.Next(spawnPoints4.Length)];
+            spawnPoint = spawnPoints4[random.Next(spawnPoints4.Length)];
         }
         else if (localAvType == "E")
         {
-            tmp = spawnPoints5[random.Next(spawnPoints5.Length)];
+            spawnPoint = spawnPoints5[random.Next(spawnPoints5.Length)];
         }
 
-        localPlayerObject.transform.position = tmp.transform.position;
-        localPlayerObject.transform.rotation = tmp.transform.rotation;
+        localPlayerObject.transform.position = spawnPoint.transform.position;
+        localPlayerObject.transform.rotation = spawnPoint.transform.rotation;
 
         // Position and rotation must be set before transmission starts, or other clients first
         // receive the old placement.
@@ -274,18 +274,18 @@ using Sfs2X.Logging;
       
         // Fallback when type or gender matches no case, so an unknown pair always yields a horde
         // male.
-        Transform tmp = hordM;
+        Transform prefab = hordM;
 
         switch(rem_av_typ) {
 
             case "A":
             switch(rem_db_avG) {
                 case "M":
-                tmp = unitaryM;
+                prefab = unitaryM;
                 break;
 
                 case "F":
-                tmp = unitaryF;
+                prefab = unitaryF;
                 break;
             }
 
@@ -294,11 +294,11 @@ using Sfs2X.Logging;
             case "B":
             switch(rem_db_avG) {
                 case "M":
-                tmp = allianceM;
+                prefab = allianceM;
                 break;
 
                 case "F":
-                tmp = allianceF;
+                prefab = allianceF;
                 break;
             }
 
@@ -307,11 +307,11 @@ using Sfs2X.Logging;
             case "C":
             switch(rem_db_avG) {
                 case "M":
-                tmp = guildeM;
+                prefab = guildeM;
                 break;
 
                 case "F":
-                tmp = guildeF;
+                prefab = guildeF;
                 break;
             }
 
@@ -320,11 +320,11 @@ using Sfs2X.Logging;
             case "D":
             switch(rem_db_avG) {
                 case "M":
-                tmp = tribeM;
+                prefab = tribeM;
                 break;
 
                 case "F":
-                tmp = tribeF;
+                prefab = tribeF;
                 break;
             }
 
@@ -333,11 +333,11 @@ using Sfs2X.Logging;
             case "E":
             switch(rem_db_avG) {
                 case "M":
-                tmp = hordM;
+                prefab = hordM;
                 break;
 
                 case "F":
-                tmp = hordF;
+                prefab = hordF;
                 break;
             }
 
@@ -346,7 +346,7 @@ using Sfs2X.Logging;
 
 	    
         // Created far out of view until the first received transform moves it into place.
-        UnityEngine.Object clone = UnityEngine.Object.Instantiate(tmp, new UnityEngine.Vector3(-10000f, -10000f, -10000f), new UnityEngine.Quaternion(0, 0, 0, 1));
+        UnityEngine.Object clone = UnityEngine.Object.Instantiate(prefab, new UnityEngine.Vector3(-10000f, -10000f, -10000f), new UnityEngine.Quaternion(0, 0, 0, 1));
         // The "remote_" + id name is how avatars are later found for animation, shuttles and
         // removal.
         clone.name = "remote_" + rem_UnitId;
@@ -458,8 +458,8 @@ using Sfs2X.Logging;
 
         // onceOnly limits the robot animation sync to the first remote pilot found this session.
         if (robot != null && pilotSeat != null && remote != null && !onceOnly && remote.transform.IsChildOf(pilotSeat.transform)) {
-            SimpleMove06_Anims tmp = robot.GetComponent<SimpleMove06_Anims>();
-            tmp.GetComponent<Animation>().CrossFade(remAnim);
+            SimpleMove06_Anims robotAnims = robot.GetComponent<SimpleMove06_Anims>();
+            robotAnims.GetComponent<Animation>().CrossFade(remAnim);
 
             onceOnly = true;
         }
