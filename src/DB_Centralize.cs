@@ -95,7 +95,6 @@ public class DB_Centralize : MonoBehaviour
 		int posZ = (int)(System.Math.Ceiling (pos.z + rnd.Next (3)));
 		
 		roomNr = smartFox.LastJoinedRoom.Id;
-		int roomNumber = roomNr;
         // sfs_id comes from the integer id_p in the "Cent" reply, so Parse accepts it.
         int sfs_id_int = System.Int32.Parse(sfs_id);
 		
@@ -106,7 +105,7 @@ public class DB_Centralize : MonoBehaviour
 		objOut.PutInt ("y_c",posY);
 		objOut.PutInt ("z_c",posZ);
         objOut.PutInt("pl_s", sfs_id_int);
-		objOut.PutInt ("ct_r",roomNumber);
+		objOut.PutInt ("ct_r",roomNr);
 		objOut.PutInt ("toLvl", onLevel);
 		
 		smartFox.Send (new ExtensionRequest("Src", objOut));
