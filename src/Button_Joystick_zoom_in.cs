@@ -21,8 +21,7 @@ public class Button_Joystick_zoom_in : MonoBehaviour, IPointerDownHandler, IPoin
 
 	void Update() {
 		if (isPressed) {
-			float val = 0.1f;
-			my_camera.zoom_in_out(val);
+			my_camera.zoom_in_out(0.1f);
 		}
 	}
 }
