@@ -1,5 +1,4 @@
 using UnityEngine;
-using WowCamera_232 = WowCamera_003;
 
 /// <summary>
 /// Clicking this object seats the local player on it and swaps in the seated movement, controller
@@ -23,7 +22,7 @@ public class MoveVehicleMonoPlay : MonoBehaviour {
 	private bool seatBusy;
 	private MAv_UniversalMove_01 mavUnivMove;
 	private SimpleMove06_Anims anim06;
-	private WowCamera_232 scrpt;
+	private WowCamera_003 scrpt;
 	private CharacterController controller;
 	private GameObject localPlayer;
 	private GameObject vehicle;
@@ -35,7 +34,7 @@ public class MoveVehicleMonoPlay : MonoBehaviour {
 		controller = localPlayer.GetComponent<CharacterController>();
 		mavUnivMove = localPlayer.GetComponent<MAv_UniversalMove_01>();
 		vehicle = GameObject.FindWithTag("vehicle");
-		scrpt = camera_01.GetComponent<WowCamera_232>();
+		scrpt = camera_01.GetComponent<WowCamera_003>();
 }
 
 	void Update () {
