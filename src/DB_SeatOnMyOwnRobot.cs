@@ -239,14 +239,14 @@ public class DB_SeatOnMyOwnRobot : MonoBehaviour {
 		}
 			// Only one robot instance is detached: "152(Clone)" if it exists, otherwise
 			// "152_1(Clone)".
-			Transform massive62_02=transform.root.Find("152(Clone)");
-    		Transform massive62_03=transform.root.Find("152_1(Clone)");
-    			if(massive62_02!=null){
-    				massive62_02.transform.parent=null;
+			Transform robotClone=transform.root.Find("152(Clone)");
+    		Transform robotClone_1=transform.root.Find("152_1(Clone)");
+    			if(robotClone!=null){
+    				robotClone.transform.parent=null;
     			}
     			else{
-    				if(massive62_03!=null){
-    					massive62_03.transform.parent=null;
+    				if(robotClone_1!=null){
+    					robotClone_1.transform.parent=null;
     				}
     			}
 		controller_00.center=controllerCenterOff;

@@ -176,14 +176,14 @@ public class DB_SeatOnMyOwnShuttle : MonoBehaviour {
 	public void MakeThePlayerFree(){
 		// Only one shuttle instance is detached: "151(Clone)" if it exists, otherwise
 		// "151_1(Clone)".
-		Transform massive62_01=transform.root.Find("151(Clone)");
-    	Transform massive62_02=transform.root.Find("151_1(Clone)");
-    	if(massive62_01!=null){
-    		massive62_01.transform.parent=null;
+		Transform shuttleClone=transform.root.Find("151(Clone)");
+    	Transform shuttleClone_1=transform.root.Find("151_1(Clone)");
+    	if(shuttleClone!=null){
+    		shuttleClone.transform.parent=null;
     	}
     	else{
-    		if(massive62_02!=null){
-    			massive62_02.transform.parent=null;
+    		if(shuttleClone_1!=null){
+    			shuttleClone_1.transform.parent=null;
     		}
     	}
 		controller.center=controllerCenterOff;
