@@ -532,7 +532,7 @@ public class DB_PersonalSpells_03 : MonoBehaviour
                     sp1 = (GameObject)Instantiate(spell01, new Vector3(x + spell01X_Offset, y + spell01Y_Offset, z + spell01Z_Offset), new Quaternion(t, u, v, w));
                     sp1.transform.rotation = this.transform.rotation;
                     sp1.transform.parent = this.transform;
-                    MA_SpellOwner js; js = sp1.GetComponent<MA_SpellOwner>(); js.ownerCode = spellOwnerId; js.ownerName = spellOwnerName;
+                    MA_SpellOwner auraOwner = sp1.GetComponent<MA_SpellOwner>(); auraOwner.ownerCode = spellOwnerId; auraOwner.ownerName = spellOwnerName;
                     break;
                case "150": //rayon
                     offsetSpell_02 = new Vector3(spell02X_Offset, spell02Y_Offset, spell02Z_Offset);
@@ -542,7 +542,7 @@ public class DB_PersonalSpells_03 : MonoBehaviour
                     sp2.transform.position = relativeStartPoint;
                     sp2.transform.parent = this.transform;
 
-                    MA_SpellOwner jr; jr = sp2.GetComponent<MA_SpellOwner>(); jr.ownerCode = spellOwnerId; jr.ownerName = spellOwnerName;
+                    MA_SpellOwner beamOwner = sp2.GetComponent<MA_SpellOwner>(); beamOwner.ownerCode = spellOwnerId; beamOwner.ownerName = spellOwnerName;
                     break;
                case "151": // shuttle
                     int sp_Code = 151;
@@ -651,14 +651,14 @@ public class DB_PersonalSpells_03 : MonoBehaviour
                                         sp1 = (GameObject)Instantiate(spell01, new Vector3(a + spell01X_Offset, b + spell01Y_Offset, c + spell01Z_Offset), new Quaternion(d, e, f, g));
                                         sp1.transform.parent = remPlayer.transform;
 
-                                        MA_SpellOwner vf; vf = sp1.GetComponent<MA_SpellOwner>(); vf.ownerCode = spellOwnerId; vf.ownerName = spellOwnerName;
+                                        MA_SpellOwner auraOwner = sp1.GetComponent<MA_SpellOwner>(); auraOwner.ownerCode = spellOwnerId; auraOwner.ownerName = spellOwnerName;
                                         break;
 
                                    case "150": //rayon
                                         sp2 = (GameObject)Instantiate(spell02, new Vector3(a + spell02X_Offset, b + spell02Y_Offset, c + spell02Z_Offset), new Quaternion(d, e, f, g));
                                         sp2.transform.parent = remPlayer.transform;
 
-                                        MA_SpellOwner uy; uy = sp2.GetComponent<MA_SpellOwner>(); uy.ownerCode = spellOwnerId; uy.ownerName = spellOwnerName;
+                                        MA_SpellOwner beamOwner = sp2.GetComponent<MA_SpellOwner>(); beamOwner.ownerCode = spellOwnerId; beamOwner.ownerName = spellOwnerName;
 
                                         break;
 
@@ -689,7 +689,7 @@ public class DB_PersonalSpells_03 : MonoBehaviour
                                              {
                                                   sp3 = (GameObject)Instantiate(spell03, sp3_Pos, sp3_Rot);
                                              }
-                                             MA_SpellOwner xy; xy = sp3.GetComponent<MA_SpellOwner>(); xy.ownerCode = spellOwnerId; xy.ownerName = spellOwnerName;
+                                             MA_SpellOwner shuttleOwner = sp3.GetComponent<MA_SpellOwner>(); shuttleOwner.ownerCode = spellOwnerId; shuttleOwner.ownerName = spellOwnerName;
                                              // Seating the pilot moves the avatar onto PilotSeat
                                              // and then parents the shuttle to the avatar, so the
                                              // shuttle follows the avatar's network movement.
@@ -736,7 +736,7 @@ public class DB_PersonalSpells_03 : MonoBehaviour
                                                   sp4 = (GameObject)Instantiate(spell04, sp4_Pos + StLi_04_Offset, sp4_Rot);
                                              }
 
-                                             MA_SpellOwner gm; gm = sp4.GetComponent<MA_SpellOwner>(); gm.ownerCode = spellOwnerId; gm.ownerName = spellOwnerName;
+                                             MA_SpellOwner robotOwner = sp4.GetComponent<MA_SpellOwner>(); robotOwner.ownerCode = spellOwnerId; robotOwner.ownerName = spellOwnerName;
 
                                              NetworkTransformReceiver trHumoidGivRcv = remPlayer.GetComponent<NetworkTransformReceiver>();
                                              NetworkTransformReceiver trRobotGivRcv =  sp4.GetComponent<NetworkTransformReceiver>();
@@ -817,7 +817,7 @@ public class DB_PersonalSpells_03 : MonoBehaviour
                     {
                          sp3 = (GameObject)Instantiate(spell03, pos, rot);
                     }
-                    MA_SpellOwner xty = sp3.GetComponent<MA_SpellOwner>(); xty.ownerCode = spellOwnerId; xty.ownerName = spellOwnerName;
+                    MA_SpellOwner shuttleOwner = sp3.GetComponent<MA_SpellOwner>(); shuttleOwner.ownerCode = spellOwnerId; shuttleOwner.ownerName = spellOwnerName;
 
                     if (link == 1) // the shuttle is linked to the avatar, we have to use it to seat the humanoid 
                     {
@@ -846,7 +846,7 @@ public class DB_PersonalSpells_03 : MonoBehaviour
                          sp4 = (GameObject)Instantiate(spell04, pos, rot);
                     }
 
-                    MA_SpellOwner olf; olf = sp4.GetComponent<MA_SpellOwner>(); olf.ownerCode = spellOwnerId; olf.ownerName = spellOwnerName;
+                    MA_SpellOwner robotOwner = sp4.GetComponent<MA_SpellOwner>(); robotOwner.ownerCode = spellOwnerId; robotOwner.ownerName = spellOwnerName;
 
                     if (link == 1) // the robot is linked to the avatar, we have to use it to seat the humanoid 
                     {
@@ -899,9 +899,9 @@ public class DB_PersonalSpells_03 : MonoBehaviour
                     // "150(Clone)" matches, so codes that contain each other would match too.
                     if (go.name.Contains(eff))
                     {
-                         MA_SpellOwner kl = go.GetComponent<MA_SpellOwner>();
-                         string gameObjectOwnerName = kl.ownerName;
-                         int GameObjectOwnerId = kl.ownerCode;
+                         MA_SpellOwner owner = go.GetComponent<MA_SpellOwner>();
+                         string gameObjectOwnerName = owner.ownerName;
+                         int GameObjectOwnerId = owner.ownerCode;
 
                          if (go.tag == "AvSpell" || go.tag == "myShuttle" || go.tag == "myRobot")
                          {                             
@@ -984,9 +984,9 @@ public class DB_PersonalSpells_03 : MonoBehaviour
           {
                foreach (GameObject go in plr)
                {
-                    MA_SpellOwner kl = go.GetComponent<MA_SpellOwner>();
-                    string gameObjectOwnerName = kl.ownerName;
-                    int GameObjectOwnerId = kl.ownerCode;
+                    MA_SpellOwner owner = go.GetComponent<MA_SpellOwner>();
+                    string gameObjectOwnerName = owner.ownerName;
+                    int GameObjectOwnerId = owner.ownerCode;
 
                     if (GameObjectOwnerId == spOwnerId || gameObjectOwnerName == spOwnerName)
                     {                        
