@@ -636,26 +636,26 @@ public class DB_PersonalSpells_03 : MonoBehaviour
 
                          if (remPlayer != null)
                          {
-                              float a = remPlayer.transform.position.x;
-                              float b = remPlayer.transform.position.y;
-                              float c = remPlayer.transform.position.z;
+                              float posX = remPlayer.transform.position.x;
+                              float posY = remPlayer.transform.position.y;
+                              float posZ = remPlayer.transform.position.z;
 
-                              float d = remPlayer.transform.rotation.x;
-                              float e = remPlayer.transform.rotation.y;
-                              float f = remPlayer.transform.rotation.z;
-                              float g = remPlayer.transform.rotation.w;
+                              float rotX = remPlayer.transform.rotation.x;
+                              float rotY = remPlayer.transform.rotation.y;
+                              float rotZ = remPlayer.transform.rotation.z;
+                              float rotW = remPlayer.transform.rotation.w;
 
                               switch (effect)
                               {
                                    case "141": //aura
-                                        sp1 = (GameObject)Instantiate(spell01, new Vector3(a + spell01X_Offset, b + spell01Y_Offset, c + spell01Z_Offset), new Quaternion(d, e, f, g));
+                                        sp1 = (GameObject)Instantiate(spell01, new Vector3(posX + spell01X_Offset, posY + spell01Y_Offset, posZ + spell01Z_Offset), new Quaternion(rotX, rotY, rotZ, rotW));
                                         sp1.transform.parent = remPlayer.transform;
 
                                         MA_SpellOwner auraOwner = sp1.GetComponent<MA_SpellOwner>(); auraOwner.ownerCode = spellOwnerId; auraOwner.ownerName = spellOwnerName;
                                         break;
 
                                    case "150": //rayon
-                                        sp2 = (GameObject)Instantiate(spell02, new Vector3(a + spell02X_Offset, b + spell02Y_Offset, c + spell02Z_Offset), new Quaternion(d, e, f, g));
+                                        sp2 = (GameObject)Instantiate(spell02, new Vector3(posX + spell02X_Offset, posY + spell02Y_Offset, posZ + spell02Z_Offset), new Quaternion(rotX, rotY, rotZ, rotW));
                                         sp2.transform.parent = remPlayer.transform;
 
                                         MA_SpellOwner beamOwner = sp2.GetComponent<MA_SpellOwner>(); beamOwner.ownerCode = spellOwnerId; beamOwner.ownerName = spellOwnerName;
