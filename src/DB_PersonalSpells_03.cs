@@ -880,16 +880,16 @@ public class DB_PersonalSpells_03 : MonoBehaviour
      
      void DeleteOwnAvatarSpell(string eff, int spOwnerId, string spOwnerName)
      {
-          GameObject[] g01 = GameObject.FindGameObjectsWithTag("AvSpell");
-          GameObject[] g02 = GameObject.FindGameObjectsWithTag("myShuttle");
-          GameObject[] g03 = GameObject.FindGameObjectsWithTag("myRobot");
+          GameObject[] avSpells = GameObject.FindGameObjectsWithTag("AvSpell");
+          GameObject[] shuttles = GameObject.FindGameObjectsWithTag("myShuttle");
+          GameObject[] robots = GameObject.FindGameObjectsWithTag("myRobot");
           // The three tagged sets are joined so one loop can cover aura, beam, shuttle and robot
           // objects.
-          GameObject[] gos = new GameObject[g01.Length + g02.Length + g03.Length];
+          GameObject[] gos = new GameObject[avSpells.Length + shuttles.Length + robots.Length];
 
-          g01.CopyTo(gos, 0);
-          g02.CopyTo(gos, g01.Length);
-          g03.CopyTo(gos, g01.Length + g02.Length);
+          avSpells.CopyTo(gos, 0);
+          shuttles.CopyTo(gos, avSpells.Length);
+          robots.CopyTo(gos, avSpells.Length + shuttles.Length);
 
           if (gos != null)
           {
@@ -971,18 +971,18 @@ public class DB_PersonalSpells_03 : MonoBehaviour
 
      void DeleteRemoteAvatarSpellWhenLeaving(int spOwnerId, string spOwnerName)
      {
-          GameObject[] eee = GameObject.FindGameObjectsWithTag("AvSpell");
-          GameObject[] fff = GameObject.FindGameObjectsWithTag("myShuttle");
-          GameObject[] ggg = GameObject.FindGameObjectsWithTag("myRobot");
-          GameObject[] plr = new GameObject[eee.Length + fff.Length + ggg.Length];
+          GameObject[] avSpells = GameObject.FindGameObjectsWithTag("AvSpell");
+          GameObject[] shuttles = GameObject.FindGameObjectsWithTag("myShuttle");
+          GameObject[] robots = GameObject.FindGameObjectsWithTag("myRobot");
+          GameObject[] gos = new GameObject[avSpells.Length + shuttles.Length + robots.Length];
 
-          eee.CopyTo(plr, 0);
-          fff.CopyTo(plr, eee.Length);
-         ggg.CopyTo(plr, eee.Length + fff.Length);
+          avSpells.CopyTo(gos, 0);
+          shuttles.CopyTo(gos, avSpells.Length);
+         robots.CopyTo(gos, avSpells.Length + shuttles.Length);
 
-          if (plr != null)
+          if (gos != null)
           {
-               foreach (GameObject go in plr)
+               foreach (GameObject go in gos)
                {
                     MA_SpellOwner owner = go.GetComponent<MA_SpellOwner>();
                     string gameObjectOwnerName = owner.ownerName;
