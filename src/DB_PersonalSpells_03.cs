@@ -185,16 +185,16 @@ public class DB_PersonalSpells_03 : MonoBehaviour
                     {
                          // A received beam is found by its clone name, so this lookup depends on
                          // the prefab being named "150".
-                         Transform children = go.transform.Find("150(Clone)");
-                         if (children)
+                         Transform receivedBeam = go.transform.Find("150(Clone)");
+                         if (receivedBeam)
                          {
-                              Vector3 tmp = children.transform.localScale;
+                              Vector3 tmp = receivedBeam.transform.localScale;
                               tmp.z = Vector3.Distance(go.transform.position, this.transform.position) / spell02LengthReceptCoeff;
-                              children.transform.localScale = tmp;
+                              receivedBeam.transform.localScale = tmp;
 
                               sourceDir = (this.transform.position - go.transform.position) + receptionCorrectionToMe;
                               spellSourceOrientation = Quaternion.LookRotation(sourceDir);
-                              children.transform.rotation = spellSourceOrientation;
+                              receivedBeam.transform.rotation = spellSourceOrientation;
 
                          }
                     }
@@ -456,10 +456,10 @@ public class DB_PersonalSpells_03 : MonoBehaviour
                     tempPosition = Vector3.zero;
                     tempRotation = Quaternion.identity;
 
-                    bool dc = false;
+                    bool directCreation = false;
 
                     if (spOwnerid != smartFox.MySelf.Id)
-                         CreateRemoteAvatarSpell(effect, spOwnerid, spOwnerName, spellReceiverId, link, dc, spLC, lastAnim, tempPosition, tempRotation);
+                         CreateRemoteAvatarSpell(effect, spOwnerid, spOwnerName, spellReceiverId, link, directCreation, spLC, lastAnim, tempPosition, tempRotation);
 
                     break;
                case "DSp":
