@@ -916,7 +916,7 @@ public class DB_PersonalSpells_03 : MonoBehaviour
                                    if (go.tag == "myShuttle")
                                    {
                                         // on cherche à savoir si il y a un personnage dans le spell
-                                        GameObject spell = (GameObject)Instantiate(shuttleParticles, go.transform.position, go.transform.rotation);
+                                        Instantiate(shuttleParticles, go.transform.position, go.transform.rotation);
                                         // The shuttle is destroyed at once, after any seated
                                         // player has been freed.
                                         DB_SeatOnMyOwnShuttle s = go.GetComponentInChildren<DB_SeatOnMyOwnShuttle>();
@@ -931,7 +931,7 @@ public class DB_PersonalSpells_03 : MonoBehaviour
 
                                    else if (go.tag == "myRobot")
                                    {
-                                        GameObject spell = (GameObject)Instantiate(botParticles, go.transform.position, go.transform.rotation);
+                                        Instantiate(botParticles, go.transform.position, go.transform.rotation);
 
                                         DB_SeatOnMyOwnRobot s = go.GetComponentInChildren<DB_SeatOnMyOwnRobot>();
 
