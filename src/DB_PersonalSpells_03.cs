@@ -524,7 +524,7 @@ public class DB_PersonalSpells_03 : MonoBehaviour
           CreateRemoteAvatarSpell(ef, spellOwnId, spellOwnName, spellReceivId, link, directCreation, rmlvlCod, lastAnim, spl_Pos, spl_Rot );
      }
 
-     void CreateLocalAvatarSpell(string effect, int spellOwnerId, string spellOwnerName, string levelCodi)
+     void CreateLocalAvatarSpell(string effect, int spellOwnerId, string spellOwnerName, string ownerLevelCode)
      {
           switch (effect)
           {
@@ -558,7 +558,7 @@ public class DB_PersonalSpells_03 : MonoBehaviour
                     SendSpellTransformDataAtCreation("151", sp3_Pos, sp3_Rot);
                     // The local shuttle is created with link 0, so the pilot is not seated here.
                     // After timeForShuttle seconds WaitAfterParticles creates the vehicle.
-                    StartCoroutine(WaitAfterParticles(timeForShuttle, sp3_Pos , sp3_Rot, sp_Code, spellOwnerId, spellOwnerName, link, levelCodi));
+                    StartCoroutine(WaitAfterParticles(timeForShuttle, sp3_Pos , sp3_Rot, sp_Code, spellOwnerId, spellOwnerName, link, ownerLevelCode));
                     break;
 
                case "152" : // robot
@@ -569,7 +569,7 @@ public class DB_PersonalSpells_03 : MonoBehaviour
                     Quaternion sp4_Rot = this.transform.rotation;
                     sp4a = (GameObject)Instantiate(botParticles, sp4_Pos, sp4_Rot);
                     SendSpellTransformDataAtCreation("152", sp4_Pos, sp4_Rot);
-                    StartCoroutine(WaitAfterParticles(timeForBot, sp4_Pos, sp4_Rot, sp_Code2, spellOwnerId, spellOwnerName, link2, levelCodi));
+                    StartCoroutine(WaitAfterParticles(timeForBot, sp4_Pos, sp4_Rot, sp_Code2, spellOwnerId, spellOwnerName, link2, ownerLevelCode));
 
                     break;
           }
@@ -802,14 +802,14 @@ public class DB_PersonalSpells_03 : MonoBehaviour
                }
           }
      }
-     IEnumerator WaitAfterParticles(float waiti, Vector3 pos, Quaternion rot, int spellType, int spellOwnerId, string spellOwnerName, int link, string rmlvlCodo)
+     IEnumerator WaitAfterParticles(float waiti, Vector3 pos, Quaternion rot, int spellType, int spellOwnerId, string spellOwnerName, int link, string ownerLevelCode)
      {
           yield return new WaitForSeconds(waiti);
 
           switch (spellType)
           {
                case 151: //shuttle
-                    if (rmlvlCodo == "111111")
+                    if (ownerLevelCode == "111111")
                     {
                          sp3 = (GameObject)Instantiate(spell03_1, pos, rot);
                     }
@@ -837,7 +837,7 @@ public class DB_PersonalSpells_03 : MonoBehaviour
 
                case 152: // napalm robot
 
-                    if (rmlvlCodo == "111111")
+                    if (ownerLevelCode == "111111")
                     {
                          sp4 = (GameObject)Instantiate(spell04_1, pos, rot);
                     }
