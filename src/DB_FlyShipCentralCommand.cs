@@ -134,15 +134,15 @@ public class DB_FlyShipCentralCommand : MonoBehaviour {
 	    	// Someone joind global command
 	    	case "UpSt":
 	    		rem_newPaxSeat = dt.GetUtfString("seat");
-	    		int w = dt.GetInt("sid");
-	    		int t = int.Parse(rem_newPaxSeat);
-				DB_VesselSeatsManagement_02 seatInstallNwRmPxScript = seat_[t].GetComponent<DB_VesselSeatsManagement_02>() ;
+	    		int newPaxId = dt.GetInt("sid");
+	    		int newPaxSeat = int.Parse(rem_newPaxSeat);
+				DB_VesselSeatsManagement_02 seatInstallNwRmPxScript = seat_[newPaxSeat].GetComponent<DB_VesselSeatsManagement_02>() ;
 				if (seatInstallNwRmPxScript != null) {
 					// Ignores the echo of the local player's own seat, and never fills a seat
 					// already marked occupied.
-					if(w != smartFox.MySelf.Id) {
+					if(newPaxId != smartFox.MySelf.Id) {
 						if(!seatInstallNwRmPxScript.occupiedSeat) {
-							seatInstallNwRmPxScript.InstallNewRemotePaxOnBoard(w.ToString(), rem_newPaxSeat);
+							seatInstallNwRmPxScript.InstallNewRemotePaxOnBoard(newPaxId.ToString(), rem_newPaxSeat);
 						}
 					}
 				} else {
@@ -155,14 +155,14 @@ public class DB_FlyShipCentralCommand : MonoBehaviour {
 	    	// Someone left global command
 	    	
 	    	case "DlSt":
-	    		int e = dt.GetInt("sid");
+	    		int leftPaxId = dt.GetInt("sid");
 	    		rem_SeatLeft = dt.GetUtfString("seat");
-	    		int s = int.Parse(rem_SeatLeft);
+	    		int seatLeft = int.Parse(rem_SeatLeft);
 	    		// The local player's own departure is skipped; unlike "UpSt", a missing seat
 	    		// script is not checked here.
-	    		if(e!= smartFox.MySelf.Id) {
-		    		DB_VesselSeatsManagement_02 seat = seat_[s].GetComponent<DB_VesselSeatsManagement_02>();
-		    		seat.UnInstallPax(e.ToString(), rem_SeatLeft);
+	    		if(leftPaxId!= smartFox.MySelf.Id) {
+		    		DB_VesselSeatsManagement_02 seat = seat_[seatLeft].GetComponent<DB_VesselSeatsManagement_02>();
+		    		seat.UnInstallPax(leftPaxId.ToString(), rem_SeatLeft);
 				}
 	    	
 	    	break;
