@@ -63,8 +63,7 @@ public class DB_FlyShipCentralCommand : MonoBehaviour {
 			// then throw on it.
 			if(i<10) chairN += "0";
 			chairN += i;
-			GameObject gO = GameObject.Find(chairN);
-			seat_[i] = gO;
+			seat_[i] = GameObject.Find(chairN);
 		}
 		
 	}	
