@@ -22,7 +22,7 @@ public class DB_RemoteShuttle : MonoBehaviour {
 	public float hideShuttleTime = 0f;
 	public bool debug = false;
 	private GameObject [] remotePlayersContainer;
-	private GameObject sch1;
+	private GameObject shuttleCopy;
 	private GameObject localShuttle;
 	private bool uniqueShuttleCreation = false;
 
@@ -139,11 +139,11 @@ public class DB_RemoteShuttle : MonoBehaviour {
 				float i02 = item.transform.rotation.z;
 				float i03 = item.transform.rotation.w;
 
-				sch1 = Instantiate(remoteShuttle, new Vector3(ix, iy, iz), new Quaternion(i00, i01, i02, i03)) as GameObject;
+				shuttleCopy = Instantiate(remoteShuttle, new Vector3(ix, iy, iz), new Quaternion(i00, i01, i02, i03)) as GameObject;
 				// Parented to the avatar so the shuttle follows that player's received movement.
-				sch1.transform.parent = item.transform;
+				shuttleCopy.transform.parent = item.transform;
 
-				MA_ShuttleOwner mAsO = sch1.GetComponent<MA_ShuttleOwner>();
+				MA_ShuttleOwner mAsO = shuttleCopy.GetComponent<MA_ShuttleOwner>();
 
 				mAsO.ownerCode = navOwnerId;
 				mAsO.ownerName = navOwnerName;
@@ -205,10 +205,10 @@ public class DB_RemoteShuttle : MonoBehaviour {
 		if (remoteShuttles != null) {
 			
 			foreach (GameObject item in remoteShuttles) {
-				MA_ShuttleOwner celula = item.GetComponent<MA_ShuttleOwner>();
+				MA_ShuttleOwner owner = item.GetComponent<MA_ShuttleOwner>();
 
-				string sfsName = celula.ownerName;
-				int code = celula.ownerCode;
+				string sfsName = owner.ownerName;
+				int code = owner.ownerCode;
 
 				if (item.tag == "RemoteShuttle") {
 
