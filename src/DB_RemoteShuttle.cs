@@ -131,15 +131,7 @@ public class DB_RemoteShuttle : MonoBehaviour {
 
 				if (itemName == "remote_" + navOwnerId) {
 
-				float ix = item.transform.position.x;
-				float iy = item.transform.position.y;
-				float iz = item.transform.position.z;
-				float i00 = item.transform.rotation.x;
-				float i01 = item.transform.rotation.y;
-				float i02 = item.transform.rotation.z;
-				float i03 = item.transform.rotation.w;
-
-				shuttleCopy = Instantiate(remoteShuttle, new Vector3(ix, iy, iz), new Quaternion(i00, i01, i02, i03)) as GameObject;
+				shuttleCopy = Instantiate(remoteShuttle, item.transform.position, item.transform.rotation) as GameObject;
 				// Parented to the avatar so the shuttle follows that player's received movement.
 				shuttleCopy.transform.parent = item.transform;
 
