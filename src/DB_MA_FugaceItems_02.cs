@@ -147,7 +147,7 @@ public class DB_MA_FugaceItems_02 : MonoBehaviour
     SmartFox smartFox;
     bool verified;
     private GameObject father;
-    MAv_UniversalMove_01 ctrl_vove_script;
+    MAv_UniversalMove_01 mavUnivMove;
     private string typeEffect;
     /// <summary>
     /// Every key branch keeps this equal to the numeric value of typeEffect, for example "07" gives
@@ -222,7 +222,7 @@ public class DB_MA_FugaceItems_02 : MonoBehaviour
 
 
     /// <summary>
-    /// Runs after Awake and before the first Update. Update depends on father and ctrl_vove_script
+    /// Runs after Awake and before the first Update. Update depends on father and mavUnivMove
     /// being set here.
     /// </summary>
     void Start()
@@ -239,7 +239,7 @@ public class DB_MA_FugaceItems_02 : MonoBehaviour
         // il doit être choisi à chosePlayerUI   
         //------------------
        
-        ctrl_vove_script = father.GetComponent<MAv_UniversalMove_01>();
+        mavUnivMove = father.GetComponent<MAv_UniversalMove_01>();
        
     }
 
@@ -329,12 +329,12 @@ public class DB_MA_FugaceItems_02 : MonoBehaviour
     
 
     /// <summary>
-    /// ctrl_vove_script.enterKey is true while chat text is being typed. Letter and digit keys then
+    /// mavUnivMove.enterKey is true while chat text is being typed. Letter and digit keys then
     /// belong to the chat, and no effect key fires.
     /// </summary>
     bool EnterKeyFree()
     {
-        return !ctrl_vove_script.enterKey;
+        return !mavUnivMove.enterKey;
     }
 
 
