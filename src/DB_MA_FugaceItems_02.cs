@@ -350,17 +350,17 @@ public class DB_MA_FugaceItems_02 : MonoBehaviour
             string rank = levelCod;
             //le x, y, z du fours est le x, y, z du parent du fours
 
-            x = (float)transform.position.x;
+            x = transform.position.x;
             // The position sent with AdIt is this component's transform at the frame of the key
             // press.
-            y = (float)transform.position.y;
-            z = (float)transform.position.z;
+            y = transform.position.y;
+            z = transform.position.z;
 
             // Only the y and w parts of the rotation are kept, and t and v stay 0. For a pure yaw
             // of θ degrees, y = sin(θ/2) and w = cos(θ/2). A 90° turn sends (0, 0.7071, 0,
             // 0.7071), and receivers rebuild the same heading.
-            u = (float)transform.rotation.y;
-            w = (float)transform.rotation.w;
+            u = transform.rotation.y;
+            w = transform.rotation.w;
             //--- les deux premières valeurs sont 0.00
 
             //On envoie une require d' info items du level choisi au serveur : 
