@@ -3165,7 +3165,7 @@ void SendNetworkEffect(string effect, bool write)
         {
             // With t and v at 0 from the sender, the rotation is yaw only. For example (0, 0.7071,
             // 0, 0.7071) is a 90° turn.
-            GameObject go01 = Instantiate(emitter01, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go01 = Instantiate(emitter01, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             // The prefab root must carry MA_SpellOwner. Otherwise msow is null and the next line
             // throws.
             MA_SpellOwner msow = go01.GetComponent<MA_SpellOwner>();
@@ -3185,7 +3185,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_02)
         {
-            GameObject go02 = Instantiate(emitter02, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go02 = Instantiate(emitter02, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go02.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -3203,7 +3203,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_03)
         {
-            GameObject go03 = Instantiate(emitter03, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go03 = Instantiate(emitter03, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go03.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -3221,7 +3221,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_04)
         {
-            GameObject go04 = Instantiate(emitter04, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go04 = Instantiate(emitter04, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go04.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam; 
@@ -3239,7 +3239,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_05)
         {
-            GameObject go05 = Instantiate(emitter05, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go05 = Instantiate(emitter05, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go05.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -3257,7 +3257,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_06)
         {
-            GameObject go06 = Instantiate(emitter06, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go06 = Instantiate(emitter06, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go06.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -3275,7 +3275,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_07)
         {
-            GameObject go07 = Instantiate(emitter07, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go07 = Instantiate(emitter07, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go07.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -3290,7 +3290,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_08)
         {
-            GameObject go08 = Instantiate(emitter08, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go08 = Instantiate(emitter08, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go08.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -3305,7 +3305,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_09)
         {
-            GameObject go09 = Instantiate(emitter09, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go09 = Instantiate(emitter09, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go09.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -3321,7 +3321,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_10)
         {
-            GameObject go10 = Instantiate(emitter10, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go10 = Instantiate(emitter10, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go10.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -3337,7 +3337,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_11)
         {
-            GameObject go11 = Instantiate(emitter11, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go11 = Instantiate(emitter11, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go11.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -3353,7 +3353,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_12)
         {
-            GameObject go12 = Instantiate(emitter12, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go12 = Instantiate(emitter12, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go12.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -3368,7 +3368,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_13)
         {
-            GameObject go13 = Instantiate(emitter13, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go13 = Instantiate(emitter13, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go13.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -3383,7 +3383,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_14)
         {
-            GameObject go14 = Instantiate(emitter14, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go14 = Instantiate(emitter14, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go14.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -3399,7 +3399,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_15)
         {
-            GameObject go15 = Instantiate(emitter15, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go15 = Instantiate(emitter15, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go15.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -3415,7 +3415,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_16)
         {
-            GameObject go16 = Instantiate(emitter16, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go16 = Instantiate(emitter16, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go16.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -3431,7 +3431,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_21)
         {
-            GameObject go21 = Instantiate(emitter21, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go21 = Instantiate(emitter21, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go21.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -3447,7 +3447,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_22)
         {
-            GameObject go22 = Instantiate(emitter22, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go22 = Instantiate(emitter22, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go22.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -3463,7 +3463,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_23)
         {
-            GameObject go23 = Instantiate(emitter23, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go23 = Instantiate(emitter23, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go23.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -3479,7 +3479,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_24)
         {
-            GameObject go24 = Instantiate(emitter24, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go24 = Instantiate(emitter24, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go24.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -3494,7 +3494,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_25)
         {
-            GameObject go25 = Instantiate(emitter25, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go25 = Instantiate(emitter25, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go25.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -3510,7 +3510,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_26)
         {
-            GameObject go26 = Instantiate(emitter26, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go26 = Instantiate(emitter26, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go26.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -3528,7 +3528,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_27)
         {
-            GameObject go27 = Instantiate(emitter27, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go27 = Instantiate(emitter27, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go27.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -3546,7 +3546,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_28)
         {
-            GameObject go28 = Instantiate(emitter28, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go28 = Instantiate(emitter28, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go28.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -3564,7 +3564,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_29)
         {
-            GameObject go29 = Instantiate(emitter29, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go29 = Instantiate(emitter29, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go29.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -3582,7 +3582,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_30)
         {
-            GameObject go30 = Instantiate(emitter30, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go30 = Instantiate(emitter30, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go30.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -3600,7 +3600,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_31)
         {
-            GameObject go31 = Instantiate(emitter31, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go31 = Instantiate(emitter31, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go31.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -3618,7 +3618,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_32)
         {
-            GameObject go32 = Instantiate(emitter32, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go32 = Instantiate(emitter32, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go32.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -3636,7 +3636,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_33)
         {
-            GameObject go33 = Instantiate(emitter33, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go33 = Instantiate(emitter33, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go33.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -3654,7 +3654,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_34)
         {
-            GameObject go34 = Instantiate(emitter34, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go34 = Instantiate(emitter34, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go34.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -3672,7 +3672,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_35)
         {
-            GameObject go35 = Instantiate(emitter35, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go35 = Instantiate(emitter35, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go35.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -3690,7 +3690,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_36)
         {
-            GameObject go36 = Instantiate(emitter36, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go36 = Instantiate(emitter36, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go36.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -3708,7 +3708,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_37)
         {
-            GameObject go37 = Instantiate(emitter37, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go37 = Instantiate(emitter37, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go37.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -3726,7 +3726,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_38)
         {
-            GameObject go38 = Instantiate(emitter38, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go38 = Instantiate(emitter38, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go38.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -3744,7 +3744,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_39)
         {
-            GameObject go39 = Instantiate(emitter39, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go39 = Instantiate(emitter39, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go39.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -3762,7 +3762,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_40)
         {
-            GameObject go40 = Instantiate(emitter40, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go40 = Instantiate(emitter40, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go40.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -3780,7 +3780,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_41)
         {
-            GameObject go41 = Instantiate(emitter41, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go41 = Instantiate(emitter41, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go41.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -3798,7 +3798,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_42)
         {
-            GameObject go42 = Instantiate(emitter42, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go42 = Instantiate(emitter42, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go42.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -3816,7 +3816,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_43)
         {
-            GameObject go43 = Instantiate(emitter43, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go43 = Instantiate(emitter43, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go43.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -3834,7 +3834,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_44)
         {
-            GameObject go44 = Instantiate(emitter44, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go44 = Instantiate(emitter44, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go44.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -3852,7 +3852,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_45)
         {
-            GameObject go45 = Instantiate(emitter45, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go45 = Instantiate(emitter45, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go45.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -3870,7 +3870,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_46)
         {
-            GameObject go46 = Instantiate(emitter46, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go46 = Instantiate(emitter46, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go46.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -3888,7 +3888,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_47)
         {
-            GameObject go47 = Instantiate(emitter47, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go47 = Instantiate(emitter47, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go47.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -3906,7 +3906,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_48)
         {
-            GameObject go48 = Instantiate(emitter48, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go48 = Instantiate(emitter48, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go48.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -3924,7 +3924,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_49)
         {
-            GameObject go49 = Instantiate(emitter49, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go49 = Instantiate(emitter49, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go49.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -3942,7 +3942,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_50)
         {
-            GameObject go50 = Instantiate(emitter50, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go50 = Instantiate(emitter50, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go50.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -3960,7 +3960,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_51)
         {
-            GameObject go51 = Instantiate(emitter51, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go51 = Instantiate(emitter51, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go51.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -3978,7 +3978,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_52)
         {
-            GameObject go52 = Instantiate(emitter52, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go52 = Instantiate(emitter52, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go52.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -3996,7 +3996,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_53)
         {
-            GameObject go53 = Instantiate(emitter53, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go53 = Instantiate(emitter53, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go53.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -4014,7 +4014,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_54)
         {
-            GameObject go54 = Instantiate(emitter54, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go54 = Instantiate(emitter54, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go54.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -4032,7 +4032,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_55)
         {
-            GameObject go55 = Instantiate(emitter55, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go55 = Instantiate(emitter55, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go55.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -4050,7 +4050,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_56)
         {
-            GameObject go56 = Instantiate(emitter56, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go56 = Instantiate(emitter56, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go56.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -4068,7 +4068,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_57)
         {
-            GameObject go57 = Instantiate(emitter57, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go57 = Instantiate(emitter57, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go57.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -4086,7 +4086,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_58)
         {
-            GameObject go58 = Instantiate(emitter58, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go58 = Instantiate(emitter58, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go58.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -4104,7 +4104,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_59)
         {
-            GameObject go59 = Instantiate(emitter59, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go59 = Instantiate(emitter59, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go59.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -4122,7 +4122,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_60)
         {
-            GameObject go60 = Instantiate(emitter60, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go60 = Instantiate(emitter60, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go60.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -4140,7 +4140,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_61)
         {
-            GameObject go61 = Instantiate(emitter61, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go61 = Instantiate(emitter61, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go61.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -4158,7 +4158,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_62)
         {
-            GameObject go62 = Instantiate(emitter62, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go62 = Instantiate(emitter62, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go62.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -4176,7 +4176,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_63)
         {
-            GameObject go63 = Instantiate(emitter63, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go63 = Instantiate(emitter63, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go63.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -4194,7 +4194,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_64)
         {
-            GameObject go64 = Instantiate(emitter64, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go64 = Instantiate(emitter64, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go64.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -4212,7 +4212,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_65)
         {
-            GameObject go65 = Instantiate(emitter65, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go65 = Instantiate(emitter65, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go65.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -4230,7 +4230,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_80)
         {
-            GameObject go80 = Instantiate(emitter80, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go80 = Instantiate(emitter80, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go80.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -4248,7 +4248,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_81)
         {
-            GameObject go81 = Instantiate(emitter81, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go81 = Instantiate(emitter81, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go81.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -4266,7 +4266,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_82)
         {
-            GameObject go82 = Instantiate(emitter82, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go82 = Instantiate(emitter82, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go82.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -4284,7 +4284,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_83)
         {
-            GameObject go83 = Instantiate(emitter83, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go83 = Instantiate(emitter83, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go83.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -4302,7 +4302,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_84)
         {
-            GameObject go84 = Instantiate(emitter84, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go84 = Instantiate(emitter84, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go84.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -4320,7 +4320,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_85)
         {
-            GameObject go85 = Instantiate(emitter85, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go85 = Instantiate(emitter85, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go85.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -4338,7 +4338,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_86)
         {
-            GameObject go86 = Instantiate(emitter86, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go86 = Instantiate(emitter86, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go86.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -4356,7 +4356,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_87)
         {
-            GameObject go87 = Instantiate(emitter87, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go87 = Instantiate(emitter87, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go87.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -4374,7 +4374,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_88)
         {
-            GameObject go88 = Instantiate(emitter88, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go88 = Instantiate(emitter88, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go88.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -4392,7 +4392,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_89)
         {
-            GameObject go89 = Instantiate(emitter89, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go89 = Instantiate(emitter89, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go89.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -4409,7 +4409,7 @@ void SendNetworkEffect(string effect, bool write)
     void Generate90(bool _90, float x, float y, float z, float t, float u, float v, float w, int spOwnId, string spOwnNam)
     {
         if (_90)
-        {GameObject go90 = Instantiate(emitter90, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+        {GameObject go90 = Instantiate(emitter90, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go90.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -4426,7 +4426,7 @@ void SendNetworkEffect(string effect, bool write)
     void Generate91(bool _91, float x, float y, float z, float t, float u, float v, float w, int spOwnId, string spOwnNam)
     {
         if (_91)
-        {GameObject go91 = Instantiate(emitter91, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+        {GameObject go91 = Instantiate(emitter91, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go91.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -4443,7 +4443,7 @@ void SendNetworkEffect(string effect, bool write)
     void Generate92(bool _92, float x, float y, float z, float t, float u, float v, float w, int spOwnId, string spOwnNam)
     {
         if (_92)
-        {GameObject go92 = Instantiate(emitter92, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+        {GameObject go92 = Instantiate(emitter92, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go92.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -4460,7 +4460,7 @@ void SendNetworkEffect(string effect, bool write)
     void Generate93(bool _93, float x, float y, float z, float t, float u, float v, float w, int spOwnId, string spOwnNam)
     {
         if (_93)
-        { GameObject go93 = Instantiate(emitter93, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+        { GameObject go93 = Instantiate(emitter93, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go93.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -4477,7 +4477,7 @@ void SendNetworkEffect(string effect, bool write)
     void Generate94(bool _94, float x, float y, float z, float t, float u, float v, float w, int spOwnId, string spOwnNam)
     {
         if (_94)
-        { GameObject go94 = Instantiate(emitter94, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+        { GameObject go94 = Instantiate(emitter94, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go94.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -4494,7 +4494,7 @@ void SendNetworkEffect(string effect, bool write)
     void Generate95(bool _95, float x, float y, float z, float t, float u, float v, float w, int spOwnId, string spOwnNam)
     {
         if (_95)
-        {GameObject go95 = Instantiate(emitter95, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+        {GameObject go95 = Instantiate(emitter95, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go95.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -4511,7 +4511,7 @@ void SendNetworkEffect(string effect, bool write)
     void Generate96(bool _96, float x, float y, float z, float t, float u, float v, float w, int spOwnId, string spOwnNam)
     {
         if (_96)
-        {GameObject go96 = Instantiate(emitter96, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+        {GameObject go96 = Instantiate(emitter96, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go96.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -4528,7 +4528,7 @@ void SendNetworkEffect(string effect, bool write)
     void Generate97(bool _97, float x, float y, float z, float t, float u, float v, float w, int spOwnId, string spOwnNam)
     {
         if (_97)
-        {GameObject go97 = Instantiate(emitter97, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+        {GameObject go97 = Instantiate(emitter97, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go97.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -4545,7 +4545,7 @@ void SendNetworkEffect(string effect, bool write)
     void Generate98(bool _98, float x, float y, float z, float t, float u, float v, float w, int spOwnId, string spOwnNam)
     {
         if (_98)
-        {GameObject go98 = Instantiate(emitter98, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+        {GameObject go98 = Instantiate(emitter98, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go98.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -4562,7 +4562,7 @@ void SendNetworkEffect(string effect, bool write)
     void Generate99(bool _99, float x, float y, float z, float t, float u, float v, float w, int spOwnId, string spOwnNam)
     {
         if (_99)
-        { GameObject go99 = Instantiate(emitter99, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+        { GameObject go99 = Instantiate(emitter99, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go99.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -4579,7 +4579,7 @@ void SendNetworkEffect(string effect, bool write)
     void Generate100(bool _100, float x, float y, float z, float t, float u, float v, float w, int spOwnId, string spOwnNam)
     {
         if (_100)
-        { GameObject go100 = Instantiate(emitter100, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+        { GameObject go100 = Instantiate(emitter100, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go100.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -4596,7 +4596,7 @@ void SendNetworkEffect(string effect, bool write)
     void Generate101(bool _101, float x, float y, float z, float t, float u, float v, float w, int spOwnId, string spOwnNam)
     {
         if (_101)
-        {GameObject go101 = Instantiate(emitter101, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+        {GameObject go101 = Instantiate(emitter101, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go101.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -4613,7 +4613,7 @@ void SendNetworkEffect(string effect, bool write)
     void Generate102(bool _102, float x, float y, float z, float t, float u, float v, float w, int spOwnId, string spOwnNam)
     {
         if (_102)
-        {GameObject go102 = Instantiate(emitter102, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+        {GameObject go102 = Instantiate(emitter102, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go102.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -4630,7 +4630,7 @@ void SendNetworkEffect(string effect, bool write)
     void Generate103(bool _103, float x, float y, float z, float t, float u, float v, float w, int spOwnId, string spOwnNam)
     {
         if (_103)
-        {GameObject go103 = Instantiate(emitter103, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+        {GameObject go103 = Instantiate(emitter103, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go103.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -4647,7 +4647,7 @@ void SendNetworkEffect(string effect, bool write)
     void Generate104(bool _104, float x, float y, float z, float t, float u, float v, float w, int spOwnId, string spOwnNam)
     {
         if (_104)
-        { GameObject go104 = Instantiate(emitter104, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+        { GameObject go104 = Instantiate(emitter104, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go104.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -4664,7 +4664,7 @@ void SendNetworkEffect(string effect, bool write)
     void Generate105(bool _105, float x, float y, float z, float t, float u, float v, float w, int spOwnId, string spOwnNam)
     {
         if (_105)
-        { GameObject go105 = Instantiate(emitter105, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+        { GameObject go105 = Instantiate(emitter105, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go105.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -4681,7 +4681,7 @@ void SendNetworkEffect(string effect, bool write)
     void Generate106(bool _106, float x, float y, float z, float t, float u, float v, float w, int spOwnId, string spOwnNam)
     {
         if (_106)
-        { GameObject go106 = Instantiate(emitter106, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+        { GameObject go106 = Instantiate(emitter106, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go106.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -4698,7 +4698,7 @@ void SendNetworkEffect(string effect, bool write)
     void Generate107(bool _107, float x, float y, float z, float t, float u, float v, float w, int spOwnId, string spOwnNam)
     {
         if (_107)
-        { GameObject go107 = Instantiate(emitter107, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+        { GameObject go107 = Instantiate(emitter107, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go107.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -4715,7 +4715,7 @@ void SendNetworkEffect(string effect, bool write)
     void Generate108(bool _108, float x, float y, float z, float t, float u, float v, float w, int spOwnId, string spOwnNam)
     {
         if (_108)
-        {GameObject go108 = Instantiate(emitter108, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+        {GameObject go108 = Instantiate(emitter108, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go108.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -4732,7 +4732,7 @@ void SendNetworkEffect(string effect, bool write)
     void Generate109(bool _109, float x, float y, float z, float t, float u, float v, float w, int spOwnId, string spOwnNam)
     {
         if (_109)
-        {GameObject go109 = Instantiate(emitter109, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+        {GameObject go109 = Instantiate(emitter109, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go109.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -4749,7 +4749,7 @@ void SendNetworkEffect(string effect, bool write)
     void Generate110(bool _110, float x, float y, float z, float t, float u, float v, float w, int spOwnId, string spOwnNam)
     {
         if (_110)
-        {GameObject go110 = Instantiate(emitter110, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+        {GameObject go110 = Instantiate(emitter110, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go110.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -4766,7 +4766,7 @@ void SendNetworkEffect(string effect, bool write)
     void Generate111(bool _111, float x, float y, float z, float t, float u, float v, float w, int spOwnId, string spOwnNam)
     {
         if (_111)
-        {GameObject go111 = Instantiate(emitter111, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+        {GameObject go111 = Instantiate(emitter111, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go111.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -4783,7 +4783,7 @@ void SendNetworkEffect(string effect, bool write)
     void Generate112(bool _112, float x, float y, float z, float t, float u, float v, float w, int spOwnId, string spOwnNam)
     {
         if (_112)
-        {GameObject go112 = Instantiate(emitter112, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+        {GameObject go112 = Instantiate(emitter112, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go112.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -4801,7 +4801,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_120)
         {
-            GameObject go120 = Instantiate(emitter120, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go120 = Instantiate(emitter120, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go120.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -4820,7 +4820,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_121)
         {
-            GameObject go121 = Instantiate(emitter121, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go121 = Instantiate(emitter121, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go121.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -4839,7 +4839,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_122)
         {
-            GameObject go122 = Instantiate(emitter122, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go122 = Instantiate(emitter122, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go122.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -4858,7 +4858,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_123)
         {
-            GameObject go123 = Instantiate(emitter123, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go123 = Instantiate(emitter123, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go123.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -4877,7 +4877,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_124)
         {
-            GameObject go124 = Instantiate(emitter124, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go124 = Instantiate(emitter124, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go124.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -4896,7 +4896,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_125)
         {
-            GameObject go125 = Instantiate(emitter125, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go125 = Instantiate(emitter125, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go125.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -4915,7 +4915,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_126)
         {
-            GameObject go126 = Instantiate(emitter126, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go126 = Instantiate(emitter126, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go126.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -4934,7 +4934,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_127)
         {
-            GameObject go127 = Instantiate(emitter127, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go127 = Instantiate(emitter127, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go127.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -4953,7 +4953,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_128)
         {
-            GameObject go128 = Instantiate(emitter128, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go128 = Instantiate(emitter128, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go128.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -4972,7 +4972,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_129)
         {
-            GameObject go129 = Instantiate(emitter129, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go129 = Instantiate(emitter129, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go129.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -4991,7 +4991,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_130)
         {
-            GameObject go130 = Instantiate(emitter130, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go130 = Instantiate(emitter130, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go130.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -5010,7 +5010,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_131)
         {
-            GameObject go131 = Instantiate(emitter131, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go131 = Instantiate(emitter131, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go131.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -5029,7 +5029,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_132)
         {
-            GameObject go132 = Instantiate(emitter132, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go132 = Instantiate(emitter132, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go132.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
@@ -5048,7 +5048,7 @@ void SendNetworkEffect(string effect, bool write)
     {
         if (_140)
         {
-            GameObject go140 = Instantiate(emitter140, new Vector3(x, y, z), new Quaternion(t, u, v, w)) as GameObject;
+            GameObject go140 = Instantiate(emitter140, new Vector3(x, y, z), new Quaternion(t, u, v, w));
             MA_SpellOwner msow = go140.GetComponent<MA_SpellOwner>();
             msow.ownerCode = spOwnId;
             msow.ownerName = spOwnNam;
