@@ -529,7 +529,7 @@ public class DB_PersonalSpells_03 : MonoBehaviour
           switch (effect)
           {
                case "141": // aura
-                    sp1 = (GameObject)Instantiate(spell01, new Vector3(x + spell01X_Offset, y + spell01Y_Offset, z + spell01Z_Offset), new Quaternion(t, u, v, w));
+                    sp1 = Instantiate(spell01, new Vector3(x + spell01X_Offset, y + spell01Y_Offset, z + spell01Z_Offset), new Quaternion(t, u, v, w));
                     sp1.transform.rotation = this.transform.rotation;
                     sp1.transform.parent = this.transform;
                     MA_SpellOwner auraOwner = sp1.GetComponent<MA_SpellOwner>(); auraOwner.ownerCode = spellOwnerId; auraOwner.ownerName = spellOwnerName;
@@ -537,7 +537,7 @@ public class DB_PersonalSpells_03 : MonoBehaviour
                case "150": //rayon
                     offsetSpell_02 = new Vector3(spell02X_Offset, spell02Y_Offset, spell02Z_Offset);
                     relativeStartPoint = this.transform.TransformPoint(offsetSpell_02);
-                    sp2 = (GameObject)Instantiate(spell02, relativeStartPoint, new Quaternion(t, u, v, w));
+                    sp2 = Instantiate(spell02, relativeStartPoint, new Quaternion(t, u, v, w));
 
                     sp2.transform.position = relativeStartPoint;
                     sp2.transform.parent = this.transform;
@@ -551,7 +551,7 @@ public class DB_PersonalSpells_03 : MonoBehaviour
                     Vector3 sp3_Pos = this.transform.position + (this.transform.forward * spell03X_Offset) + (Vector3.up * spell03Y_Offset);
                     Quaternion sp3_Rot = this.transform.rotation;
 
-                    sp3a = (GameObject)Instantiate(shuttleParticles, sp3_Pos, sp3_Rot);
+                    sp3a = Instantiate(shuttleParticles, sp3_Pos, sp3_Rot);
                     // The transform is sent when the particles start, so remote clients can place
                     // the shuttle or robot at this exact spot (link 2) and not at their own guess
                     // of our position.
@@ -567,7 +567,7 @@ public class DB_PersonalSpells_03 : MonoBehaviour
 
                     Vector3 sp4_Pos = this.transform.position + (this.transform.forward * spell04X_Offset) + (Vector3.up * spell04Y_Offset);
                     Quaternion sp4_Rot = this.transform.rotation;
-                    sp4a = (GameObject)Instantiate(botParticles, sp4_Pos, sp4_Rot);
+                    sp4a = Instantiate(botParticles, sp4_Pos, sp4_Rot);
                     SendSpellTransformDataAtCreation("152", sp4_Pos, sp4_Rot);
                     StartCoroutine(WaitAfterParticles(timeForBot, sp4_Pos, sp4_Rot, sp_Code2, spellOwnerId, spellOwnerName, link2, ownerLevelCode));
 
@@ -648,14 +648,14 @@ public class DB_PersonalSpells_03 : MonoBehaviour
                               switch (effect)
                               {
                                    case "141": //aura
-                                        sp1 = (GameObject)Instantiate(spell01, new Vector3(posX + spell01X_Offset, posY + spell01Y_Offset, posZ + spell01Z_Offset), new Quaternion(rotX, rotY, rotZ, rotW));
+                                        sp1 = Instantiate(spell01, new Vector3(posX + spell01X_Offset, posY + spell01Y_Offset, posZ + spell01Z_Offset), new Quaternion(rotX, rotY, rotZ, rotW));
                                         sp1.transform.parent = remPlayer.transform;
 
                                         MA_SpellOwner auraOwner = sp1.GetComponent<MA_SpellOwner>(); auraOwner.ownerCode = spellOwnerId; auraOwner.ownerName = spellOwnerName;
                                         break;
 
                                    case "150": //rayon
-                                        sp2 = (GameObject)Instantiate(spell02, new Vector3(posX + spell02X_Offset, posY + spell02Y_Offset, posZ + spell02Z_Offset), new Quaternion(rotX, rotY, rotZ, rotW));
+                                        sp2 = Instantiate(spell02, new Vector3(posX + spell02X_Offset, posY + spell02Y_Offset, posZ + spell02Z_Offset), new Quaternion(rotX, rotY, rotZ, rotW));
                                         sp2.transform.parent = remPlayer.transform;
 
                                         MA_SpellOwner beamOwner = sp2.GetComponent<MA_SpellOwner>(); beamOwner.ownerCode = spellOwnerId; beamOwner.ownerName = spellOwnerName;
@@ -674,7 +674,7 @@ public class DB_PersonalSpells_03 : MonoBehaviour
                                         // played.
                                         if (!directCreation)
                                         {
-                                             sp3a = (GameObject)Instantiate(shuttleParticles, sp3_Pos, sp3_Rot);
+                                             sp3a = Instantiate(shuttleParticles, sp3_Pos, sp3_Rot);
                                              StartCoroutine(WaitAfterParticles(timeForShuttle, sp3_Pos, sp3_Rot, sp_cd1, spellOwnerId, spellOwnerName, link, rmlvlcode));
                                         }
                                         else
@@ -683,11 +683,11 @@ public class DB_PersonalSpells_03 : MonoBehaviour
                                              // prefab. The same rule applies to the robot.
                                              if (rmlvlcode == "111111")
                                              {
-                                                  sp3 = (GameObject)Instantiate(spell03_1, sp3_Pos, sp3_Rot);
+                                                  sp3 = Instantiate(spell03_1, sp3_Pos, sp3_Rot);
                                              }
                                              else
                                              {
-                                                  sp3 = (GameObject)Instantiate(spell03, sp3_Pos, sp3_Rot);
+                                                  sp3 = Instantiate(spell03, sp3_Pos, sp3_Rot);
                                              }
                                              MA_SpellOwner shuttleOwner = sp3.GetComponent<MA_SpellOwner>(); shuttleOwner.ownerCode = spellOwnerId; shuttleOwner.ownerName = spellOwnerName;
                                              // Seating the pilot moves the avatar onto PilotSeat
@@ -720,7 +720,7 @@ public class DB_PersonalSpells_03 : MonoBehaviour
 
                                         if (!directCreation)
                                         {
-                                             sp4a = (GameObject)Instantiate(botParticles, sp4_Pos, sp4_Rot);
+                                             sp4a = Instantiate(botParticles, sp4_Pos, sp4_Rot);
                                              // The robot waits timeForBot here, as the local robot
                                              // does, so remote and local clients stay in step.
                                              StartCoroutine(WaitAfterParticles(timeForBot, sp4_Pos, sp4_Rot, sp_cd2, spellOwnerId, spellOwnerName, link, rmlvlcode));
@@ -729,11 +729,11 @@ public class DB_PersonalSpells_03 : MonoBehaviour
                                         {
                                              if (rmlvlcode == "111111")
                                              {
-                                                  sp4 = (GameObject)Instantiate(spell04_1, sp4_Pos + StLi_04_Offset, sp4_Rot);
+                                                  sp4 = Instantiate(spell04_1, sp4_Pos + StLi_04_Offset, sp4_Rot);
                                              }
                                              else
                                              {
-                                                  sp4 = (GameObject)Instantiate(spell04, sp4_Pos + StLi_04_Offset, sp4_Rot);
+                                                  sp4 = Instantiate(spell04, sp4_Pos + StLi_04_Offset, sp4_Rot);
                                              }
 
                                              MA_SpellOwner robotOwner = sp4.GetComponent<MA_SpellOwner>(); robotOwner.ownerCode = spellOwnerId; robotOwner.ownerName = spellOwnerName;
@@ -811,11 +811,11 @@ public class DB_PersonalSpells_03 : MonoBehaviour
                case 151: //shuttle
                     if (ownerLevelCode == "111111")
                     {
-                         sp3 = (GameObject)Instantiate(spell03_1, pos, rot);
+                         sp3 = Instantiate(spell03_1, pos, rot);
                     }
                     else
                     {
-                         sp3 = (GameObject)Instantiate(spell03, pos, rot);
+                         sp3 = Instantiate(spell03, pos, rot);
                     }
                     MA_SpellOwner shuttleOwner = sp3.GetComponent<MA_SpellOwner>(); shuttleOwner.ownerCode = spellOwnerId; shuttleOwner.ownerName = spellOwnerName;
 
@@ -839,11 +839,11 @@ public class DB_PersonalSpells_03 : MonoBehaviour
 
                     if (ownerLevelCode == "111111")
                     {
-                         sp4 = (GameObject)Instantiate(spell04_1, pos, rot);
+                         sp4 = Instantiate(spell04_1, pos, rot);
                     }
                     else
                     {
-                         sp4 = (GameObject)Instantiate(spell04, pos, rot);
+                         sp4 = Instantiate(spell04, pos, rot);
                     }
 
                     MA_SpellOwner robotOwner = sp4.GetComponent<MA_SpellOwner>(); robotOwner.ownerCode = spellOwnerId; robotOwner.ownerName = spellOwnerName;

@@ -131,7 +131,7 @@ public class DB_RemoteShuttle : MonoBehaviour {
 
 				if (itemName == "remote_" + navOwnerId) {
 
-				shuttleCopy = Instantiate(remoteShuttle, item.transform.position, item.transform.rotation) as GameObject;
+				shuttleCopy = Instantiate(remoteShuttle, item.transform.position, item.transform.rotation);
 				// Parented to the avatar so the shuttle follows that player's received movement.
 				shuttleCopy.transform.parent = item.transform;
 
