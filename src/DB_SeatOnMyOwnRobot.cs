@@ -312,8 +312,8 @@ public class DB_SeatOnMyOwnRobot : MonoBehaviour {
 
 		GameObject[] robots =GameObject.FindGameObjectsWithTag("myRobot");
 		GameObject[] remotePlayers=GameObject.FindGameObjectsWithTag("Humanoid");
-		Transform myRobot_2=null;
-		Transform myRobot_3=null;
+		Transform robotClone=null;
+		Transform robotClone_1=null;
 		Transform remRobotSeat=null;
 		MA_SpellOwner ownerScrpt=null;
 		Debug.Log("state = "+ state + ", et remotePlayerId = " + remotePlayerId);
@@ -335,14 +335,14 @@ public class DB_SeatOnMyOwnRobot : MonoBehaviour {
 						}
 						else{
 							Debug.Log("je suis dans remRobot qui existe, avec state == "+ state);
-							myRobot_2=rem.transform.root.Find("152(Clone)");
-    						myRobot_3=rem.transform.root.Find("152_1(Clone)");
-    						if(myRobot_2!=null){
-    							ownerScrpt=myRobot_2.GetComponent<MA_SpellOwner>();
+							robotClone=rem.transform.root.Find("152(Clone)");
+    						robotClone_1=rem.transform.root.Find("152_1(Clone)");
+    						if(robotClone!=null){
+    							ownerScrpt=robotClone.GetComponent<MA_SpellOwner>();
     						}
-    						if(myRobot_3!=null){
+    						if(robotClone_1!=null){
     							Debug.Log("je suis dans remRobot_1 qui existe, avec state == "+ state);
-    							ownerScrpt=myRobot_3.GetComponent<MA_SpellOwner>();
+    							ownerScrpt=robotClone_1.GetComponent<MA_SpellOwner>();
     						}
 						}
 						if(ownerScrpt!=null){

@@ -244,8 +244,8 @@ public class DB_SeatOnMyOwnShuttle : MonoBehaviour {
 	public void ManageRemotePlayersOnSeat(int remotePlayerId, int state ){
 		GameObject[] shuttles =GameObject.FindGameObjectsWithTag("myShuttle");
 		GameObject[] humanoids=GameObject.FindGameObjectsWithTag("Humanoid");
-		Transform myShuttle_2=null;
-		Transform myShuttle_3=null;
+		Transform shuttleClone=null;
+		Transform shuttleClone_1=null;
 		Transform remShuttleSeat=null;
 		MA_SpellOwner ownerScrpt=null;
 		if(humanoids!=null){
@@ -265,13 +265,13 @@ public class DB_SeatOnMyOwnShuttle : MonoBehaviour {
 								// A state of 2 finds no owner here and falls through to the detach
 								// branch below.
 								if(state==0){
-									myShuttle_2=hum.transform.Find("151(Clone)");
-    								myShuttle_3=hum.transform.Find("151_1(Clone)");
-    								if(myShuttle_2!=null){
-    								ownerScrpt=myShuttle_2.GetComponent<MA_SpellOwner>();
+									shuttleClone=hum.transform.Find("151(Clone)");
+    								shuttleClone_1=hum.transform.Find("151_1(Clone)");
+    								if(shuttleClone!=null){
+    								ownerScrpt=shuttleClone.GetComponent<MA_SpellOwner>();
     								}
-    								if(myShuttle_3!=null){
-    								ownerScrpt=myShuttle_3.GetComponent<MA_SpellOwner>();
+    								if(shuttleClone_1!=null){
+    								ownerScrpt=shuttleClone_1.GetComponent<MA_SpellOwner>();
     								}
 								}
 							}
@@ -289,13 +289,13 @@ public class DB_SeatOnMyOwnShuttle : MonoBehaviour {
 								}
 							}
 							else{
-								myShuttle_2=hum.transform.Find("151(Clone)");
-   								myShuttle_3=hum.transform.Find("151_1(Clone)");
-   								if(myShuttle_2!=null){
-   									myShuttle_2.transform.parent=null;
+								shuttleClone=hum.transform.Find("151(Clone)");
+   								shuttleClone_1=hum.transform.Find("151_1(Clone)");
+   								if(shuttleClone!=null){
+   									shuttleClone.transform.parent=null;
    								}
-   								if(myShuttle_3!=null){
-   									myShuttle_3.transform.parent=null;
+   								if(shuttleClone_1!=null){
+   									shuttleClone_1.transform.parent=null;
    								}
 							}
 						}
