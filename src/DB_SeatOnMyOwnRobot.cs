@@ -185,8 +185,7 @@ public class DB_SeatOnMyOwnRobot : MonoBehaviour {
 		if(seatBusy ){
 			// The robot's last animation state is sent along with its final position before the
 			// player is detached.
-			string anim=animSync_01.lastState;
-			SendNetworkLastRobotState(anim);
+			SendNetworkLastRobotState(animSync_01.lastState);
 			MakeThePlayerFree();
 		}
 	}
@@ -196,8 +195,7 @@ public class DB_SeatOnMyOwnRobot : MonoBehaviour {
 	/// </summary>
 	public void OffSeat(int spel_owner_id) {
 		if(seatBusy ){
-			string spl_ownr="remote_"+spel_owner_id;
-			GameObject remoteP=GameObject.Find(spl_ownr);
+			GameObject remoteP=GameObject.Find("remote_"+spel_owner_id);
 			if(remoteP!=null){
 				remoteP.transform.parent=null;
 			}
