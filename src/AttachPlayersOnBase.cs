@@ -25,7 +25,7 @@ public class AttachPlayersOnBase : MonoBehaviour {
 			// Parenting the player to the base makes it ride along as the base moves. The offset
 			// is added once, on each entry.
 			other.transform.parent = transform;
-			other.transform.position = other.transform.position + new Vector3 (onDiskPositionOffset.x, onDiskPositionOffset.y, onDiskPositionOffset.z) ;
+			other.transform.position = other.transform.position + onDiskPositionOffset ;
 
 		}
 

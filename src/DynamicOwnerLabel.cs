@@ -24,8 +24,7 @@ public class DynamicOwnerLabel : MonoBehaviour {
 
 			label = OwnerNameScrpt.ownerName + "'s Shuttle";
 
-			TextMesh _textMesh = transform.GetComponent<TextMesh>();
-			_textMesh.text = label;
+			transform.GetComponent<TextMesh>().text = label;
 		}
 	}
 
